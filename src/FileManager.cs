@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Loads assets from Resources subfolders by name.
+/// </summary>
+public class FileManager : MonoBehaviour
+{
+    public static string LoadJsonCfg(string name)
+    {
+        var cfg = Resources.Load<TextAsset>("JsonCfg/" + name);
+        // Throws if the config asset does not exist.
+        return cfg.ToString();
+    }
+
+    public static GameObject GetEnemyPrefab(string name)
+    {
+        return Resources.Load<GameObject>("EnemyPrefab/" + name);
+    }
+
+
+    public static GameObject GetBulletPrefab(string name)
+    {
+        return Resources.Load<GameObject>("BulletPrefab/" + name);
+    }
+    public static GameObject GetEffect(string name)
+    {
+        return Resources.Load<GameObject>("Effect/" + name);
+    }
+    public static GameObject GetUIPrefab(string name)
+    {
+        return Resources.Load<GameObject>("UIPrefab/" + name);
+    }
+    public static GameObject GetNeedlePrefab(string name)
+    {
+        return Resources.Load<GameObject>("PlayerPrefab/" + name);
+    }
+
+    /// <summary>
+    /// 获得对应的细菌头像
+    /// </summary>
+    /// <returns></returns>
+    public static Sprite GetIcon(string name)
+    {
+        //先获得对应的GameObject
+        GameObject go = Resources.Load<GameObject>("IconPrefab/" + name);
+        // A missing icon prefab gives null; a prefab with no Image component will throw.
+        if (go == null) return null;
+        Image iamge = go.GetComponent<Image>();
+        return  iamge.sprite;
+    }
+    /// <summary>
+    /// 返回玩家注射筒Sprite
+    /// </summary>
+    /// <param name="path"></param>
+    /// <returns></returns>
+    public Sprite GetPlayerSprite(string path)
+    {
+        return Resources.Load("PlayerIcon/" + path, typeof(Sprite)) as Sprite;
+    }
+}

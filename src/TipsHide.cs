@@ -1,0 +1,25 @@
+using My.Scripts;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TipsHide : MonoBehaviour
+{
+
+    /// <summary>
+    /// Clears the text while hiding, so a pooled tip never shows an old message when it is reused.
+    /// </summary>
+    public void Hide() {
+        this.gameObject.SetActive(false);
+        this.transform.GetComponentInChildren<Text>().text = string.Empty;
+    }
+
+    public void Des(){
+        Destroy(this.gameObject);
+    }
+    
+    public void HideBuff() {
+        // Hides without clearing the text.
+        this.gameObject.SetActive(false);
+    }
+}
