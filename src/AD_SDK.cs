@@ -27,7 +27,7 @@ public class AD_SDK : ASCSDKCallback
         // paused, and a failure also shows a tip.
         ASCSDKInterface.Instance.OnVideoCallBack = (status) =>
         {
-            if (status == CallBackStatus.Success)
+            if (status == CallBackStatus.SUCCEED)
             {
                 if (ADSuccAction != null)
                 {

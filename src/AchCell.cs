@@ -303,9 +303,7 @@ public class AchCell : MonoBehaviour
 
                     var info = JsonUtility.FromJson<MissionInfo>(missionData);
 
-                    // Strictly greater: a saved count equal to the target leaves the child
-                    // CantGet.
-                    if (info.M_Count > Achchild.Ach.Count)
+                    if (info.M_Count >= Achchild.Ach.Count)
                     {
                         Debug.LogFormat("当前完成次数{0},需要完成的次数{1},当前任务描述{2}",info.M_Count,Achchild.Ach.Count,Achchild.Ach.Des);
                         Achchild.AchStatu = MissionStatuEnum.CanGet;

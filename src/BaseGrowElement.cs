@@ -1,5 +1,4 @@
 using DG.Tweening;
-using UI.Tabs;
 using UnityEngine;
 using UnityEngine.UI;
 

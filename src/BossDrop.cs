@@ -110,7 +110,7 @@ public class BossDrop : EnemyBase
         if (other.GetComponent<BulletUp>())
         {
             BulletUp Bullet = other.GetComponent<BulletUp>();
-            if (Bullet.bulletType == BulletEnum.Lick)//舔
+            if (Bullet.bulletType == BulletTypeEnum.Normal)//舔
             {
                 //实际扣除的血量
                 int _stamp = 0;
@@ -197,7 +197,7 @@ public class BossDrop : EnemyBase
     /// </summary>
     void OnDefaultExcute(DefaultExcuteEnum _defaultExcute)
     {
-        if (_defaultExcute == DefaultExcuteEnum.Ad1)//复活
+        if (_defaultExcute == DefaultExcuteEnum.Relive)//复活
         {
             //将敌人恢复速度为1
             speed = 1;

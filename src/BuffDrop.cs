@@ -97,7 +97,7 @@ public class BuffDrop : EnemyBase {
     private void OnTriggerEnter2D(Collider2D other) {
         if (other.GetComponent<BulletUp>())
         {
-            if (other.GetComponent<BulletUp>().bulletType == BulletEnum.Lick)//舔
+            if (other.GetComponent<BulletUp>().bulletType == BulletTypeEnum.Normal)//舔
             {
                 // Only ids 1 and 3 broadcast an effect; 2 and 4 only log.
                 if (monster.Buff == 1)

@@ -168,8 +168,8 @@ public class CurrentLevelData
         MEventCenter.Broadcast(MEventType.OnMapSetInit);
 
 
-        Mission.TaskTimesChange(MissionTypeEnum.OnSucceed);
-        Mission.AchTimesChange(MissionTypeEnum.OnSucceed);
+        Mission.TaskTimesChange(MissionTypeEnum.OnSucceed, 1);
+        Mission.AchTimesChange(MissionTypeEnum.OnSucceed, 1);
 
     }
 

@@ -1,5 +1,4 @@
 using EVVANOR;
-using PigeonCoopToolkit.Utillities;
 using UnityEngine;
 
 /// <summary>

@@ -18,7 +18,7 @@ public class EnemySpawn : Singleton<EnemySpawn>
     //参数
     private int index;          //生成波数战士计数器
     /// <summary>
-    /// index and MonCount are not reset by GameOver, so a StartEnemySpawner event resumes from wave
+    /// index and MonCount are not reset by GameOver, so a Relive event resumes from wave
     /// index, after the MonCount monsters already spawned.
     /// </summary>
     private int MonCount;       //生成怪物数量计数器
@@ -114,7 +114,7 @@ public class EnemySpawn : Singleton<EnemySpawn>
     /// <param name="_defaultExcute"></param>
     private void OnDefaultExcute(DefaultExcuteEnum _defaultExcute)
     {
-        if (_defaultExcute == DefaultExcuteEnum.StartEnemySpawner)
+        if (_defaultExcute == DefaultExcuteEnum.Relive)
         {
             // Counters are not reset here, so this continues where GameOver left off.
             StartCoroutine("SpawnEnemyPerWellen");

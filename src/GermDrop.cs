@@ -49,7 +49,7 @@ public class GermDrop : EnemyBase
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (Singleton<GameManager>.Instance.gameStatus == GameStatus.Gaming)
+        if (Singleton<GameManager>.Instance.gameStatus == GameStatus.Fightting)
         {
             //如果碰到player
             if (other.CompareTag("Player"))
@@ -83,7 +83,7 @@ public class GermDrop : EnemyBase
             if (other.GetComponent<BulletUp>())
             {
                 BulletUp bulletUp = other.GetComponent<BulletUp>();
-                if (bulletUp.bulletType== BulletTypeEnum.Attack)
+                if (bulletUp.bulletType== BulletTypeEnum.Normal)
                 {
                     //如果颜色匹配
                     if (transform.tag == other.tag)
@@ -98,7 +98,7 @@ public class GermDrop : EnemyBase
 
                 }
 
-                // Every BulletUp is consumed, even one that is not Attack type.
+                // Every BulletUp is consumed, even one that is not Normal type.
                 Destroy(other.gameObject);
             }
         }
@@ -228,7 +228,7 @@ public class GermDrop : EnemyBase
     {
         if (_gameStatus == GameStatus.Revive)
         {
-            // Revive freezes this monster and stops spawning; StartEnemySpawner sets speed back to
+            // Revive freezes this monster and stops spawning; Relive sets speed back to
             // 1.
             speed = 0;
             EnemySpawn.Instance.GameOver();
@@ -241,7 +241,7 @@ public class GermDrop : EnemyBase
     /// <param name="_defaultExcute"></param>
     private void OnDefaultExcute(DefaultExcuteEnum _defaultExcute)
     {
-        if (_defaultExcute == DefaultExcuteEnum.StartEnemySpawner)
+        if (_defaultExcute == DefaultExcuteEnum.Relive)
         {
             speed = 1;
         }

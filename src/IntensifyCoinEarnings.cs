@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using UI.Tabs;
 using Assets.Scripts.EventCenterController;
 /// <summary>
 /// 强化奖杯获取

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using UI.Tabs;
 /// <summary>
 /// 强化大招
 /// </summary>

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using UI.Tabs;
 using System.Collections.Generic;
 /// <summary>
 /// 强化针筒

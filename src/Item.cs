@@ -71,7 +71,7 @@ public class Item
     /// <param name="amount">数量</param>
     /// <param name="itemExcuteType">发放或消耗</param>
     /// <param name="sender">发送事件的物体</param>
-    public static bool GetOrCostItem(int itemId, string amount, ItemExcuteType itemExcuteType, Transform sender = null, RewardGetPanelSourcesEnum sources = RewardGetPanelSourcesEnum.DailyMission)
+    public static bool GetOrCostItem(int itemId, string amount, ItemExcuteType itemExcuteType, Transform sender = null, RewardGetPanelSourcesEnum sources = RewardGetPanelSourcesEnum.dailyTask)
     {
         bool canExcute = false;                                  //是否具备执行条件
         Item item = GetDateByID(itemId);
@@ -137,13 +137,13 @@ public class Item
     /// <param name="amount"></param>
     /// <param name="itemExcuteType"></param>
     /// <param name="sender"></param>
-    private static bool ExcuteCurrency(Item _item, string amount, ItemExcuteType itemExcuteType, Transform sender = null, RewardGetPanelSourcesEnum sources = RewardGetPanelSourcesEnum.DailyMission)
+    private static bool ExcuteCurrency(Item _item, string amount, ItemExcuteType itemExcuteType, Transform sender = null, RewardGetPanelSourcesEnum sources = RewardGetPanelSourcesEnum.dailyTask)
     {
         bool canExcute = true;          //是否具备执行条件
         if (_item.Type_Child == 1)
         {
             string gold = DataMgr.GetString(NormalKeysEnum.Gold.ToString());
-            if (itemExcuteType == ItemExcuteType.Get)
+            if (itemExcuteType == ItemExcuteType.add)
             {
                 gold = MoneyTools.longadd(gold, amount);
             }
@@ -165,7 +165,7 @@ public class Item
         if (_item.Type_Child == 2)
         {
             int preiousJewel = DataMgr.GetInt(NormalKeysEnum.Jewel.ToString());
-            if (itemExcuteType == ItemExcuteType.Get)
+            if (itemExcuteType == ItemExcuteType.add)
             {
                 preiousJewel += int.Parse(amount);
                 // Gets and spends of jewels go to analytics, but gold and power are not reported.
@@ -192,7 +192,7 @@ public class Item
         if (_item.Type_Child == 3)
         {
             int preiousPower = DataMgr.GetInt(NormalKeysEnum.Power.ToString());
-            if (itemExcuteType == ItemExcuteType.Get)
+            if (itemExcuteType == ItemExcuteType.add)
             {
                 preiousPower += int.Parse(amount);
             }
@@ -215,7 +215,7 @@ public class Item
         if(_item.Type_Child == 4)
         {
             int cups = DataMgr.GetInt(NormalKeysEnum.Cups.ToString());
-            if (itemExcuteType == ItemExcuteType.Get)
+            if (itemExcuteType == ItemExcuteType.add)
             {
                 DataMgr.SaveInt(NormalKeysEnum.Cups.ToString(),cups+ int.Parse(amount));
                 // 任务成就系统挂钩

@@ -10,17 +10,17 @@ public class LoadDate : MonoBehaviour
     public static bool isHightScreen;            //屏幕是否是全面屏
 
     /// <summary>
-    /// Creates the ServerTime object only once per process; the static flag survives scene reloads.
+    /// Creates the ServerTime object when there is none; ServerTime destroys itself after three
+    /// minutes in the background and reloads this scene, so a new one fetches the time again.
     /// </summary>
     private void Awake()
     {
         Input.multiTouchEnabled = false;     //关闭多点触控
-        if (!isGetServerTime)
+        if (ServerTime.instance == null)
         {
             GameObject haha = new GameObject();
             haha.name = "ServerTime";
             haha.AddComponent<ServerTime>();
-            isGetServerTime = true;
         }
     }
 
@@ -77,8 +77,6 @@ public class LoadDate : MonoBehaviour
             async.allowSceneActivation = true;
         }
     }
-
-    static bool isGetServerTime = false;
 
     /// <summary>
     /// Chain start: AppConfig, then ConfigDataLoader, then PlayerDate, then TalkingDataLoader, each

@@ -46,11 +46,11 @@ public class MenuePanel : UIPanelBase
     }
 
     /// <summary>
-    /// Entering the menu status again closes and destroys this panel rather than re-showing it.
+    /// A fight starting closes and destroys this panel; UIManager builds it again on None.
     /// </summary>
     private void OnChangeGameStatus(GameStatus _gameStatus)
     {
-        if (GameStatus.MenuePanel == _gameStatus)
+        if (GameStatus.Fightting == _gameStatus)
         {
             CloseFun();
         }

@@ -1,16 +1,11 @@
 using DG.Tweening;
-using Facebook.MiniJSON;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.EventCenterController;
-using Storage;
-using Assets.Scripts.CommonClick;
-using My.Scripts;
 using MoreMountains.NiceVibrations;
-using UniRx;
 [Serializable]
 public class Mission
 {

@@ -1,15 +1,10 @@
 using DG.Tweening;
-using Facebook.MiniJSON;
-using Spine.Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.EventCenterController;
-using Storage;
-using Assets.Scripts.CommonClick;
-using My.Scripts;
 
 [Serializable]
 public class MonsterObj

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using System;
-using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -89,9 +88,9 @@ public class NeedleMove : MonoBehaviour,  IBeginDragHandler,IPointerClickHandler
     public void OnEndDrag(PointerEventData eventData)
     {
         GameObject dropzone = eventData.pointerCurrentRaycast.gameObject;
-        // Merging works only while the game status is None and the drop lands on another launcher;
-        // any other drop just snaps back.
-        if ((Singleton<GameManager>.Instance.gameStatus == GameStatus.None) && dropzone != null && dropzone.GetComponent<NeedleMove>()!=null)
+        // Merging works only while fighting and the drop lands on another launcher; any other drop
+        // just snaps back.
+        if ((Singleton<GameManager>.Instance.gameStatus == GameStatus.Fightting) && dropzone != null && dropzone.GetComponent<NeedleMove>()!=null)
         {
             NeedleMove plane2 = dropzone.GetComponent<NeedleMove>();
           
@@ -108,27 +107,27 @@ public class NeedleMove : MonoBehaviour,  IBeginDragHandler,IPointerClickHandler
             //以下阐述的贼简单明了
             if (this.playerTypeEnum == PlayerTypeEnum.blue && plane2.playerTypeEnum == PlayerTypeEnum.red)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.airplane1], dropzone.transform);
+                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_redblue01], dropzone.transform);
             }
             if (this.playerTypeEnum == PlayerTypeEnum.red && plane2.playerTypeEnum == PlayerTypeEnum.blue)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.airplane1], dropzone.transform);
+                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_redblue01], dropzone.transform);
             }
             if (this.playerTypeEnum == PlayerTypeEnum.blue && plane2.playerTypeEnum == PlayerTypeEnum.yellow)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.airplane2], dropzone.transform);
+                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_yellowblue01], dropzone.transform);
             }
             if (this.playerTypeEnum == PlayerTypeEnum.yellow && plane2.playerTypeEnum == PlayerTypeEnum.blue)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.airplane2], dropzone.transform);
+                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_yellowblue01], dropzone.transform);
             }
             if (this.playerTypeEnum == PlayerTypeEnum.yellow && plane2.playerTypeEnum == PlayerTypeEnum.red)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.airplane3], dropzone.transform);
+                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_yellowred01], dropzone.transform);
             }
             if (this.playerTypeEnum == PlayerTypeEnum.red && plane2.playerTypeEnum == PlayerTypeEnum.yellow)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.airplane3], dropzone.transform);
+                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_yellowred01], dropzone.transform);
             }
         }
         else

@@ -1,12 +1,9 @@
 using Assets.Scripts.EventCenterController;
-using Assets.Scripts.FileReadWrite.MapData;
 using DG.Tweening;
-using My.Scripts;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Storage;
 
 public class NeedlePool : Singleton<NeedlePool> {
     public Transform fighttingTrans;
@@ -101,7 +98,7 @@ public class NeedlePool : Singleton<NeedlePool> {
             }
         }
 
-        else if (_gameStatus == GameStatus.Fighting) {
+        else if (_gameStatus == GameStatus.Fightting) {
             foreach (var item in needleTrans) {
                 item.DOMoveY(fighttingTrans.position.y, 1f);
             }

@@ -16,8 +16,7 @@ public class SettlementPanel : UIPanelBase
     private string doubleAwardStr;
 
     /// <summary>
-    /// Static count that is read here but never reset, so it must be set by other code before each
-    /// settlement.
+    /// Kills since the last settlement, counted up by GermDrop and reset here once counted.
     /// </summary>
     public static int GermCount;
 
@@ -35,6 +34,7 @@ public class SettlementPanel : UIPanelBase
         }
         Mission.TaskTimesChange(MissionTypeEnum.OnKillGerm, GermCount);
         Mission.AchTimesChange(MissionTypeEnum.OnKillGerm, GermCount);
+        GermCount = 0;
 
         AwardIsNull();
     }

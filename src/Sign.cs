@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Facebook.MiniJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.EventCenterController;
-using Storage;
 using UnityEngine.SceneManagement;
-using My.Scripts;
 
 [Serializable]
 public class SignObj

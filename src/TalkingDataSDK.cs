@@ -82,7 +82,7 @@ public class TalkingDataSDK
         }
         // Default values (anonymous, 0, unknown, empty) mean "leave unchanged", so this method
         // cannot reset a field back to its default.
-        if (accountModel.accountType != AccountTypeEnum.anonymous)
+        if (accountModel.accountType != AccountType.ANONYMOUS)
         {
             tdGAAccount.SetAccountType(accountModel.accountType);
         }
@@ -94,7 +94,7 @@ public class TalkingDataSDK
         {
             tdGAAccount.SetLevel(accountModel.Level);
         }
-        if (accountModel.gender != GenderEnum.unknown)
+        if (accountModel.gender != Gender.UNKNOW)
         {
             tdGAAccount.SetGender(accountModel.gender);
         }

@@ -11,12 +11,3 @@ public enum ExcuteTypeEnum
     OnMission,//关卡管理
     OnCustomEvent,//自定义事件
 }
-
-
-/// <summary>
-/// This empty base lets one dispatcher accept every model type.
-/// </summary>
-public class BaseTalkingDataModel
-{
-
-}

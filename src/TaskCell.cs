@@ -70,8 +70,8 @@ public class TaskCell : MonoBehaviour {
 
     private void InitUI() {
         TaskDes.text = task.Des;
-        // Award entries have the form "itemId:amount". The label shows the part before the colon.
-        JewelAwardText.text = task.Award[0].Split(':')[0];
+        // Award entries have the form "itemId:amount". The label shows the amount after the colon.
+        JewelAwardText.text = task.Award[0].Split(':')[1];
         PrecessText.text = Count + "/" + task.Count;
         // task.Count is an int, so a Count of 0 makes fillAmount divide by zero. For example, 3 of
         // 10 gives 0.3.

@@ -1,5 +1,3 @@
-using My.Scripts;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using Assets.Scripts.EventCenterController;
 
 using System.Linq;
-using Storage;
 
 [Serializable]
 public class TurnTableRewards
