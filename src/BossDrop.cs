@@ -161,6 +161,8 @@ public class BossDrop : EnemyBase
     public override void Die()
     {
         base.Die();
+        // A boss killed by bullets lives on for 0.5 s; it must not summon in that time.
+        StopCoroutine("CallBoss");
         //抖动
         ShakeEffect.Instance.EnableShake_Small(GameObject.Find("NeedlePool").transform);
         //播放boss死亡时的震动

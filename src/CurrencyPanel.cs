@@ -165,7 +165,7 @@ public class CurrencyPanel : UIPanelBase
         }
         else
         {
-            Item.GetOrCostItem(3, amount.ToString(), ItemExcuteType.add);
+            Item.GetOrCostItem(3, Mathf.Min(amount, MaxPower - Power).ToString(), ItemExcuteType.add);
         }
 
         // The stored timestamp is where FreshPowerTime starts counting the next offline recovery.

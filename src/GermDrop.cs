@@ -141,13 +141,15 @@ public class GermDrop : EnemyBase
 
         an.SetTrigger("IsDead");
 
+        // Counted at once: the last kill opens the settlement before the delayed removal.
+        SettlementPanel.GermCount++;
+
         // Removal waits 0.2 s so the death animation can play.
         DelayCallAction.Instance.DelayStart(0.2f, () =>  //延时0.2s音效爆炸
         {
 
             showBoom();
             AudioController.Instance.SoundPlay(MusicNameEnum.vf_monster_die_01.ToString());
-            SettlementPanel.GermCount++;
             Destroy(gameObject);
 
         });

@@ -24,6 +24,11 @@ public class NeedlePool : Singleton<NeedlePool> {
         MEventCenter.AddListener(MEventType.OnUseNeedleSkinChanged, OnSkinChanged);
     }
 
+    // The first OnMapSetInit is sent while loading, before this scene exists: apply the saved skin now.
+    private void Start() {
+        Init();
+    }
+
     private void Init() {
         //重置位置数据
         var orders = CurrentLevelData.instance.map_Set.NeedleOrder;

@@ -242,12 +242,10 @@ public class ServerTime : MonoBehaviour
             inBsSec = bsStopWatch.Elapsed.TotalSeconds;
             Debug.LogFormat("已离开应用{0}秒", inBsSec);
             // Three minutes or more in the background reloads the first scene and destroys this
-            // object; instance is cleared at once so LoadDate makes a new one that fetches server
-            // time again, even before the destroy is done.
+            // object, so the next instance fetches server time again.
             if (inBsSec >= 180)
             {
                 SceneManager.LoadScene(0);
-                instance = null;
                 Destroy(gameObject);
             }
             MEventCenter.Broadcast(MEventType.OnBackApp, inBsSec);

@@ -8,8 +8,8 @@ public class TipsHide : MonoBehaviour
     /// Clears the text while hiding, so a pooled tip never shows an old message when it is reused.
     /// </summary>
     public void Hide() {
-        this.gameObject.SetActive(false);
         this.transform.GetComponentInChildren<Text>().text = string.Empty;
+        this.gameObject.SetActive(false);
     }
 
     public void Des(){

@@ -22,7 +22,7 @@ public sealed class GameRun : IDisposable
         host.StandardInput.Close();
         var output = host.StandardOutput.ReadToEndAsync();
         var errors = host.StandardError.ReadToEndAsync();
-        if (!host.WaitForExit(180_000)) host.Kill(true);
+        if (!host.WaitForExit(300_000)) host.Kill(true);
         server.Kill(true);
         return output.Result + errors.Result;
     }

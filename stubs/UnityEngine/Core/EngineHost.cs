@@ -49,11 +49,14 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Roots => GameObject.liveObjects.Where(go => go.transform.parent is null).ToArray();
 
         /// <summary>
-        /// One frame: Time, pending scene loads, Start, Update, coroutines, invokes, tweens, animators,
-        /// LateUpdate, 2D triggers, destroys that are due.
+        /// One frame: Time, pending scene loads, Start, 2D triggers (the physics step comes after Start and
+        /// before Update, as in the engine), Update, coroutines, invokes, tweens, animators, LateUpdate,
+        /// destroys that are due.
         /// </summary>
         public static void Frame(float deltaTime)
         {
+            // On the device a frame takes its real time, in which a web request gets its answer.
+            if (Networking.UnityWebRequest.inFlight > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(deltaTime));
             Time.Advance(deltaTime);
             SceneManager.RunPendingLoads();
             foreach (MonoBehaviour mb in Scripts())
@@ -62,6 +65,7 @@ namespace UnityEngine
                     mb.started = true;
                     if (mb.TryCall("Start", null, out object routine) && routine is System.Collections.IEnumerator e) mb.StartCoroutine(e);
                 }
+            Collider2D.CheckTriggers();
             foreach (MonoBehaviour mb in Scripts())
                 if (mb.isOn && mb.started) mb.CallMessage("Update");
             Coroutine.RunAll();
@@ -71,7 +75,6 @@ namespace UnityEngine
                 if (b is Animator animator && animator.isOn) animator.Advance(Time.deltaTime);
             foreach (MonoBehaviour mb in Scripts())
                 if (mb.isOn && mb.started) mb.CallMessage("LateUpdate");
-            Collider2D.CheckTriggers();
             Object.RunPendingDestroys();
         }
 
@@ -96,6 +99,8 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in Scripts())
                 if (!mb.destroyed && mb.gameObject.activeInHierarchy) mb.CallMessage("OnApplicationPause", paused);
+            // The engine calls these at the start of a frame, whose end carries out their destroys.
+            Object.RunPendingDestroys();
         }
     }
 }

@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int value) => Math.Abs(value);
+        public static int Min(int a, int b) => Math.Min(a, b);
         public static float Ceil(float f) => MathF.Ceiling(f);
         public static float Pow(float f, float p) => MathF.Pow(f, p);
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;

@@ -23,6 +23,9 @@ namespace UnityEngine.Networking
 
         public string error { get; private set; }
 
+        /// <summary>Requests sent and not yet answered; while there are any, a frame lasts its real time.</summary>
+        internal static int inFlight;
+
         /// <summary>A GET of <paramref name="uri"/>; UNITY_WEB_REDIRECT, when set, replaces its scheme, host and port.</summary>
         public static UnityWebRequest Get(string uri)
         {
@@ -37,6 +40,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var operation = new UnityWebRequestAsyncOperation();
+            System.Threading.Interlocked.Increment(ref inFlight);
             Task.Run(async () =>
             {
                 try
@@ -57,6 +61,7 @@ namespace UnityEngine.Networking
                 }
                 operation.progress = 1;
                 operation.isDone = true;
+                System.Threading.Interlocked.Decrement(ref inFlight);
             });
             return operation;
         }

@@ -1,0 +1,114 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Currencies, the gem exchange, the settings switches and the ad/analytics/tips stand-ins, each
+// driven through the host from a save that has passed the tutorial.
+public class CurrencyAndSettingsTests
+{
+    // Writes the user data file as SerializationDictionary does: a first run's defaults, tutorial done.
+    static GameRun Run(params string[] keyValues)
+    {
+        var run = new GameRun();
+        var pairs = new List<string> { "OnInit", "true", "GuideIsOver", "true", "CurLevel", "1", "NeedleLevel", "1" };
+        pairs.AddRange(keyValues);
+        var keys = pairs.Where((_, i) => i % 2 == 0).Select(k => "\"M1_" + k + "\"");
+        var values = pairs.Where((_, i) => i % 2 == 1).Select(v => "\"" + v + "\"");
+        File.WriteAllText(Path.Combine(run.SaveFolder, "1_UserData"),
+            "{\"keys\":[" + string.Join(",", keys) + "],\"values\":[" + string.Join(",", values) + "]}");
+        return run;
+    }
+
+    // The screens printed by `screen`, in order.
+    static string[] Screens(string output) => output.Split("\nGameCanvas").Skip(1).ToArray();
+
+    static string Text(string screen, string path) => Regex.Match(screen, Regex.Escape(path) + ": (.*)").Groups[1].Value;
+
+    // Seconds since 1970 on the local clock, as ServerTime.ConvertToDouble counts them.
+    static long Now() => (long)(DateTime.Now - new DateTime(1970, 1, 1).ToLocalTime()).TotalSeconds;
+
+    [Fact]
+    public void CurrenciesShowAndPowerRegeneratesForTimeAwayUpToTheCap()
+    {
+        // 250 s away at 60 s a point: 4 points, then one more 60 s later.
+        using (var run = Run("Jewel", "7", "Gold", "1234", "Power", "50", "PowerTime", (Now() - 250).ToString()))
+        {
+            var screens = Screens(run.Play("wait 3\nscreen\nwait 60\nscreen"));
+            Assert.Equal("1.23k", Text(screens[0], "GoldText"));
+            Assert.Equal("7", Text(screens[0], "GemText"));
+            Assert.Equal("54/100", Text(screens[0], "PowerText"));
+            Assert.Equal("55/100", Text(screens[1], "PowerText"));
+        }
+        // An hour away at 98 fills only to the cap of 100.
+        using (var run = Run("Power", "98", "PowerTime", (Now() - 3600).ToString()))
+        {
+            Assert.Equal("100/100", Text(Screens(run.Play("wait 3\nscreen"))[0], "PowerText"));
+        }
+    }
+
+    [Fact]
+    public void ExchangeSpendsGemsForPowerAndGoldAndTellsWhenGemsRunOut()
+    {
+        using var run = Run("Jewel", "5", "Gold", "500", "Power", "98", "CoinLevel", "1");
+        var screens = Screens(run.Play(
+            "wait 3\nclick BuyPowerBtn\nwait 1\nscreen\nclick SubBtn\nclick SubBtn\nclick AddBtn\nscreen\n" +
+            "click ExchangeBtn\nwait 3\nscreen\nclick PowerPanel(Clone)/CloseBtn\nwait 1\n" +
+            "click BuyCoinBtn\nwait 1\nclick AddBtn\nscreen\nclick ExchangeBtn\nwait 0.1\nscreen\nwait 3\nscreen\n" +
+            "click PowerPanel(Clone)/CloseBtn\nwait 1\nclick BuyPowerBtn\nwait 1\nclick ExchangeBtn\nwait 0.1\nscreen"));
+        // Power panel: the 2 gems that fill to the cap, 5 power a gem; minus twice and plus once.
+        Assert.Equal(("2", "10"), (Text(screens[0], "Cost/Amount"), Text(screens[0], "Get/Amount")));
+        Assert.Equal(("1", "5"), (Text(screens[1], "Cost/Amount"), Text(screens[1], "Get/Amount")));
+        Assert.Equal(("4", "103/100"), (Text(screens[2], "GemText"), Text(screens[2], "PowerText")));
+        // Gold panel: all 4 gems at (level 1 x 50 + 100) each; plus cannot go past the gems held.
+        Assert.Equal(("4", "600"), (Text(screens[3], "Cost/Amount"), Text(screens[3], "Get/Amount")));
+        // The gold counter changes when the fly-in arrives.
+        Assert.Equal(("0", "500"), (Text(screens[4], "GemText"), Text(screens[4], "GoldText")));
+        Assert.Contains("GoldEff(Clone)", screens[4]);
+        Assert.Equal("1.10k", Text(screens[5], "GoldText"));
+        Assert.Equal("钻石不足", Text(screens[6], "Tips(Clone)/Text"));
+        Assert.Equal("103/100", Text(screens[6], "PowerText"));
+    }
+
+    [Fact]
+    public void SwitchesStopMusicSoundAndVibrationAndSurviveARestart()
+    {
+        using var run = Run("Jewel", "10", "Gold", "500");
+        string output = run.Play("wait 3\nclick MenuBtn\nclick SettingBtn\nwait 1\n" +
+            "click MusicToggle\nclick SoundToggle\nclick VibrationToggle\nwait 1\nclick SettingPanel(Clone)/CloseBtn\nwait 1\n" +
+            "click BuyCoinBtn\nwait 1\nclick ExchangeBtn\nwait 3\nscreen");
+        Assert.Contains("[audio] stop vf_main_bgm_01", output);
+        // The exchange taps and its fly-in make no sound and no vibration.
+        string after = output.Substring(output.IndexOf("兑换_购买金币界面"));
+        Assert.Equal("2.00k", Text(after, "GoldText"));
+        Assert.DoesNotContain("[audio]", after);
+        Assert.DoesNotContain("[haptic]", after);
+
+        output = run.Play("wait 3\nclick MenuBtn\nclick SettingBtn\nwait 1\nscreen");
+        Assert.DoesNotContain("[audio] play vf_main_bgm_01", output);
+        foreach (var name in new[] { "MusicToggle", "SoundToggle", "VibrationToggle" })
+            Assert.Contains("SettingPanel(Clone)/" + name + "/Off", output);
+    }
+
+    [Fact]
+    public void AnAdPlaysAndPaysOrShowsTheFailureTipWhichHides()
+    {
+        using (var run = Run("Jewel", "10"))
+        {
+            string output = run.Play("wait 3\nclick GetTripleBtn\nwait 3\nscreen");
+            Assert.Contains("[ad] ShowVideo", output);
+            Assert.Contains("[ad] video closed: SUCCEED", output);
+            Assert.Contains("[analytics] TDGAVirtualCurrency.OnReward(30, \"sign\")", output);
+            Assert.Equal("40", Text(Screens(output)[0], "GemText"));
+        }
+        using (var run = Run("Jewel", "10"))
+        {
+            run.Environment["ASC_SDK_NO_VIDEO"] = "1";
+            string output = run.Play("wait 3\nclick GetTripleBtn\nwait 0.5\nscreen\nwait 2\nscreen");
+            var screens = Screens(output);
+            Assert.DoesNotContain("[ad] ShowVideo", output);
+            Assert.Equal("视频未准备", Text(screens[0], "Tips(Clone)/Text"));
+            Assert.DoesNotContain("Tips(Clone)", screens[1]);
+            Assert.Equal("10", Text(screens[1], "GemText"));
+            Assert.DoesNotContain("at TipsHide", output);
+        }
+    }
+}

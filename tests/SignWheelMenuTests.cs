@@ -1,0 +1,83 @@
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The 7-day sign-in, the lucky wheel and the side menu, played through the host as a new user.
+public class SignWheelMenuTests
+{
+    // The first-run tutorial: two taps and a merge, then the Game scene.
+    const string Guide = "wait 3\nclick GuideSlots/Slot0\nwait 3\nclick GuideSlots/Slot1\nwait 3\ndrag GuideSlots/Slot0 GuideSlots/Slot2\nwait 5\n";
+
+    // A value the game saved in the user file, "0" when it never saved it.
+    static string Saved(GameRun run, string key)
+    {
+        var json = JsonDocument.Parse(File.ReadAllText(Path.Combine(run.SaveFolder, "1_UserData")).TrimStart('\uFEFF')).RootElement;
+        int i = json.GetProperty("keys").EnumerateArray().Select(k => k.GetString()).ToList().IndexOf("M1_" + key);
+        return i < 0 ? "0" : json.GetProperty("values")[i].GetString();
+    }
+
+    [Fact]
+    public void SignInOpensByItselfPaysEachDaysRewardAndStartsAgainAfterDaySeven()
+    {
+        using var run = new GameRun();
+        string day1 = run.Play(Guide + "screen\nclick SignPanel(Clone)/GetBtn\nwait 1");
+        Assert.Contains("SignPanel(Clone)/Days/Day1/Amount: x10", day1);
+        Assert.Equal("10", Saved(run, "Jewel"));
+
+        run.OffsetDays = 1;
+        string day2 = run.Play("wait 3\nscreen\nclick SignPanel(Clone)/GetTripleBtn\nwait 1");
+        Assert.Contains("SignPanel(Clone)/Days/Day1/Claimed: Claimed", day2);
+        Assert.DoesNotContain("Day2/Claimed", day2);
+        Assert.Equal("1500", Saved(run, "Gold")); // day 2: 500 coins, x3 after the ad
+
+        for (run.OffsetDays = 2; run.OffsetDays <= 7; run.OffsetDays++) run.Play("wait 3\nclick SignPanel(Clone)/GetBtn\nwait 1");
+        // Days 3, 5 and 7 pay 20, 30 and 100 gems; the 8th day starts again at day 1 (10 gems).
+        Assert.Equal("170", Saved(run, "Jewel"));
+        Assert.Contains("\"signCount\":1,\"signTotalCount\":8", Saved(run, "SignDay"));
+    }
+
+    [Fact]
+    public void WheelSpinsFreeThenAfterAnAdAndPaysTheRewardItShows()
+    {
+        using var run = new GameRun();
+        string output = run.Play(Guide + "click SignPanel(Clone)/CloseBtn\nwait 1\nscreen\nclick MenuBtn\nwait 1\nclick WheelBtn\nwait 1\n"
+            + "click SpinBtn\nwait 4\nscreen\nclick RewardGetPanel(Clone)/GetBtn\nwait 2\nclick SpinBtn\nwait 4\nscreen\nclick RewardGetPanel(Clone)/GetBtn\nwait 2");
+        var shown = Regex.Matches(output, @"RewardGetPanel\(Clone\)/Amount: (\S+)").Select(m => m.Groups[1].Value)
+            .Select(a => decimal.Parse(a.TrimEnd('k')) * (a.EndsWith("k") ? 1000 : 1)).ToList();
+        Assert.Equal(2, shown.Count);
+        // Only the second spin, past the one free spin a day, plays an ad.
+        Assert.Single(Regex.Matches(output, @"\[ad\] ShowVideo"));
+        Assert.True(output.IndexOf("[ad] ShowVideo") > output.IndexOf("RewardGetPanel(Clone)/Amount"));
+        // Gold, gems and cups start at 0; whichever slots came up, what was shown was paid.
+        int power = int.Parse(Regex.Match(output, @"PowerText: (\d+)/").Groups[1].Value);
+        decimal paid = new[] { "Gold", "Jewel", "Power", "Cups" }.Sum(k => decimal.Parse(Saved(run, k))) - power;
+        Assert.Equal(shown.Sum(), paid);
+
+        run.OffsetDays = 1;
+        string nextDay = run.Play("wait 3\nclick SignPanel(Clone)/CloseBtn\nwait 1\nclick WheelBtn\nwait 1\nclick SpinBtn\nwait 4\nscreen");
+        Assert.Contains("RewardGetPanel(Clone)/Amount", nextDay);
+        Assert.DoesNotContain("[ad] ShowVideo", nextDay);
+    }
+
+    [Fact]
+    public void MenuSlidesOutAndBackAndEachDotShowsSomethingToClaim()
+    {
+        using var run = new GameRun();
+        // A daily task already done and not claimed (3 cups of 3).
+        File.WriteAllText(Path.Combine(run.SaveFolder, "Mission"),
+            "{\"keys\":[\"TaskInfo每日获得3个奖杯\"],\"values\":[\"{\\\"ID\\\":2,\\\"M_Count\\\":3,\\\"MissionStatu\\\":2}\"]}");
+        string output = run.Play(Guide + "screen\nclick SignPanel(Clone)/GetBtn\nwait 1\nclick BuyCoinBtn\nwait 1\nclick ExchangeBtn\nwait 1\n"
+            + "click MenuBtn\nwait 1\nscreen\nclick MenuCloseArea\nwait 1\nscreen");
+        string[] screens = output.Split("\nFirstCanvas").Skip(1).ToArray();
+        Assert.Equal(3, screens.Length);
+        // New day: a free spin, the task and the sign-in are waiting; no achievement yet.
+        foreach (string dot in new[] { "MenuDot", "WheelDot", "TaskDot", "SignDot" }) Assert.Contains(dot, screens[0]);
+        Assert.DoesNotContain("AchDot", screens[0]);
+        Assert.DoesNotContain("MenuCloseArea", screens[0]);
+        // Signed in, and the 10 gems spent on coins finish the "spend 10 gems" achievement; menu out.
+        Assert.DoesNotContain("SignDot", screens[1]);
+        Assert.Contains("AchBtn/AchDot", screens[1]);
+        Assert.Contains("MenuCloseArea/Text: Close menu", screens[1]);
+        Assert.DoesNotContain("MenuCloseArea", screens[2]);
+    }
+}
