@@ -103,6 +103,7 @@ public class BattleOutcomeTests
         Assert.Equal(20 - 2 * summons, BossHp(s[2]));
         Assert.True(BossHp(s[3]) < 20 - 2 * Count(s[0] + s[1] + s[2], summon));
         Assert.DoesNotContain("mon_boss_01", s[4]);
+        Assert.DoesNotContain(summon, output[output.IndexOf("剩余细菌:0")..]);   // a dead boss summons no more
         Assert.Contains("SettlementPanel(Clone)/Title: Level complete", s[4]);
         Assert.Equal("5", Saved(run, "1_UserData")["M1_CurLevel"]);
     }
