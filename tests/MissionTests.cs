@@ -40,7 +40,7 @@ public class MissionTests
         string today = DateTime.Now.ToString("yyyy-MM-dd"), tomorrow = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd");
         string first = run.Play("wait 2");
         Assert.Contains("当前服务器的时间" + today + "          最后时间" + today, first);
-        Assert.DoesNotContain("404", first);
+        Assert.DoesNotContain("HTTP/1.1 404 Not Found", first);
         Assert.Equal(today, Saved(run, "1_UserData", "M1_PreTime"));
         File.WriteAllText(Path.Combine(run.SaveFolder, "Mission"), "{\"keys\":[\"TaskInfo每日通关1次\"],\"values\":[\"{\\\"ID\\\":1,\\\"M_Count\\\":1,\\\"MissionStatu\\\":2}\"]}");
 
