@@ -16,9 +16,8 @@ public class BattleOutcomeTests
         return run;
     }
 
-    static void Save(GameRun run, int level) => File.WriteAllText(Path.Combine(run.SaveFolder, "1_UserData"),
-        "{\"keys\":[\"M1_GuideIsOver\",\"M1_OnInit\",\"M1_CurLevel\",\"M1_Power\",\"M1_Gold\",\"M1_Jewel\",\"M1_NeedleLevel\"]," +
-        "\"values\":[\"true\",\"true\",\"" + level + "\",\"80\",\"0\",\"0\",\"1\"]}");
+    static void Save(GameRun run, int level) =>
+        run.Save("GuideIsOver", "true", "OnInit", "true", "CurLevel", level, "Power", 80, "Gold", 0, "Jewel", 0, "NeedleLevel", 1);
 
     static string Repeat(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
 
@@ -34,16 +33,8 @@ public class BattleOutcomeTests
 
     static int BossHp(string screen) => int.Parse(Regex.Match(screen, @"mon_boss_01\(Clone\)/HpText: (-?\d+)").Groups[1].Value);
 
-    // The saved values of a save file ({"keys":[..],"values":[..]}) by key.
-    static Dictionary<string, string> Saved(GameRun run, string file)
-    {
-        JsonElement root = JsonDocument.Parse(File.ReadAllText(Path.Combine(run.SaveFolder, file))).RootElement;
-        var values = root.GetProperty("values").EnumerateArray().Select(v => v.GetString()).ToList();
-        return root.GetProperty("keys").EnumerateArray().Select((k, i) => (k.GetString(), values[i])).ToDictionary();
-    }
-
     // The count of a daily task or achievement, by its Mission id.
-    static int MissionCount(GameRun run, int id) => Saved(run, "Mission").Values.Select(v => JsonDocument.Parse(v).RootElement)
+    static int MissionCount(GameRun run, int id) => run.SaveFile("Mission").Values.Select(v => JsonDocument.Parse(v).RootElement)
         .Single(m => m.GetProperty("ID").GetInt32() == id).GetProperty("M_Count").GetInt32();
 
     [Fact]
@@ -105,7 +96,7 @@ public class BattleOutcomeTests
         Assert.DoesNotContain("mon_boss_01", s[4]);
         Assert.DoesNotContain(summon, output[output.IndexOf("剩余细菌:0")..]);   // a dead boss summons no more
         Assert.Contains("SettlementPanel(Clone)/Title: Level complete", s[4]);
-        Assert.Equal("5", Saved(run, "1_UserData")["M1_CurLevel"]);
+        Assert.Equal("5", run.Saved("CurLevel"));
     }
 
     [Fact]
@@ -123,7 +114,7 @@ public class BattleOutcomeTests
         Assert.Contains("MainPanel(Clone)/StartBtn", s[2]);
         Assert.DoesNotContain("SettlementPanel", s[2]);
         Assert.Contains("CoinBar/GoldText: 392", s[2]);
-        Assert.Equal("3", Saved(run, "1_UserData")["M1_CurLevel"]);
+        Assert.Equal("3", run.Saved("CurLevel"));
         Assert.Equal(2, MissionCount(run, 1));     // daily task: wins
         Assert.Equal(13, MissionCount(run, 3));    // daily task: kills
         Assert.Equal(13, MissionCount(run, 201));  // achievement: kills
@@ -146,7 +137,7 @@ public class BattleOutcomeTests
         Assert.Contains("DefeatPanel(Clone)/Title: Defeated", s[4]);
         Assert.DoesNotContain("DefeatPanel", s[5]);
         Assert.Contains("SettlementPanel(Clone)/Reward/Amount: 0", s[5]);
-        Assert.Equal("2", Saved(run, "1_UserData")["M1_CurLevel"]);
+        Assert.Equal("2", run.Saved("CurLevel"));
 
         string output = run.Play(Start + "wait 18.5\nclick RetryBtn\nwait 2.5\nscreen\n");
         string retry = Screens(output)[1];

@@ -9,12 +9,7 @@ public class CurrencyAndSettingsTests
     static GameRun Run(params string[] keyValues)
     {
         var run = new GameRun();
-        var pairs = new List<string> { "OnInit", "true", "GuideIsOver", "true", "CurLevel", "1", "NeedleLevel", "1" };
-        pairs.AddRange(keyValues);
-        var keys = pairs.Where((_, i) => i % 2 == 0).Select(k => "\"M1_" + k + "\"");
-        var values = pairs.Where((_, i) => i % 2 == 1).Select(v => "\"" + v + "\"");
-        File.WriteAllText(Path.Combine(run.SaveFolder, "1_UserData"),
-            "{\"keys\":[" + string.Join(",", keys) + "],\"values\":[" + string.Join(",", values) + "]}");
+        run.Save(new object[] { "OnInit", "true", "GuideIsOver", "true", "CurLevel", "1", "NeedleLevel", "1" }.Concat(keyValues).ToArray());
         return run;
     }
 

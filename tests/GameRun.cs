@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json;
 
 // Runs the game as a new user would: the time server stand-in on this machine, then the host
 // with its own save folder, fed typed commands; returns what the game printed.
@@ -11,6 +12,26 @@ public sealed class GameRun : IDisposable
     public readonly Dictionary<string, string> Environment = new Dictionary<string, string>();
 
     public GameRun() { Directory.CreateDirectory(SaveFolder); }
+
+    /// <summary>Writes the user save as the game's SerializationDictionary does: key, value, key, value...,
+    /// each key under the "M1_" prefix.</summary>
+    public void Save(params object[] keyValues)
+    {
+        var keys = keyValues.Where((_, i) => i % 2 == 0).Select(k => "M1_" + k);
+        var values = keyValues.Where((_, i) => i % 2 == 1).Select(v => v.ToString());
+        File.WriteAllText(Path.Combine(SaveFolder, "1_UserData"), JsonSerializer.Serialize(new { keys, values }));
+    }
+
+    /// <summary>Every key and value of a save file ("1_UserData", "Mission", ...).</summary>
+    public Dictionary<string, string> SaveFile(string file)
+    {
+        JsonElement root = JsonDocument.Parse(File.ReadAllText(Path.Combine(SaveFolder, file))).RootElement;
+        var values = root.GetProperty("values").EnumerateArray().Select(v => v.GetString()).ToList();
+        return root.GetProperty("keys").EnumerateArray().Select((k, i) => (k.GetString(), values[i])).ToDictionary();
+    }
+
+    /// <summary>A value of the user save, null when the game never saved it.</summary>
+    public string Saved(string key) => SaveFile("1_UserData").GetValueOrDefault("M1_" + key);
 
     public string Play(string commands)
     {

@@ -1,25 +1,12 @@
-using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
 // Upgrades, needle skins and idle income, played through the host by a player past the tutorial.
 public class GrowthTests
 {
-    // Writes the user file as the game's SerializationDictionary does: the tutorial done, level 1, 80 power, plus the given keys.
-    static void Save(GameRun run, params string[] pairs)
-    {
-        var keys = new List<string> { "M1_OnInit", "M1_GuideIsOver", "M1_CurLevel", "M1_Power" };
-        var values = new List<string> { "true", "true", "1", "80" };
-        for (int i = 0; i < pairs.Length; i += 2) { keys.Add("M1_" + pairs[i]); values.Add(pairs[i + 1]); }
-        File.WriteAllText(Path.Combine(run.SaveFolder, "1_UserData"), JsonSerializer.Serialize(new { keys, values }));
-    }
-
-    static string Saved(GameRun run, string key)
-    {
-        var json = JsonDocument.Parse(File.ReadAllText(Path.Combine(run.SaveFolder, "1_UserData")).TrimStart('\uFEFF')).RootElement;
-        int i = json.GetProperty("keys").EnumerateArray().Select(k => k.GetString()).ToList().IndexOf("M1_" + key);
-        return i < 0 ? null : json.GetProperty("values")[i].GetString();
-    }
+    // The user save: the tutorial done, level 1, 80 power, plus the given keys.
+    static void Save(GameRun run, params object[] pairs) =>
+        run.Save(new object[] { "OnInit", "true", "GuideIsOver", "true", "CurLevel", 1, "Power", 80 }.Concat(pairs).ToArray());
 
     // The text of the last shown object whose path ends with the given name.
     static string Shown(string output, string name) => Regex.Matches(output, "/" + Regex.Escape(name) + ": (.*)").Last().Groups[1].Value;
@@ -54,7 +41,7 @@ public class GrowthTests
         // One shot of damage 3 kills a 2-hp germ (damage 1 would leave it at 1): 1 of 5 germs, 2 hp x 10 coins.
         Assert.Contains("RemainText: 剩余细菌: 80%", screens[6]);
         Assert.Contains("GamePanel(Clone)/Coins/Text: 20", screens[6]);
-        Assert.Equal(("25", "3", "2", "102"), (Saved(run, "Gold"), Saved(run, "NeedleLevel"), Saved(run, "EnergirLevel"), Saved(run, "CurrentUseNeedleId")));
+        Assert.Equal(("25", "3", "2", "102"), (run.Saved("Gold"), run.Saved("NeedleLevel"), run.Saved("EnergirLevel"), run.Saved("CurrentUseNeedleId")));
     }
 
     [Fact]
@@ -69,7 +56,7 @@ public class GrowthTests
         // The locked skin (needle level 5) is not taken; the unlocked one is.
         Assert.Equal(new[] { "未使用", "正在使用", "针筒等级5解锁" }, Regex.Matches(screens[2], @"SkinCell\(Clone\)/Des: (.*)").Select(m => m.Groups[1].Value));
         Assert.Equal(3, Needles(screens[2], 2));
-        Assert.Equal("102", Saved(run, "CurrentUseNeedleId"));
+        Assert.Equal("102", run.Saved("CurrentUseNeedleId"));
 
         Assert.Equal(3, Needles(run.Play("wait 3\nscreen"), 2)); // the saved skin shows from the start
     }
@@ -83,7 +70,7 @@ public class GrowthTests
         string first = run.Play("wait 25\nscreen\nclick CoinGetBtn\nwait 1\nscreen");
         int small = int.Parse(Shown(first.Split("\nGameCanvas\n")[1], "CoinGetBtn/Amount"));
         Assert.InRange(small, 19, 21);
-        Assert.Equal(small.ToString(), Saved(run, "Gold"));
+        Assert.Equal(small.ToString(), run.Saved("Gold"));
         Assert.Equal("0", Shown(first, "CoinGetBtn/Amount"));
 
         run.OffsetDays = 1; // a day away earns 86400, capped at setting 50 (10000)
@@ -91,7 +78,7 @@ public class GrowthTests
         var screens = next.Split("\nGameCanvas\n");
         Assert.Contains("CoinGetBtn/Amount: 10.00k", screens[1]);
         Assert.Contains("RewardGetPanel(Clone)/Amount: 10.00k", screens[1]);
-        Assert.Equal((30000 + small).ToString(), Saved(run, "Gold"));
+        Assert.Equal((30000 + small).ToString(), run.Saved("Gold"));
         Assert.Equal("0", Shown(screens[2], "CoinGetBtn/Amount"));
         Assert.DoesNotContain("RewardGetPanel", screens[2]);
     }

@@ -1,4 +1,3 @@
-using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -9,15 +8,7 @@ public class LaunchAndFightTests
     const string Red = "Needle0/Needle_red_1(Clone)", Yellow = "Needle1/Needle_yellow_1(Clone)", Blue = "Needle2/Needle_blue_1(Clone)";
 
     /// <summary>A save past the tutorial at the given level and power (the test's starting point).</summary>
-    static void Seed(GameRun run, int level, int power) => File.WriteAllText(Path.Combine(run.SaveFolder, "1_UserData"),
-        "{\"keys\":[\"M1_OnInit\",\"M1_GuideIsOver\",\"M1_CurLevel\",\"M1_Power\"],\"values\":[\"true\",\"true\",\"" + level + "\",\"" + power + "\"]}");
-
-    static string Saved(GameRun run, string key)
-    {
-        using var doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(run.SaveFolder, "1_UserData")).TrimStart('\uFEFF'));
-        var keys = doc.RootElement.GetProperty("keys").EnumerateArray().Select(k => k.GetString()).ToList();
-        return doc.RootElement.GetProperty("values")[keys.IndexOf("M1_" + key)].GetString();
-    }
+    static void Seed(GameRun run, int level, int power) => run.Save("OnInit", "true", "GuideIsOver", "true", "CurLevel", level, "Power", power);
 
     /// <summary>The output of each `screen`, in order.</summary>
     static string[] Screens(string output) => output.Split("GameCanvas\n").Skip(1).ToArray();
@@ -29,7 +20,7 @@ public class LaunchAndFightTests
         string output = run.Play("wait 3\nscreen");
 
         Assert.Contains("加载器成功:ConfigDataLoader", output);
-        Assert.Equal(new[] { "0", "0", "1", "1", "80" }, new[] { "Jewel", "Gold", "CurLevel", "NeedleLevel", "Power" }.Select(k => Saved(run, k)));
+        Assert.Equal(new[] { "0", "0", "1", "1", "80" }, new[] { "Jewel", "Gold", "CurLevel", "NeedleLevel", "Power" }.Select(k => run.Saved(k)));
         Assert.Contains("[analytics] TalkingDataGA.OnStart", output);
         Assert.Contains("[ad] Init", output);
         Assert.Contains("GuideEnemys/Lane0/GuideEnemy_red(Clone)/HpText: 1", output);
@@ -48,7 +39,7 @@ public class LaunchAndFightTests
         Assert.DoesNotContain("GuideEnemy_red", screens[1]);
         Assert.Contains("GuideEnemy_yellowred(Clone)/HpText: 1", screens[2]);
         Assert.Contains("ThirdStepFinger", screens[2]);
-        Assert.Equal("true", Saved(run, "GuideIsOver"));
+        Assert.Equal("true", run.Saved("GuideIsOver"));
         Assert.Contains("MainPanel(Clone)/StartBtn", screens[3]);
     }
 
@@ -73,12 +64,12 @@ public class LaunchAndFightTests
         string output = run.Play("wait 3\nscreen\nclick StartBtn\nwait 1");
         int before = int.Parse(Regex.Match(output, @"PowerText: (\d+)/").Groups[1].Value);
         Assert.Contains("当前第1关", output);
-        Assert.Equal(before - 5, int.Parse(Saved(run, "Power")));
+        Assert.Equal(before - 5, int.Parse(run.Saved("Power")));
 
         output = run.Play("wait 3\nclick StartBtn\nwait 1\nscreen");
         Assert.DoesNotContain("当前第1关", output);
         Assert.Contains("PowerPanel(Clone)/ExchangeBtn", output);
-        Assert.Equal(before - 5, int.Parse(Saved(run, "Power")));
+        Assert.Equal(before - 5, int.Parse(run.Saved("Power")));
     }
 
     [Fact]

@@ -9,22 +9,15 @@ public class MissionTests
     // A player past the tutorial, with the given mission records ("key", id, count, status).
     static void Seed(GameRun run, params (string key, int id, int count, int statu)[] missions)
     {
-        File.WriteAllText(Path.Combine(run.SaveFolder, "1_UserData"), "{\"keys\":[\"M1_GuideIsOver\"],\"values\":[\"true\"]}");
+        run.Save("GuideIsOver", "true");
         var values = missions.Select(m => JsonSerializer.Serialize(new { ID = m.id, M_Count = m.count, MissionStatu = m.statu }));
         File.WriteAllText(Path.Combine(run.SaveFolder, "Mission"),
             JsonSerializer.Serialize(new { keys = missions.Select(m => m.key), values }));
     }
 
-    static string Saved(GameRun run, string file, string key)
-    {
-        using var doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(run.SaveFolder, file)));
-        var keys = doc.RootElement.GetProperty("keys").EnumerateArray().Select(k => k.GetString()).ToList();
-        return doc.RootElement.GetProperty("values")[keys.IndexOf(key)].GetString();
-    }
-
     static (int count, int statu) Mission(GameRun run, string key)
     {
-        using var doc = JsonDocument.Parse(Saved(run, "Mission", key));
+        using var doc = JsonDocument.Parse(run.SaveFile("Mission")[key]);
         return (doc.RootElement.GetProperty("M_Count").GetInt32(), doc.RootElement.GetProperty("MissionStatu").GetInt32());
     }
 
@@ -41,7 +34,7 @@ public class MissionTests
         string first = run.Play("wait 2");
         Assert.Contains("当前服务器的时间" + today + "          最后时间" + today, first);
         Assert.DoesNotContain("HTTP/1.1 404 Not Found", first);
-        Assert.Equal(today, Saved(run, "1_UserData", "M1_PreTime"));
+        Assert.Equal(today, run.Saved("PreTime"));
         File.WriteAllText(Path.Combine(run.SaveFolder, "Mission"), "{\"keys\":[\"TaskInfo每日通关1次\"],\"values\":[\"{\\\"ID\\\":1,\\\"M_Count\\\":1,\\\"MissionStatu\\\":2}\"]}");
 
         run.OffsetDays = 1;
@@ -51,7 +44,7 @@ public class MissionTests
         // The first service fails each time, and the second gives the next day, which resets the tasks.
         Assert.Contains("当前服务器的时间" + tomorrow + "          最后时间" + today, output);
         Assert.Equal((0, -1), Mission(run, "TaskInfo每日通关1次"));
-        long online = long.Parse(Saved(run, "1_UserData", "M1_LastOnlineTime"));
+        long online = long.Parse(run.Saved("LastOnlineTime"));
         Assert.InRange(online - DateTimeOffset.UtcNow.AddDays(1).ToUnixTimeSeconds(), -400, 10);
         // Three minutes away: back at the first scene, where the time is fetched again.
         Assert.Contains("已离开应用181", output);
@@ -84,7 +77,7 @@ public class MissionTests
         Assert.Contains("Text: 10/10", screens[2]);
         Assert.Equal(3, Count(screens[2], "GetBtn/Text: 领取"));
         // 100 gems (achievement x5), the win task once (10), then x5 the cups and kill tasks (5 x 35).
-        Assert.Equal("285", Saved(run, "1_UserData", "M1_Jewel"));
+        Assert.Equal("285", run.Saved("Jewel"));
         Assert.Contains("GemText: 285", screens[3]);
         Assert.Equal(3, Count(screens[3], "GetBtn/Text: 已领取"));
         Assert.Equal((10, 3), Mission(run, "TaskInfo每日消灭10个细菌"));
@@ -105,8 +98,8 @@ public class MissionTests
         Assert.Contains("Text: 5/20", screens[2]);
         Assert.Equal(2, Count(screens[2], "GetBtn/Text: 已领取"));
         // x5 gems (20 + 50), cups once (3 + 5), which both cup tiers count.
-        Assert.Equal("350", Saved(run, "1_UserData", "M1_Jewel"));
-        Assert.Equal("8", Saved(run, "1_UserData", "M1_Cups"));
+        Assert.Equal("350", run.Saved("Jewel"));
+        Assert.Equal("8", run.Saved("Cups"));
         Assert.Contains("Cups/Text: 8", screens[2]);
         Assert.Equal((8, 2), Mission(run, "AchInfo累计获得3个奖杯"));
         Assert.Equal((8, 0), Mission(run, "AchInfo累计获得10个奖杯"));

@@ -1,4 +1,3 @@
-using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -8,32 +7,24 @@ public class SignWheelMenuTests
     // The first-run tutorial: two taps and a merge, then the Game scene.
     const string Guide = "wait 3\nclick GuideSlots/Slot0\nwait 3\nclick GuideSlots/Slot1\nwait 3\ndrag GuideSlots/Slot0 GuideSlots/Slot2\nwait 5\n";
 
-    // A value the game saved in the user file, "0" when it never saved it.
-    static string Saved(GameRun run, string key)
-    {
-        var json = JsonDocument.Parse(File.ReadAllText(Path.Combine(run.SaveFolder, "1_UserData")).TrimStart('\uFEFF')).RootElement;
-        int i = json.GetProperty("keys").EnumerateArray().Select(k => k.GetString()).ToList().IndexOf("M1_" + key);
-        return i < 0 ? "0" : json.GetProperty("values")[i].GetString();
-    }
-
     [Fact]
     public void SignInOpensByItselfPaysEachDaysRewardAndStartsAgainAfterDaySeven()
     {
         using var run = new GameRun();
         string day1 = run.Play(Guide + "screen\nclick SignPanel(Clone)/GetBtn\nwait 1");
         Assert.Contains("SignPanel(Clone)/Days/Day1/Amount: x10", day1);
-        Assert.Equal("10", Saved(run, "Jewel"));
+        Assert.Equal("10", run.Saved("Jewel"));
 
         run.OffsetDays = 1;
         string day2 = run.Play("wait 3\nscreen\nclick SignPanel(Clone)/GetTripleBtn\nwait 1");
         Assert.Contains("SignPanel(Clone)/Days/Day1/Claimed: Claimed", day2);
         Assert.DoesNotContain("Day2/Claimed", day2);
-        Assert.Equal("1500", Saved(run, "Gold")); // day 2: 500 coins, x3 after the ad
+        Assert.Equal("1500", run.Saved("Gold")); // day 2: 500 coins, x3 after the ad
 
         for (run.OffsetDays = 2; run.OffsetDays <= 7; run.OffsetDays++) run.Play("wait 3\nclick SignPanel(Clone)/GetBtn\nwait 1");
         // Days 3, 5 and 7 pay 20, 30 and 100 gems; the 8th day starts again at day 1 (10 gems).
-        Assert.Equal("170", Saved(run, "Jewel"));
-        Assert.Contains("\"signCount\":1,\"signTotalCount\":8", Saved(run, "SignDay"));
+        Assert.Equal("170", run.Saved("Jewel"));
+        Assert.Contains("\"signCount\":1,\"signTotalCount\":8", run.Saved("SignDay"));
     }
 
     [Fact]
@@ -50,7 +41,7 @@ public class SignWheelMenuTests
         Assert.True(output.IndexOf("[ad] ShowVideo") > output.IndexOf("RewardGetPanel(Clone)/Amount"));
         // Gold, gems and cups start at 0; whichever slots came up, what was shown was paid.
         int power = int.Parse(Regex.Match(output, @"PowerText: (\d+)/").Groups[1].Value);
-        decimal paid = new[] { "Gold", "Jewel", "Power", "Cups" }.Sum(k => decimal.Parse(Saved(run, k))) - power;
+        decimal paid = new[] { "Gold", "Jewel", "Power", "Cups" }.Sum(k => decimal.Parse(run.Saved(k) ?? "0")) - power;
         Assert.Equal(shown.Sum(), paid);
 
         run.OffsetDays = 1;
