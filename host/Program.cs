@@ -1,6 +1,6 @@
 // The short example that does the engine's part (DESIGN.md "Scenes"): it builds the game's three scenes
 // in code when the engine loads them, loads scene 0, then reads commands from standard input, one a line
-// ('#' starts a comment): wait S, click PATH, drag PATH TO, screen, pause S, quit.
+// ('#' starts a comment): wait S, click PATH [N], drag PATH TO, screen, pause S, quit.
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,7 +25,7 @@ while ((line = Console.ReadLine()) != null)
                 for (int i = (int)Math.Round(Seconds(words[1]) * 30); i > 0; i--) EngineHost.Frame(1f / 30);
                 break;
             case "click":
-                if (Find(words[1]) is GameObject target) EngineHost.Tap(target);
+                if (Find(words[1], words.Length > 2 ? int.Parse(words[2]) : 0) is GameObject target) EngineHost.Tap(target);
                 break;
             case "drag":
                 if (Find(words[1]) is GameObject from && Find(words[2]) is GameObject to) EngineHost.Drag(from, to);
@@ -56,18 +56,22 @@ while ((line = Console.ReadLine()) != null)
 
 static double Seconds(string s) => double.Parse(s, CultureInfo.InvariantCulture);
 
-// The active object whose hierarchy path ends with PATH; of several, the last in hierarchy order (the newest).
-static GameObject Find(string path)
+// The active object whose hierarchy path ends with PATH: the Nth match in hierarchy order (from 1), or
+// without N (0) the last (the newest).
+static GameObject Find(string path, int n = 0)
 {
     GameObject found = null;
     foreach (GameObject root in EngineHost.Roots)
         foreach (Transform t in root.GetComponentsInChildren<Transform>())
         {
             string full = PathOf(t);
-            if (full == path || full.EndsWith("/" + path)) found = t.gameObject;
+            if (full != path && !full.EndsWith("/" + path)) continue;
+            found = t.gameObject;
+            if (--n == 0) return found;
         }
-    if (found == null) Console.WriteLine($"error: no active object '{path}'");
-    return found;
+    if (found != null && n <= 0) return found;
+    Console.WriteLine($"error: no active object '{path}'");
+    return null;
 }
 
 static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
