@@ -101,8 +101,7 @@ public class AudioController : MonoBehaviour
     }
 
     /// <summary>
-    /// 震动; controllerID is the plug-in's rumble controller (-1 any), which the plug-in stand-in
-    /// does not take.
+    /// 震动; controllerID is the plug-in's rumble controller (-1 any).
     /// </summary>
     public void ShakePlay(HapticTypes type = HapticTypes.LightImpact, int controllerID = -1)
     {

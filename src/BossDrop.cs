@@ -140,7 +140,7 @@ public class BossDrop : EnemyBase
                 }
                 MEventCenter.Broadcast(MEventType.OnLevelProgressChanged);
             }
-            // Any BulletUp is destroyed on contact, even one that is not Lick and did no damage.
+            // Any BulletUp is destroyed on contact, even one that is not Normal and did no damage.
             Destroy(other.gameObject);
         }
     }

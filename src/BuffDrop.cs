@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A power-up that wanders diagonally inside fixed bounds, blinks out after its time, and applies
-/// its effect when hit by a Lick bullet.
+/// its effect when hit by a Normal bullet.
 /// </summary>
 public class BuffDrop : EnemyBase {
     /// <summary>

@@ -171,7 +171,7 @@ public class GamePanel : UIPanelBase
         // "40%".
         float ima = (float)(CurrentLevelData.instance.totalGermCount - CurrentLevelData.instance.curGermCount) / CurrentLevelData.instance.totalGermCount;
         levelProgressIma.fillAmount = ima;
-        int text = (int)((1 - ima) * 100);
+        int text = Mathf.RoundToInt((1 - ima) * 100);
         // Negative percentages, which occur when the remaining count drops below zero, are shown
         // as 0.
         curLevelRemainGermTxt.text = string.Format("剩余细菌: {0}%",text < 0 ? 0 : text);

@@ -1,6 +1,7 @@
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 // Power, buffs, the boss, win and defeat, played through the host from a save that starts at a chosen level.
 // Level 1: five red germs 3 s apart; 2: four yellow, a heal buff, four blue; 3: five of red/yellow/blue
@@ -25,11 +26,6 @@ public class BattleOutcomeTests
 
     // Two shots of each colour, 0.1 s apart: kills a fresh 2-hp germ in each of those lanes.
     static string Kill(params string[] colours) => Tap(colours) + "wait 0.1\n" + Tap(colours);
-
-    // What each `screen` printed, with the log lines before it (index 0: before the first screen).
-    static string[] Screens(string output) => output.Split("\nGameCanvas\n");
-
-    static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
     static int BossHp(string screen) => int.Parse(Regex.Match(screen, @"mon_boss_01\(Clone\)/HpText: (-?\d+)").Groups[1].Value);
 

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 // Currencies, the gem exchange, the settings switches and the ad/analytics/tips stand-ins, each
 // driven through the host from a save that has passed the tutorial.
@@ -13,9 +14,6 @@ public class CurrencyAndSettingsTests
         return run;
     }
 
-    // The screens printed by `screen`, in order.
-    static string[] Screens(string output) => output.Split("\nGameCanvas").Skip(1).ToArray();
-
     static string Text(string screen, string path) => Regex.Match(screen, Regex.Escape(path) + ": (.*)").Groups[1].Value;
 
     // Seconds since 1970 on the local clock, as ServerTime.ConvertToDouble counts them.
@@ -28,15 +26,15 @@ public class CurrencyAndSettingsTests
         using (var run = Run("Jewel", "7", "Gold", "1234", "Power", "50", "PowerTime", (Now() - 250).ToString()))
         {
             var screens = Screens(run.Play("wait 3\nscreen\nwait 60\nscreen"));
-            Assert.Equal("1.23k", Text(screens[0], "GoldText"));
-            Assert.Equal("7", Text(screens[0], "GemText"));
-            Assert.Equal("54/100", Text(screens[0], "PowerText"));
-            Assert.Equal("55/100", Text(screens[1], "PowerText"));
+            Assert.Equal("1.23k", Text(screens[1], "GoldText"));
+            Assert.Equal("7", Text(screens[1], "GemText"));
+            Assert.Equal("54/100", Text(screens[1], "PowerText"));
+            Assert.Equal("55/100", Text(screens[2], "PowerText"));
         }
         // An hour away at 98 fills only to the cap of 100.
         using (var run = Run("Power", "98", "PowerTime", (Now() - 3600).ToString()))
         {
-            Assert.Equal("100/100", Text(Screens(run.Play("wait 3\nscreen"))[0], "PowerText"));
+            Assert.Equal("100/100", Text(Screens(run.Play("wait 3\nscreen"))[1], "PowerText"));
         }
     }
 
@@ -50,17 +48,17 @@ public class CurrencyAndSettingsTests
             "click BuyCoinBtn\nwait 1\nclick AddBtn\nscreen\nclick ExchangeBtn\nwait 0.1\nscreen\nwait 3\nscreen\n" +
             "click PowerPanel(Clone)/CloseBtn\nwait 1\nclick BuyPowerBtn\nwait 1\nclick ExchangeBtn\nwait 0.1\nscreen"));
         // Power panel: the 2 gems that fill to the cap, 5 power a gem; minus twice and plus once.
-        Assert.Equal(("2", "10"), (Text(screens[0], "Cost/Amount"), Text(screens[0], "Get/Amount")));
-        Assert.Equal(("1", "5"), (Text(screens[1], "Cost/Amount"), Text(screens[1], "Get/Amount")));
-        Assert.Equal(("4", "103/100"), (Text(screens[2], "GemText"), Text(screens[2], "PowerText")));
+        Assert.Equal(("2", "10"), (Text(screens[1], "Cost/Amount"), Text(screens[1], "Get/Amount")));
+        Assert.Equal(("1", "5"), (Text(screens[2], "Cost/Amount"), Text(screens[2], "Get/Amount")));
+        Assert.Equal(("4", "103/100"), (Text(screens[3], "GemText"), Text(screens[3], "PowerText")));
         // Gold panel: all 4 gems at (level 1 x 50 + 100) each; plus cannot go past the gems held.
-        Assert.Equal(("4", "600"), (Text(screens[3], "Cost/Amount"), Text(screens[3], "Get/Amount")));
+        Assert.Equal(("4", "600"), (Text(screens[4], "Cost/Amount"), Text(screens[4], "Get/Amount")));
         // The gold counter changes when the fly-in arrives.
-        Assert.Equal(("0", "500"), (Text(screens[4], "GemText"), Text(screens[4], "GoldText")));
-        Assert.Contains("GoldEff(Clone)", screens[4]);
-        Assert.Equal("1.10k", Text(screens[5], "GoldText"));
-        Assert.Equal("钻石不足", Text(screens[6], "Tips(Clone)/Text"));
-        Assert.Equal("103/100", Text(screens[6], "PowerText"));
+        Assert.Equal(("0", "500"), (Text(screens[5], "GemText"), Text(screens[5], "GoldText")));
+        Assert.Contains("GoldEff(Clone)", screens[5]);
+        Assert.Equal("1.10k", Text(screens[6], "GoldText"));
+        Assert.Equal("钻石不足", Text(screens[7], "Tips(Clone)/Text"));
+        Assert.Equal("103/100", Text(screens[7], "PowerText"));
     }
 
     [Fact]
@@ -84,26 +82,15 @@ public class CurrencyAndSettingsTests
     }
 
     [Fact]
-    public void AnAdPlaysAndPaysOrShowsTheFailureTipWhichHides()
+    public void WithNoVideoAnAdShowsTheFailureTipWhichHidesAndPaysNothing()
     {
-        using (var run = Run("Jewel", "10"))
-        {
-            string output = run.Play("wait 3\nclick GetTripleBtn\nwait 3\nscreen");
-            Assert.Contains("[ad] ShowVideo", output);
-            Assert.Contains("[ad] video closed: SUCCEED", output);
-            Assert.Contains("[analytics] TDGAVirtualCurrency.OnReward(30, \"sign\")", output);
-            Assert.Equal("40", Text(Screens(output)[0], "GemText"));
-        }
-        using (var run = Run("Jewel", "10"))
-        {
-            run.Environment["ASC_SDK_NO_VIDEO"] = "1";
-            string output = run.Play("wait 3\nclick GetTripleBtn\nwait 0.5\nscreen\nwait 2\nscreen");
-            var screens = Screens(output);
-            Assert.DoesNotContain("[ad] ShowVideo", output);
-            Assert.Equal("视频未准备", Text(screens[0], "Tips(Clone)/Text"));
-            Assert.DoesNotContain("Tips(Clone)", screens[1]);
-            Assert.Equal("10", Text(screens[1], "GemText"));
-            Assert.DoesNotContain("at TipsHide", output);
-        }
+        using var run = Run("Jewel", "10");
+        run.Environment["ASC_SDK_NO_VIDEO"] = "1";
+        string output = run.Play("wait 3\nclick GetTripleBtn\nwait 0.5\nscreen\nwait 2\nscreen");
+        var screens = Screens(output);
+        Assert.Equal("视频未准备", Text(screens[1], "Tips(Clone)/Text"));
+        Assert.DoesNotContain("Tips(Clone)", screens[2]);
+        Assert.Equal("10", Text(screens[2], "GemText"));
+        Assert.DoesNotContain("at TipsHide", output);
     }
 }

@@ -30,6 +30,11 @@ public sealed class GameRun : IDisposable
         return root.GetProperty("keys").EnumerateArray().Select((k, i) => (k.GetString(), values[i])).ToDictionary();
     }
 
+    /// <summary>What each `screen` printed; item 0 is what came before the first.</summary>
+    public static string[] Screens(string output) => output.Split("\nGameCanvas\n");
+
+    public static int Count(string text, string part) => text.Split(part).Length - 1;
+
     /// <summary>A value of the user save, null when the game never saved it.</summary>
     public string Saved(string key) => SaveFile("1_UserData").GetValueOrDefault("M1_" + key);
 

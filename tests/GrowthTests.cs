@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 // Upgrades, needle skins and idle income, played through the host by a player past the tutorial.
 public class GrowthTests
@@ -23,7 +24,7 @@ public class GrowthTests
         string output = run.Play("wait 3\nclick NeedleCard/BuyBtn\nclick NeedleCard/BuyBtn\nwait 1\nscreen\nclick NeedleCard/BuyBtn\nwait 0.5\nscreen\n"
             + "click EnergyTab\nwait 0.5\nscreen\nclick EnergyCard/BuyBtn\nwait 1\nscreen\nclick IncomeTab\nwait 0.5\nscreen\n"
             + "click StartBtn\nwait 6\nclick Needle_red_2(Clone)\nwait 1.5\nscreen");
-        var screens = output.Split("\nGameCanvas\n");
+        var screens = Screens(output);
         Assert.Contains("NeedleCard/Level: 等级: Lv.3", screens[1]);
         Assert.Contains("NeedleCard/BuyBtn/Price: 200", screens[1]);
         Assert.Contains("CoinBar/GoldText: 25", screens[1]);
@@ -50,7 +51,7 @@ public class GrowthTests
         using var run = new GameRun();
         Save(run, "Gold", "0", "NeedleLevel", "3", "CurrentUseNeedleId", "101");
         string output = run.Play("wait 3\nclick SkinTab\nwait 0.5\nscreen\nclick LockedTag\nclick UseTag\nwait 1\nscreen");
-        var screens = output.Split("\nGameCanvas\n");
+        var screens = Screens(output);
         Assert.Equal(new[] { "正在使用", "未使用", "针筒等级5解锁" }, Regex.Matches(screens[1], @"SkinCell\(Clone\)/Des: (.*)").Select(m => m.Groups[1].Value));
         Assert.Equal(3, Needles(screens[1], 1));
         // The locked skin (needle level 5) is not taken; the unlocked one is.
@@ -68,14 +69,14 @@ public class GrowthTests
         Save(run, "Gold", "0");
         // Level 1 earns 10 coins each 10 s, counted each 10 s: about 20 after 25 s, under the 100 that opens the panel.
         string first = run.Play("wait 25\nscreen\nclick CoinGetBtn\nwait 1\nscreen");
-        int small = int.Parse(Shown(first.Split("\nGameCanvas\n")[1], "CoinGetBtn/Amount"));
+        int small = int.Parse(Shown(Screens(first)[1], "CoinGetBtn/Amount"));
         Assert.InRange(small, 19, 21);
         Assert.Equal(small.ToString(), run.Saved("Gold"));
         Assert.Equal("0", Shown(first, "CoinGetBtn/Amount"));
 
         run.OffsetDays = 1; // a day away earns 86400, capped at setting 50 (10000)
         string next = run.Play("wait 3\nclick CoinGetBtn\nwait 1\nscreen\nclick GetTripleBtn\nwait 2\nscreen");
-        var screens = next.Split("\nGameCanvas\n");
+        var screens = Screens(next);
         Assert.Contains("CoinGetBtn/Amount: 10.00k", screens[1]);
         Assert.Contains("RewardGetPanel(Clone)/Amount: 10.00k", screens[1]);
         Assert.Equal((30000 + small).ToString(), run.Saved("Gold"));

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 // Launch, tutorial, main screen, starting a level, the fight and the merge, each played through the host.
 public class LaunchAndFightTests
@@ -9,9 +10,6 @@ public class LaunchAndFightTests
 
     /// <summary>A save past the tutorial at the given level and power (the test's starting point).</summary>
     static void Seed(GameRun run, int level, int power) => run.Save("OnInit", "true", "GuideIsOver", "true", "CurLevel", level, "Power", power);
-
-    /// <summary>The output of each `screen`, in order.</summary>
-    static string[] Screens(string output) => output.Split("GameCanvas\n").Skip(1).ToArray();
 
     [Fact]
     public void Launch_NewSaveGetsItsDefaultsAndGoesToTheTutorial()
@@ -33,21 +31,21 @@ public class LaunchAndFightTests
         using var run = new GameRun();
         string[] screens = Screens(run.Play(Tutorial));
 
-        Assert.Contains("GuideSlots/Slot0/Finger", screens[0]);
-        Assert.DoesNotContain("GuideEnemy_blue", screens[0]);
-        Assert.Contains("GuideEnemy_blue(Clone)/HpText: 1", screens[1]);
-        Assert.DoesNotContain("GuideEnemy_red", screens[1]);
-        Assert.Contains("GuideEnemy_yellowred(Clone)/HpText: 1", screens[2]);
-        Assert.Contains("ThirdStepFinger", screens[2]);
+        Assert.Contains("GuideSlots/Slot0/Finger", screens[1]);
+        Assert.DoesNotContain("GuideEnemy_blue", screens[1]);
+        Assert.Contains("GuideEnemy_blue(Clone)/HpText: 1", screens[2]);
+        Assert.DoesNotContain("GuideEnemy_red", screens[2]);
+        Assert.Contains("GuideEnemy_yellowred(Clone)/HpText: 1", screens[3]);
+        Assert.Contains("ThirdStepFinger", screens[3]);
         Assert.Equal("true", run.Saved("GuideIsOver"));
-        Assert.Contains("MainPanel(Clone)/StartBtn", screens[3]);
+        Assert.Contains("MainPanel(Clone)/StartBtn", screens[4]);
     }
 
     [Fact]
-    public void MainScreen_ARunAfterTheTutorialOpensItsPanelsAndMusic()
+    public void MainScreen_ARunPastTheTutorialOpensItsPanelsAndMusic()
     {
         using var run = new GameRun();
-        run.Play(Tutorial);
+        Seed(run, 1, 80);
         string output = run.Play("wait 3\nscreen");
 
         Assert.DoesNotContain("GuideEnemys", output);
@@ -80,18 +78,19 @@ public class LaunchAndFightTests
         // Level 1: wave 1 drops a red germ (2 hit points) into lane 0 every 3 seconds; coins are hit points x 10.
         string[] screens = Screens(run.Play("wait 3\nclick StartBtn\nwait 3.5\nscreen\n" +
             $"drag {Yellow} {Red}\nwait 1.5\nscreen\nclick {Red}\nwait 1.5\nclick {Red}\nwait 1.5\nscreen\n" +
-            $"click {Red}\nwait 1.5\nscreen\nwait 8\nscreen"));
+            $"click {Red}\nwait 1.5\nscreen\nwait 8\nscreen\nwait 3\nscreen"));
 
-        Assert.Contains("EnemySpawn/Lane0/mon_grem_red(Clone)/HpText: 2", screens[0]);
-        Assert.Contains("EnemySpawn/Lane0/mon_grem_red(Clone)/HpText: 3", screens[1]);
-        Assert.Contains("EnemySpawn/Lane0/mon_grem_red(Clone)/HpText: 1", screens[2]);
-        Assert.Contains("Coins/Text: 0", screens[2]);
-        Assert.Contains("Coins/Text: 20", screens[3]);
-        Assert.Contains("RemainText: 剩余细菌: 80%", screens[3]);
-        Assert.Contains("Hearts/Heart3", screens[3]);
-        Assert.DoesNotContain("Hearts/Heart3", screens[4]);
-        Assert.Contains("Hearts/Heart2", screens[4]);
-        Assert.Contains("RemainText: 剩余细菌: 60%", screens[4]);
+        Assert.Contains("EnemySpawn/Lane0/mon_grem_red(Clone)/HpText: 2", screens[1]);
+        Assert.Contains("EnemySpawn/Lane0/mon_grem_red(Clone)/HpText: 3", screens[2]);
+        Assert.Contains("EnemySpawn/Lane0/mon_grem_red(Clone)/HpText: 1", screens[3]);
+        Assert.Contains("Coins/Text: 0", screens[3]);
+        Assert.Contains("Coins/Text: 20", screens[4]);
+        Assert.Contains("RemainText: 剩余细菌: 80%", screens[4]);
+        Assert.Contains("Hearts/Heart3", screens[4]);
+        Assert.DoesNotContain("Hearts/Heart3", screens[5]);
+        Assert.Contains("Hearts/Heart2", screens[5]);
+        Assert.Contains("RemainText: 剩余细菌: 60%", screens[5]);
+        Assert.Contains("RemainText: 剩余细菌: 40%", screens[6]);
     }
 
     [Fact]
@@ -106,8 +105,8 @@ public class LaunchAndFightTests
             $"drag {Yellow} {Red}\ndrag {Red} {Yellow}\nwait 2\nscreen");
         string[] screens = Screens(output);
 
-        Assert.Contains("mon_grem_yellowred(Clone)/HpText: 3", screens[0]);
-        Assert.Contains("mon_grem_yellowred(Clone)/HpText: 2", screens[1]);
+        Assert.Contains("mon_grem_yellowred(Clone)/HpText: 3", screens[1]);
+        Assert.Contains("mon_grem_yellowred(Clone)/HpText: 2", screens[2]);
         Assert.DoesNotContain("[error]", output);
     }
 }

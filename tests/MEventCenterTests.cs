@@ -32,8 +32,10 @@ public class MEventCenterTests
     [Fact]
     public void ListenersOfOneEventShareOneSignature()
     {
-        MEventCenter.AddListener<float>(MEventType.OnPlayerBeingHit, a => { });
-        Assert.ThrowsAny<Exception>(() => MEventCenter.AddListener(MEventType.OnPlayerBeingHit, () => { }));
-        Assert.ThrowsAny<Exception>(() => MEventCenter.Broadcast(MEventType.OnPlayerBeingHit, "wrong"));
+        CallBack<float> listener = a => { };
+        MEventCenter.AddListener(MEventType.OnPlayerBeingHit, listener);
+        Assert.Throws<Exception>(() => MEventCenter.AddListener(MEventType.OnPlayerBeingHit, () => { }));
+        Assert.Throws<Exception>(() => MEventCenter.Broadcast(MEventType.OnPlayerBeingHit, "wrong"));
+        MEventCenter.RemoveListener(MEventType.OnPlayerBeingHit, listener);
     }
 }

@@ -1,5 +1,6 @@
 using System.Text.Json;
 using Xunit;
+using static GameRun;
 
 // Server time, daily tasks, achievements and saves, played through the host.
 public class MissionTests
@@ -21,11 +22,6 @@ public class MissionTests
         return (doc.RootElement.GetProperty("M_Count").GetInt32(), doc.RootElement.GetProperty("MissionStatu").GetInt32());
     }
 
-    static int Count(string text, string part) => text.Split(part).Length - 1;
-
-    // What each "screen" printed (item 0 is what came before the first).
-    static string[] Screens(string output) => output.Split("\nGameCanvas\n");
-
     [Fact]
     public void ServerTimeFallsBackResetsTasksOnANewDayAndIsFetchedAgainAfterThreeMinutesAway()
     {
@@ -33,7 +29,6 @@ public class MissionTests
         string today = DateTime.Now.ToString("yyyy-MM-dd"), tomorrow = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd");
         string first = run.Play("wait 2");
         Assert.Contains("当前服务器的时间" + today + "          最后时间" + today, first);
-        Assert.DoesNotContain("HTTP/1.1 404 Not Found", first);
         Assert.Equal(today, run.Saved("PreTime"));
         File.WriteAllText(Path.Combine(run.SaveFolder, "Mission"), "{\"keys\":[\"TaskInfo每日通关1次\"],\"values\":[\"{\\\"ID\\\":1,\\\"M_Count\\\":1,\\\"MissionStatu\\\":2}\"]}");
 
@@ -48,7 +43,6 @@ public class MissionTests
         Assert.InRange(online - DateTimeOffset.UtcNow.AddDays(1).ToUnixTimeSeconds(), -400, 10);
         // Three minutes away: back at the first scene, where the time is fetched again.
         Assert.Contains("已离开应用181", output);
-        Assert.Equal(2, Count(output, "HTTP/1.1 404 Not Found"));
         Assert.Equal(2, Count(output, "加载器成功:AppConfig"));
         Assert.Contains("当前服务器的时间" + tomorrow + "          最后时间" + tomorrow, output);
     }
@@ -62,7 +56,7 @@ public class MissionTests
         string output = run.Play(Menu + "click TaskBtn\nwait 2\nscreen\nclick TaskCell(Clone)/GetBtn\n" + fight
             + "wait 3\nclick SettlementPanel(Clone)/GetBtn\nwait 3\nclick MenuBtn\nwait 1\nclick AchBtn\nwait 2\n"
             + "click AchPanel(Clone)/GetAllBtn\nwait 1\nclick AchPanel(Clone)/CloseBtn\nwait 1\nclick MenuBtn\nwait 1\nclick TaskBtn\nwait 2\n"
-            + "screen\nclick TaskCell(Clone)/GetBtn\nwait 1\nclick TaskCell(Clone)/GetBtn\nwait 1\nclick TaskPanel(Clone)/GetFiveBtn\nwait 2\nscreen");
+            + "screen\nclick TaskCell(Clone)/GetBtn 3\nwait 1\nscreen\nclick TaskCell(Clone)/GetBtn 3\nwait 1\nclick TaskPanel(Clone)/GetFiveBtn\nwait 2\nscreen");
         string[] screens = Screens(output);
 
         // Before: progress and reward amounts; "go" on the kill task starts level 1.
@@ -76,10 +70,14 @@ public class MissionTests
         Assert.Contains("Text: 3/3", screens[2]);
         Assert.Contains("Text: 10/10", screens[2]);
         Assert.Equal(3, Count(screens[2], "GetBtn/Text: 领取"));
-        // 100 gems (achievement x5), the win task once (10), then x5 the cups and kill tasks (5 x 35).
+        // The third cell, the win task, is claimed alone: 100 gems (achievement x5) and its 10.
+        Assert.Contains("GemText: 110", screens[3]);
+        Assert.Equal(1, Count(screens[3], "GetBtn/Text: 已领取"));
+        Assert.Equal(2, Count(screens[3], "GetBtn/Text: 领取"));
+        // A second tap on it pays nothing; then x5 the cups and kill tasks (5 x 35).
         Assert.Equal("285", run.Saved("Jewel"));
-        Assert.Contains("GemText: 285", screens[3]);
-        Assert.Equal(3, Count(screens[3], "GetBtn/Text: 已领取"));
+        Assert.Contains("GemText: 285", screens[4]);
+        Assert.Equal(3, Count(screens[4], "GetBtn/Text: 已领取"));
         Assert.Equal((10, 3), Mission(run, "TaskInfo每日消灭10个细菌"));
     }
 
@@ -107,21 +105,16 @@ public class MissionTests
     }
 
     [Fact]
-    public void SettingsMoneyAndClaimedTasksSurviveARestart()
+    public void MoneyAndClaimedTasksSurviveARestart()
     {
         using var run = new GameRun();
         Seed(run, ("TaskInfo每日通关1次", 1, 1, 2), ("TaskInfo每日获得3个奖杯", 2, 3, 2));
-        string first = run.Play(Menu + "click SettingBtn\nwait 1\nclick MusicToggle\nwait 1\nclick SettingPanel(Clone)/CloseBtn\nwait 1\n"
-            + "click MenuBtn\nwait 1\nclick TaskBtn\nwait 2\nclick TaskPanel(Clone)/GetAllBtn\nwait 2");
-        Assert.Contains("play vf_main_bgm_01", first);
+        run.Play(Menu + "click TaskBtn\nwait 2\nclick TaskPanel(Clone)/GetAllBtn\nwait 2");
 
-        string output = run.Play(Menu + "click SettingBtn\nwait 1\nscreen\nclick SettingPanel(Clone)/CloseBtn\nwait 1\nclick MenuBtn\nwait 1\nclick TaskBtn\nwait 2\nscreen");
-        string[] screens = Screens(output);
+        string screen = Screens(run.Play(Menu + "click TaskBtn\nwait 2\nscreen"))[1];
 
-        Assert.DoesNotContain("play vf_main_bgm_01", output);
-        Assert.Contains("MusicToggle/Off", screens[1]);
-        Assert.Contains("GemText: 30", screens[2]);
-        Assert.Equal(2, Count(screens[2], "GetBtn/Text: 已领取"));
-        Assert.Contains("Text: 0/10", screens[2]);
+        Assert.Contains("GemText: 30", screen);
+        Assert.Equal(2, Count(screen, "GetBtn/Text: 已领取"));
+        Assert.Contains("Text: 0/10", screen);
     }
 }

@@ -2,15 +2,15 @@ using System.Reflection;
 using Xunit;
 
 // The save store: DataMgr values go through GameDataManager into files under persistentDataPath.
-public class SaveStoreTests
+public class SaveStoreTests : IDisposable
 {
     static readonly string Folder = Path.Combine(Path.GetTempPath(), "save-store-" + Guid.NewGuid().ToString("N"));
 
-    static SaveStoreTests()
-    {
-        Directory.CreateDirectory(Folder);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Folder);
-    }
+    static SaveStoreTests() => Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Folder);
+
+    public SaveStoreTests() => Directory.CreateDirectory(Folder);
+
+    public void Dispose() => Directory.Delete(Folder, true);
 
     // A restart of the game: the store forgets what it loaded and reads the files again.
     static void Restart()

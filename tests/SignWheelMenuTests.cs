@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 // The 7-day sign-in, the lucky wheel and the side menu, played through the host as a new user.
 public class SignWheelMenuTests
@@ -59,16 +60,16 @@ public class SignWheelMenuTests
             "{\"keys\":[\"TaskInfo每日获得3个奖杯\"],\"values\":[\"{\\\"ID\\\":2,\\\"M_Count\\\":3,\\\"MissionStatu\\\":2}\"]}");
         string output = run.Play(Guide + "screen\nclick SignPanel(Clone)/GetBtn\nwait 1\nclick BuyCoinBtn\nwait 1\nclick ExchangeBtn\nwait 1\n"
             + "click MenuBtn\nwait 1\nscreen\nclick MenuCloseArea\nwait 1\nscreen");
-        string[] screens = output.Split("\nFirstCanvas").Skip(1).ToArray();
-        Assert.Equal(3, screens.Length);
+        string[] screens = Screens(output);
+        Assert.Equal(4, screens.Length);
         // New day: a free spin, the task and the sign-in are waiting; no achievement yet.
-        foreach (string dot in new[] { "MenuDot", "WheelDot", "TaskDot", "SignDot" }) Assert.Contains(dot, screens[0]);
-        Assert.DoesNotContain("AchDot", screens[0]);
-        Assert.DoesNotContain("MenuCloseArea", screens[0]);
+        foreach (string dot in new[] { "MenuDot", "WheelDot", "TaskDot", "SignDot" }) Assert.Contains(dot, screens[1]);
+        Assert.DoesNotContain("AchDot", screens[1]);
+        Assert.DoesNotContain("MenuCloseArea", screens[1]);
         // Signed in, and the 10 gems spent on coins finish the "spend 10 gems" achievement; menu out.
-        Assert.DoesNotContain("SignDot", screens[1]);
-        Assert.Contains("AchBtn/AchDot", screens[1]);
-        Assert.Contains("MenuCloseArea/Text: Close menu", screens[1]);
-        Assert.DoesNotContain("MenuCloseArea", screens[2]);
+        Assert.DoesNotContain("SignDot", screens[2]);
+        Assert.Contains("AchBtn/AchDot", screens[2]);
+        Assert.Contains("MenuCloseArea/Text: Close menu", screens[2]);
+        Assert.DoesNotContain("MenuCloseArea", screens[3]);
     }
 }

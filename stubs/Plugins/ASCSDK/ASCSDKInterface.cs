@@ -20,7 +20,7 @@ public class ASCSDKInterface
     }
 
     /// <summary>Whether a rewarded video is ready; tests may switch it.</summary>
-    public static bool VideoReady = Environment.GetEnvironmentVariable("ASC_SDK_NO_VIDEO") != "1";
+    static readonly bool VideoReady = Environment.GetEnvironmentVariable("ASC_SDK_NO_VIDEO") != "1";
 
     /// <summary>Receives the outcome of each ShowVideo.</summary>
     public Action<CallBackStatus> OnVideoCallBack;

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Animator without curves. A trigger is recorded; a clip the view names
-// for it (DESIGN.md "Prefab views") plays for its length in scaled time and then calls its
+// Stand-in for the Unity engine: Animator without curves. A trigger starts the clip the view names
+// for it (DESIGN.md "Prefab views"), which plays for its length in scaled time and then calls its
 // animation-event method on the object, as the engine's animation events do. The clip keyed "" plays
 // whenever the Animator is enabled on an active object.
 using System;
@@ -22,14 +22,10 @@ namespace UnityEngine
         Clip playing;
         float playedTime;
 
-        /// <summary>Every trigger set, in order.</summary>
-        internal readonly List<string> triggers = new();
-
         internal void SetClips(IEnumerable<Clip> clips) => m_Clips = clips.ToArray();
 
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
             Clip clip = m_Clips.FirstOrDefault(c => c.trigger == name);
             if (clip != null) Play(clip);
         }

@@ -9,18 +9,16 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     /// <summary>
-    /// The clock advances only by frames: time (scaled), unscaledTime, and realtimeSinceStartup, which is
-    /// unscaled frame time plus the real time the application spent paused in the background.
+    /// The clock advances only by frames: time (scaled), and the real-time clock that WaitForSecondsRealtime
+    /// reads, which is unscaled frame time plus the real time the application spent paused in the background.
     /// </summary>
     public static class Time
     {
-        internal static double timeD, unscaledD, realtimeD;
+        internal static double timeD, realtimeD;
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledD;
-        public static float realtimeSinceStartup => (float)realtimeD;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
 
@@ -30,7 +28,6 @@ namespace UnityEngine
             unscaledDeltaTime = unscaledDelta;
             deltaTime = unscaledDelta * timeScale;
             timeD += deltaTime;
-            unscaledD += unscaledDelta;
             realtimeD += unscaledDelta;
         }
     }

@@ -23,7 +23,6 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
         /// <summary>What the pointer is over.</summary>
         public RaycastResult pointerCurrentRaycast { get; set; }
-        public GameObject pointerEnter { get; set; }
         /// <summary>The object that took the press.</summary>
         public GameObject pointerPress { get; set; }
 
@@ -78,7 +77,6 @@ namespace UnityEngine.EventSystems
             Input.mousePosition = screen;
             data.position = screen;
             data.pointerCurrentRaycast = new RaycastResult { gameObject = go };
-            data.pointerEnter = go;
             return data;
         }
 

@@ -40,8 +40,6 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => m_Tag == tag;
 
-        public bool activeSelf => activeField;
-
         public bool activeInHierarchy =>
             activeField && !dying && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
@@ -143,8 +141,6 @@ namespace UnityEngine
                 if (go.activeInHierarchy && go.m_Tag == tag) return go;
             return null;
         }
-
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 
         internal string Path() => (transform.parent is null ? "" : transform.parent.gameObject.Path()) + "/" + name;
 

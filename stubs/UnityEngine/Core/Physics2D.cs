@@ -15,10 +15,8 @@ namespace UnityEngine
     public partial class Collider2D : Behaviour
     {
         [SerializeField] bool m_IsTrigger;
-        [SerializeField] Vector2 m_Offset;
 
         public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
-        public Vector2 offset { get => m_Offset; set => m_Offset = value; }
 
         static readonly HashSet<(Collider2D, Collider2D)> touching = new(new PairComparer());
 
@@ -75,11 +73,11 @@ namespace UnityEngine
 
         public Vector2 size { get => m_Size; set => m_Size = value; }
 
-        /// <summary>The world box: centre at position + offset, size times the lossy scale.</summary>
+        /// <summary>The world box: centre at the position, size times the lossy scale.</summary>
         (float x, float y, float halfWidth, float halfHeight) WorldBox()
         {
             Vector3 scale = transform.lossyScale, p = transform.position;
-            return (p.x + offset.x * scale.x, p.y + offset.y * scale.y,
+            return (p.x, p.y,
                     System.Math.Abs(m_Size.x * scale.x) / 2, System.Math.Abs(m_Size.y * scale.y) / 2);
         }
 

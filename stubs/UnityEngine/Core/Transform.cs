@@ -35,7 +35,6 @@ namespace UnityEngine
             set => SetParent(value, true);
         }
 
-        public Transform root => m_Parent is null ? this : m_Parent.root;
 
         public void SetParent(Transform parent) => SetParent(parent, true);
 

@@ -3,12 +3,10 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>No particles are drawn; the system records that it plays (it loops, as Unity's default does).</summary>
+    /// <summary>No particles are drawn, so playing does nothing.</summary>
     public partial class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     /// <summary>Prints what it plays, which is what the device's speaker would do.</summary>

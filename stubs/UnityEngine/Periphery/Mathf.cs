@@ -9,6 +9,7 @@ namespace UnityEngine
         public static int Abs(int value) => Math.Abs(value);
         public static int Min(int a, int b) => Math.Min(a, b);
         public static float Ceil(float f) => MathF.Ceiling(f);
+        public static int RoundToInt(float f) => (int)MathF.Round(f);
         public static float Pow(float f, float p) => MathF.Pow(f, p);
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
         public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;

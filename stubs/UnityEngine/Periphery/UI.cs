@@ -51,12 +51,8 @@ namespace UnityEngine.UI
 
     public partial class Selectable : MonoBehaviour
     {
-        [SerializeField] bool m_Interactable = true;
-
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-
-        /// <summary>Whether a tap acts: interactable, enabled, and on an active object.</summary>
-        protected bool Acts => m_Interactable && isActiveAndEnabled;
+        /// <summary>Whether a tap acts: enabled, and on an active object.</summary>
+        protected bool Acts => isActiveAndEnabled;
     }
 
     public partial class Button : Selectable, IPointerClickHandler
