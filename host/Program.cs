@@ -64,8 +64,7 @@ static GameObject Find(string path, int n = 0)
     foreach (GameObject root in EngineHost.Roots)
         foreach (Transform t in root.GetComponentsInChildren<Transform>())
         {
-            string full = PathOf(t);
-            if (full != path && !full.EndsWith("/" + path)) continue;
+            if (!t.gameObject.Path().EndsWith("/" + path)) continue;
             found = t.gameObject;
             if (--n == 0) return found;
         }
@@ -73,8 +72,6 @@ static GameObject Find(string path, int n = 0)
     Console.WriteLine($"error: no active object '{path}'");
     return null;
 }
-
-static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
 static void Print(Transform t, string parentPath, int depth)
 {

@@ -35,7 +35,6 @@ namespace UnityEngine
             set => SetParent(value, true);
         }
 
-
         public void SetParent(Transform parent) => SetParent(parent, true);
 
         /// <summary>worldPositionStays keeps the world position and scale; otherwise the local values are kept.</summary>

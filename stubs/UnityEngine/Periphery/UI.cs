@@ -49,13 +49,8 @@ namespace UnityEngine.UI
         public Rect uvRect { get => m_UVRect; set => m_UVRect = value; }
     }
 
-    public partial class Selectable : MonoBehaviour
-    {
-        /// <summary>Whether a tap acts: enabled, and on an active object.</summary>
-        protected bool Acts => isActiveAndEnabled;
-    }
-
-    public partial class Button : Selectable, IPointerClickHandler
+    // The pointer reaches only enabled handlers on active objects, so a tap always acts.
+    public partial class Button : MonoBehaviour, IPointerClickHandler
     {
         // Listeners are added at run time and are not copied with the object.
         [NonSerialized] UnityEvent m_OnClick;
@@ -64,11 +59,11 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (Acts) onClick.Invoke();
+            onClick.Invoke();
         }
     }
 
-    public partial class Toggle : Selectable, IPointerClickHandler
+    public partial class Toggle : MonoBehaviour, IPointerClickHandler
     {
         [SerializeField] bool m_IsOn = true;
         [NonSerialized] UnityEvent<bool> m_OnValueChanged;
@@ -89,7 +84,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (Acts) isOn = !isOn;
+            isOn = !isOn;
         }
     }
 
