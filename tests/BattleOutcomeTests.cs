@@ -90,7 +90,10 @@ public class BattleOutcomeTests
         Assert.Equal(20 - 2 * summons, BossHp(s[2]));
         Assert.True(BossHp(s[3]) < 20 - 2 * Count(s[0] + s[1] + s[2], summon));
         Assert.DoesNotContain("mon_boss_01", s[4]);
-        Assert.DoesNotContain(summon, output[output.IndexOf("剩余细菌:0")..]);   // a dead boss summons no more
+        // The win: the count reaches 0, or -1 when the boss died summoning a 2-hp germ with 1 hp left.
+        int win = Regex.Match(output, @"剩余细菌:(0|-\d+)\n").Index;
+        Assert.True(win > 0);
+        Assert.DoesNotContain(summon, output[win..]);   // a dead boss summons no more
         Assert.Contains("SettlementPanel(Clone)/Title: Level complete", s[4]);
         Assert.Equal("5", run.Saved("CurLevel"));
     }
