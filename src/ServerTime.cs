@@ -14,12 +14,13 @@ public class ServerTime : MonoBehaviour
     public static ServerTime instance;
 
     /// <summary>
-    /// Stays false until one of the time requests returns without an HTTP or network error.
+    /// Stays false until one of the time requests returns a time without an HTTP or network error.
     /// </summary>
     [HideInInspector]
     public bool getTimeIsSucc; // 获取线上时间是否成功
 
     double startServerTime; //启始的服务器时间
+    float startRealTime; // Time.realtimeSinceStartup when startServerTime arrived
     const string serverUrl1 = "https://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2";
     const string serverUrl2 = "https://api.m.taobao.com/rest/api3.do?api=mtop.common.getTimestamp";
 
@@ -37,7 +38,8 @@ public class ServerTime : MonoBehaviour
     //获取服务器时间
     private void GetServerTime()
     {
-        // Tries the first server; an error falls back to the second with no further retry.
+        // Tries the first server; an error or an answer without a time falls back to the second
+        // with no further retry.
         StartCoroutine(Request(1));
     }
 
@@ -60,14 +62,16 @@ public class ServerTime : MonoBehaviour
         if (request.isHttpError || request.isNetworkError)
         {
             Debug.Log(request.error);
-            StartCoroutine(Request(2));
+            request.Dispose();
+            if (index == 1)
+                StartCoroutine(Request(2));
         }
            
         else
         {
-            getTimeIsSucc = true;
             string t;
             string str = request.downloadHandler.text;
+            request.Dispose();
             if (url.Equals(serverUrl1))
             {
                 t = hko_gov_hk(str);
@@ -77,8 +81,17 @@ public class ServerTime : MonoBehaviour
                 t = taobao_com(str);
             }
 
+            long seconds;
+            if (!long.TryParse(t, out seconds))
+            {
+                if (index == 1)
+                    StartCoroutine(Request(2));
+                yield break;
+            }
+            getTimeIsSucc = true;
             // Seconds since the Unix epoch, taken from the first ten digits of the response.
-            startServerTime = System.Convert.ToInt64(t);//转int，然后再转为datetime，存储到startServerTime，string存储的话如果有小数点精度会丢失
+            startServerTime = seconds;//转int，然后再转为datetime，存储到startServerTime，string存储的话如果有小数点精度会丢失
+            startRealTime = Time.realtimeSinceStartup;
             SaveOnlineTime();
             MEventCenter.Broadcast(MEventType.OnGetServerTimeSucc);
             MEventCenter.Broadcast(MEventType.OnIsReTask);
@@ -131,13 +144,13 @@ public class ServerTime : MonoBehaviour
     /// <returns></returns>
     public double GetDateTime()
     {
-        // Returns 0 until server time arrives; the current time is server start plus seconds since
-        // the game started.
+        // Returns 0 until server time arrives; the current time is server start plus the real
+        // seconds since it arrived, time in the background included.
         if (!getTimeIsSucc)
         {
             return 0;
         }
-        return startServerTime + System.Convert.ToInt64(Time.time);
+        return startServerTime + System.Convert.ToInt64(Time.realtimeSinceStartup - startRealTime);
     }
     /// <summary>
     /// 将标准时间转为datetime类型

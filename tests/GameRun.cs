@@ -66,7 +66,7 @@ public sealed class GameRun : IDisposable
         return Process.Start(info);
     }
 
-    static int FreePort()
+    public static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();

@@ -67,10 +67,11 @@ public class GrowthTests
     {
         using var run = new GameRun();
         Save(run, "Gold", "0");
-        // Level 1 earns 10 coins each 10 s, counted each 10 s: about 20 after 25 s, under the 100 that opens the panel.
-        string first = run.Play("wait 25\nscreen\nclick CoinGetBtn\nwait 1\nscreen");
+        // Level 1 earns 10 coins each 10 s, counted each 10 s: about 25 after 20 s in the game and 5 in the background,
+        // under the 100 that opens the panel.
+        string first = run.Play("wait 5\npause 5\nwait 20\nscreen\nclick CoinGetBtn\nwait 1\nscreen");
         int small = int.Parse(Shown(Screens(first)[1], "CoinGetBtn/Amount"));
-        Assert.InRange(small, 19, 21);
+        Assert.InRange(small, 24, 26);
         Assert.Equal(small.ToString(), run.Saved("Gold"));
         Assert.Equal("0", Shown(first, "CoinGetBtn/Amount"));
 

@@ -45,6 +45,13 @@ public class MissionTests
         Assert.Contains("已离开应用181", output);
         Assert.Equal(2, Count(output, "加载器成功:AppConfig"));
         Assert.Contains("当前服务器的时间" + tomorrow + "          最后时间" + tomorrow, output);
+
+        // An answer with no time counts as a failure: the second service gives the time.
+        run.Environment["TIME_FAIL_FIRST"] = "empty";
+        Assert.Contains("当前服务器的时间" + tomorrow, run.Play("wait 2"));
+        // Offline: each service is asked once, no more.
+        run.Environment["UNITY_WEB_REDIRECT"] = "http://127.0.0.1:" + FreePort();
+        Assert.Equal(2, Count(run.Play("wait 3"), "Connection refused"));
     }
 
     [Fact]
@@ -102,6 +109,13 @@ public class MissionTests
         Assert.Equal((8, 2), Mission(run, "AchInfo累计获得3个奖杯"));
         Assert.Equal((8, 0), Mission(run, "AchInfo累计获得10个奖杯"));
         Assert.Equal((5, 1), Mission(run, "AchInfo累计通关20关"));
+
+        // A save with no record of the next tier yet: claiming tier 1 still unlocks it, at 0 of 5.
+        Seed(run, ("AchInfo累计通关1关", 101, 1, 2));
+        string fresh = Screens(run.Play(Menu + "click AchBtn\nwait 2\nclick AchCell(Clone)/GetBtn 1\nwait 2\nscreen"))[1];
+        Assert.Contains("Des: 累计通关5关", fresh);
+        Assert.Contains("Text: 0/5", fresh);
+        Assert.Equal((0, 1), Mission(run, "AchInfo累计通关5关"));
     }
 
     [Fact]

@@ -1,14 +1,15 @@
 // Stand-in for the two internet time services that ServerTime asks: the Hong Kong Observatory's
 // time5a.pr ("0=<unix milliseconds>") and Taobao's mtop.common.getTimestamp (JSON with data.t).
 // Serves both on 127.0.0.1 from the real clock plus --offset-days, computed at each request.
-// With TIME_FAIL_FIRST=1 in the environment the first service answers 404, so the game falls back to the second.
+// With TIME_FAIL_FIRST=1 in the environment the first service answers 404, and with TIME_FAIL_FIRST=empty it
+// answers "0=" with no time, so the game falls back to the second.
 using System.Globalization;
 using System.Net;
 using System.Text;
 
 int port = 8123;
 double offsetDays = 0;
-bool failFirst = Environment.GetEnvironmentVariable("TIME_FAIL_FIRST") == "1";
+string failFirst = Environment.GetEnvironmentVariable("TIME_FAIL_FIRST");
 for (int i = 0; i < args.Length; i++)
 {
     if (args[i] == "--port" && i + 1 < args.Length)
@@ -35,9 +36,9 @@ while (true)
     long now = DateTimeOffset.UtcNow.AddDays(offsetDays).ToUnixTimeMilliseconds();
     string path = request.Url.AbsolutePath;
     string body;
-    if (request.HttpMethod == "GET" && path == "/cgi-bin/gts/time5a.pr" && !failFirst)
+    if (request.HttpMethod == "GET" && path == "/cgi-bin/gts/time5a.pr" && failFirst != "1")
     {
-        body = $"0={now}";
+        body = failFirst == "empty" ? "0=" : $"0={now}";
         response.ContentType = "text/plain";
     }
     else if (request.HttpMethod == "GET" && path == "/rest/api3.do")

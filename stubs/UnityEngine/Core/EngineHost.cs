@@ -19,6 +19,8 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)timeD;
+        /// <summary>Real seconds since the start: unscaled frame time plus time in the background.</summary>
+        public static float realtimeSinceStartup => (float)realtimeD;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
 

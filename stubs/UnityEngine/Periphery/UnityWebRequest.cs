@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public partial class UnityWebRequest
+    public partial class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
 
@@ -35,6 +35,9 @@ namespace UnityEngine.Networking
             var builder = new UriBuilder(uri) { Scheme = target.Scheme, Host = target.Host, Port = target.Port };
             return new UnityWebRequest(builder.Uri.ToString());
         }
+
+        /// <summary>Nothing native to release here: the answer is read whole and its response disposed.</summary>
+        public void Dispose() { }
 
         /// <summary>Starts the request; a coroutine may yield the returned operation until it is done.</summary>
         public UnityWebRequestAsyncOperation SendWebRequest()
