@@ -49,6 +49,8 @@ public class RewardGetPanel : UIPanelBase
 
     public override void CloseFun()
     {
+        // No second reward while the exit animation plays.
+        closeBtn.enabled = getBtn.enabled = doubleGetBtn.enabled = false;
         uiAnimator.SetTrigger("Exit");
         Destroy(gameObject,0.5f);
     }

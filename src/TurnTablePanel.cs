@@ -186,9 +186,9 @@ public class TurnTablePanel : UIPanelBase
     private void UseFreeGetTime()
     {
         string adTurnTableInfoStr = DataMgr.GetString(NormalKeysEnum.FreeTurnTable.ToString(), "");
-        // Assumes the record already exists, as CheckHaveFreeTurnChance saves it when the day
-        // changes.
-        ADTurnTableInfo adTurnTableInfo = JsonUtility.FromJson<ADTurnTableInfo>(adTurnTableInfoStr);
+        // With no record yet (CheckHaveFreeTurnChance saves one only once server time has
+        // arrived), the count starts at 0.
+        ADTurnTableInfo adTurnTableInfo = JsonUtility.FromJson<ADTurnTableInfo>(adTurnTableInfoStr) ?? new ADTurnTableInfo();
 
         adTurnTableInfo.count = adTurnTableInfo.count + 1;
         // Stores server time so the next same-day check compares against that clock.

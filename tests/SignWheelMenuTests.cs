@@ -33,14 +33,15 @@ public class SignWheelMenuTests
     {
         using var run = new GameRun();
         string output = run.Play(Guide + "click SignPanel(Clone)/CloseBtn\nwait 1\nscreen\nclick MenuBtn\nwait 1\nclick WheelBtn\nwait 1\n"
-            + "click SpinBtn\nwait 4\nscreen\nclick RewardGetPanel(Clone)/GetBtn\nwait 2\nclick SpinBtn\nwait 4\nscreen\nclick RewardGetPanel(Clone)/GetBtn\nwait 2");
+            + "click SpinBtn\nwait 4\nscreen\nclick RewardGetPanel(Clone)/GetBtn\nclick RewardGetPanel(Clone)/GetBtn\nclick RewardGetPanel(Clone)/CloseBtn\nwait 2\n"
+            + "click SpinBtn\nwait 4\nscreen\nclick RewardGetPanel(Clone)/GetBtn\nwait 2");
         var shown = Regex.Matches(output, @"RewardGetPanel\(Clone\)/Amount: (\S+)").Select(m => m.Groups[1].Value)
             .Select(a => decimal.Parse(a.TrimEnd('k')) * (a.EndsWith("k") ? 1000 : 1)).ToList();
         Assert.Equal(2, shown.Count);
         // Only the second spin, past the one free spin a day, plays an ad.
         Assert.Single(Regex.Matches(output, @"\[ad\] ShowVideo"));
         Assert.True(output.IndexOf("[ad] ShowVideo") > output.IndexOf("RewardGetPanel(Clone)/Amount"));
-        // Gold, gems and cups start at 0; whichever slots came up, what was shown was paid.
+        // Gold, gems and cups start at 0; whichever slots came up, what was shown was paid, once for three taps.
         int power = int.Parse(Regex.Match(output, @"PowerText: (\d+)/").Groups[1].Value);
         decimal paid = new[] { "Gold", "Jewel", "Power", "Cups" }.Sum(k => decimal.Parse(run.Saved(k) ?? "0")) - power;
         Assert.Equal(shown.Sum(), paid);
@@ -49,6 +50,15 @@ public class SignWheelMenuTests
         string nextDay = run.Play("wait 3\nclick SignPanel(Clone)/CloseBtn\nwait 1\nclick WheelBtn\nwait 1\nclick SpinBtn\nwait 4\nscreen");
         Assert.Contains("RewardGetPanel(Clone)/Amount", nextDay);
         Assert.DoesNotContain("[ad] ShowVideo", nextDay);
+
+        // Offline, no spin is free: after the ad the reward is paid and the spin is counted.
+        using var offline = new GameRun();
+        offline.Save("GuideIsOver", "true");
+        offline.Environment["UNITY_WEB_REDIRECT"] = "http://127.0.0.1:" + FreePort();
+        string spun = offline.Play("wait 3\nclick MenuBtn\nwait 1\nclick WheelBtn\nwait 1\nclick SpinBtn\nwait 4\nclick RewardGetPanel(Clone)/GetBtn\nwait 2\nscreen");
+        Assert.Contains("[ad] ShowVideo", spun);
+        Assert.DoesNotContain("RewardGetPanel", Screens(spun)[1]);
+        Assert.Contains("\"count\":1", offline.Saved("FreeTurnTable"));
     }
 
     [Fact]
