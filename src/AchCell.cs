@@ -297,9 +297,9 @@ public class AchCell : MonoBehaviour
 
                 if (Achchild.Ach.PreMission != "null" && Ach.ID == int.Parse(Achchild.Ach.PreMission))
                 {
-                    // With "" as the default, a follow-up with no saved record parses to nothing,
-                    // and reading info then fails.
-                    var missionData = DataMgr.GetMission(NormalKeysEnum.AchInfo.ToString() + Achchild.Ach.Des, "");
+                    // A follow-up with no saved record starts, as in Init, at count 0.
+                    var missionData = DataMgr.GetMission(NormalKeysEnum.AchInfo.ToString() + Achchild.Ach.Des,
+                        JsonUtility.ToJson(new MissionInfo {ID = Achchild.Ach.ID, M_Count = 0, MissionStatu = MissionStatuEnum.None}));
 
                     var info = JsonUtility.FromJson<MissionInfo>(missionData);
 
@@ -338,6 +338,7 @@ public class AchCell : MonoBehaviour
     //获取奖励
     public string GetAwardType(string typeID)
     {
+        type_Amount = "0";
         for (int i = 0; i < Ach.Award.Length; i++)
         {
             string[] typeAndAmount = Ach.Award[i].Split(':');
