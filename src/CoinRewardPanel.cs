@@ -1,5 +1,6 @@
 using DG.Tweening;
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -72,10 +73,9 @@ public class CoinRewardPanel : UIPanelBase
                     ChangeAwardInfo();
                     return;
                 }
-                var limitRate = float.Parse(GameSetting.GetValueByID(201));
-                // Random.Range(0, r) returns a value below r for a positive r, so this branch is
-                // nearly always taken.
-                if (UnityEngine.Random.Range(0, limitRate) < limitRate)
+                var limitRate = float.Parse(GameSetting.GetValueByID(201), CultureInfo.InvariantCulture);
+                // Setting 201 is the chance (0 to 1) that the reward panel opens.
+                if (UnityEngine.Random.Range(0f, 1f) < limitRate)
                 {
                     var uiGo = UIManager.instance.ShowUIPanel(UIPanelEnum.RewardGetPanel.ToString());
                     rewardGetPanel = uiGo.GetComponent<RewardGetPanel>();
@@ -170,7 +170,7 @@ public class CoinRewardPanel : UIPanelBase
             coinAmount = float.Parse(strs[1]);
             // The growth value has the form "seconds,coins". For example, "5,20" gives "4.00" per
             // second.
-            perCoinAmount = (coinAmount / perAmount).ToString("0.00");
+            perCoinAmount = (coinAmount / perAmount).ToString("0.00", CultureInfo.InvariantCulture);
             return;
         }
         perAmount = 1;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.Scripts.EventCenterController;
@@ -80,11 +81,11 @@ public class EnemySpawn : Singleton<EnemySpawn>
                 // The wait comes before each spawn, so a wave's first monster appears one interval
                 // after the wave starts. Space and Enemy_Drop are strings, and float.Parse throws
                 // on non-numeric text.
-                yield return new WaitForSeconds(float.Parse(wellen.Space));
+                yield return new WaitForSeconds(float.Parse(wellen.Space, CultureInfo.InvariantCulture));
 
                 int Monster_ID = Wellen.GetOneMonster(map_Set.Mon_WellenID[i]);
                 Debug.Log("怪物ID : " + Monster_ID + "怪物模型资源名 : " + Monster.GetMonPreByID(Monster_ID));
-                InstantiateOneEnemy(Monster.GetMonsterObjByID(Monster_ID), float.Parse(wellen.Enemy_Drop),null, map_Set.Mon_WellenID[i]);
+                InstantiateOneEnemy(Monster.GetMonsterObjByID(Monster_ID), float.Parse(wellen.Enemy_Drop, CultureInfo.InvariantCulture),null, map_Set.Mon_WellenID[i]);
 
                 PerMonCount++;
                 MonCount++;
@@ -247,7 +248,7 @@ public class EnemySpawn : Singleton<EnemySpawn>
         // example, Time "3" and Value "0.5" set 0.5 at t = 0, 1, 2, then 1 after 3 s.
         while (t < float.Parse(buff.Time))
         {
-            EnemySpeed(float.Parse(buff.Value));
+            EnemySpeed(float.Parse(buff.Value, CultureInfo.InvariantCulture));
             t++;
             yield return new WaitForSeconds(1f);
         }

@@ -224,7 +224,7 @@ public class GamePanel : UIPanelBase
         // The power needed for a full meter comes from the energy growth table at the player's
         // upgrade level.
         Grow grow = Grow.GetValueByTypeAndLevel(GrowthEnum.EnergirGrowth, level);
-        PowerMax= float.Parse(grow.Value);
+        PowerMax= float.Parse(grow.Value, System.Globalization.CultureInfo.InvariantCulture);
         PowerCount = 0;
     }
 

@@ -122,7 +122,7 @@ public class Grow
             // roll.
             Random.InitState(System.Convert.ToInt32(Time.time));
             // Enough_Probability is a fraction, e.g. "0.3" passes 30% of rolls.
-            if (Random.Range(0f, 1f) < float.Parse(_grow.Enough_Probability))
+            if (Random.Range(0f, 1f) < float.Parse(_grow.Enough_Probability, System.Globalization.CultureInfo.InvariantCulture))
             {
                 b = true;
             }

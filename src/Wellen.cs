@@ -61,8 +61,8 @@ public class Wellen
 
     public static float GetEnemy_Drop(int BossId)
     {
-        // Enemy_Drop is text in the table and must parse as a float; an unknown ID or bad text
-        // throws.
-        return float.Parse(wellenObj.wellen.Where(a => a.ID == BossId).SingleOrDefault().Enemy_Drop);
+        // Enemy_Drop is text in the table ("1.5") and must parse as a float whatever the device's
+        // locale; an unknown ID or bad text throws.
+        return float.Parse(wellenObj.wellen.Where(a => a.ID == BossId).SingleOrDefault().Enemy_Drop, System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -91,6 +91,12 @@ public class LaunchAndFightTests
         Assert.Contains("Hearts/Heart2", screens[5]);
         Assert.Contains("RemainText: 剩余细菌: 60%", screens[5]);
         Assert.Contains("RemainText: 剩余细菌: 40%", screens[6]);
+
+        // On a device whose locale writes 0,5: the table's "1.5" is still a fall speed of 1.5, and idle income counts.
+        run.Environment["LANG"] = run.Environment["LC_ALL"] = "de_DE.UTF-8";
+        string german = run.Play("wait 3\nclick StartBtn\nwait 8\nscreen");
+        Assert.Contains("Hearts/Heart3", Screens(german)[1]);
+        Assert.DoesNotContain("[error]", german);
     }
 
     [Fact]
