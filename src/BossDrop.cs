@@ -186,6 +186,8 @@ public class BossDrop : EnemyBase
         {
             //设置为静止
             speed = 0;
+            // The descent or patrol stops here; Relive starts it again from where the boss is.
+            transform.DOKill();
             //关闭Boss的召唤坐标的协程
             StopCoroutine("CallBoss");
             //游戏结束后所有的针打到的怪物都死了

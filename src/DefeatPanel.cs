@@ -17,8 +17,8 @@ public class DefeatPanel : UIPanelBase
         TimeDown = ReliveTime;
         ReliveBtn.onClick.AddListener(() =>
         {
-            // Pauses the game while the ad plays. Only the ad's completion callback sets the time
-            // scale back to 1.
+            // Pauses the game while the ad plays; a completed or a failed ad sets the time scale
+            // back to 1.
             Time.timeScale = 0;
             AD_SDK.instance.ShowVideo(ADPointEnum.AD7, () =>
             {
@@ -41,7 +41,7 @@ public class DefeatPanel : UIPanelBase
                     Singleton<GameManager>.Instance.ChangeStatus(GameStatus.Settlement);
                 }
                 TalkingDataSDK.instance.ExcuteNoParCustomEvent("关卡_失败_广告复活(广告)");
-            }, null);
+            }, () => Time.timeScale = 1);
         });
         ReTryBtn.onClick.AddListener(() =>
         {

@@ -146,5 +146,11 @@ public class BattleOutcomeTests
         Assert.Contains("RemainText: 剩余细菌: 100%", retry);
         Assert.DoesNotContain("mon_grem_blue", retry);
         Assert.Contains("Lane1/mon_grem_yellow(Clone)/HpText: 2", retry);
+
+        // No video for the revive: the game goes on and the countdown still ends in the settlement.
+        run.Environment["ASC_SDK_NO_VIDEO"] = "1";
+        string noVideo = Screens(run.Play(Start + "wait 18.5\nclick ReliveBtn\nwait 8\nscreen\n"))[1];
+        Assert.DoesNotContain("DefeatPanel", noVideo);
+        Assert.Contains("SettlementPanel(Clone)/Reward/Amount: 0", noVideo);
     }
 }

@@ -23,6 +23,9 @@ namespace DG.Tweening
         /// <summary>False once an object it moves has been destroyed.</summary>
         internal abstract bool TargetAlive { get; }
 
+        /// <summary>True when it animates <paramref name="target"/>.</summary>
+        internal virtual bool Moves(UnityEngine.Object target) => false;
+
         /// <summary>Puts the animated values where they are <paramref name="time"/> seconds after the start.</summary>
         internal abstract void Goto(float time);
     }
@@ -59,6 +62,8 @@ namespace DG.Tweening
         }
 
         internal override bool TargetAlive => target != null;
+
+        internal override bool Moves(UnityEngine.Object target) => this.target == target;
 
         internal override void Goto(float time)
         {
@@ -175,6 +180,10 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        /// <summary>Stops every tween that animates <paramref name="target"/>, without completing it; returns how many.</summary>
+        public static int DOKill(this Component target) =>
+            DOTween.active.RemoveAll(tween => tween.Moves(target));
+
         static Tweener Float(UnityEngine.Object target, Func<float> getter, Action<float> setter, float endValue, float duration) =>
             DOTween.Add(new TweenerCore<float>(target, getter, setter, endValue, duration, Mathf.LerpUnclamped));
 
