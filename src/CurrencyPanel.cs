@@ -242,7 +242,7 @@ public class CurrencyPanel : UIPanelBase
             RecoverTime = float.Parse(GameSetting.GetValueByID(12)) - ((int)dis_time) % (int.Parse(GameSetting.GetValueByID(12)));
         }
         Debug.Log(RecoverTime);
-        // Re-runs once per recovery period while enabled. It is not cancelled here on disable.
+        // Re-runs once per recovery period while enabled; OnDisable cancels it.
         Invoke("FreshPowerTime", float.Parse(GameSetting.GetValueByID(12)));
     }
 
@@ -267,6 +267,11 @@ public class CurrencyPanel : UIPanelBase
         TweenHideOrShow(coinPanelTrans.transform, true, 1, 250, TweenType.up);
         TweenHideOrShow(diamondPanelTrans.transform, true, 1, 250, TweenType.up);
         TweenHideOrShow(PowerTrans.transform, true, 1, 250, TweenType.up);
+    }
+
+    private void OnDisable()
+    {
+        CancelInvoke("FreshPowerTime");
     }
 
     private void OnDestroy()

@@ -61,9 +61,9 @@ public class DelayCallAction : MonoBehaviour
 
     IEnumerator Delay(int Frame, Action Action)
     {
-        // Yielding an int waits exactly one frame whatever its value, so Frame does not set the
-        // delay.
-        yield return Frame;
+        // Yielding an int waits one frame whatever its value, so one frame is waited per count.
+        for (int i = 0; i < Frame; i++)
+            yield return null;
         Action();
     }
 

@@ -88,11 +88,16 @@ public class GameDataManager
     }
 
     /// <summary>
-    /// Deletes the file named after the index itself.
+    /// Deletes the user-data and mission files and reloads both stores empty.
     /// </summary>
     public static void ClearMissionDatas(int MissionIndex = 1)
     {
-        EVVANOR.FileManager.DeleteFile(MissionIndex.ToString());
+        Init();
+        EVVANOR.FileManager.DeleteFile(m_UserDataFileName);
+        EVVANOR.FileManager.DeleteFile(m_MissionFileName);
+        m_UserDataDic = null;
+        m_MissionDic = null;
+        GetUserDatas(MissionIndex);
     }
 
     public static string GetSetttingData(string Key, string defaultValue = "")
@@ -113,14 +118,14 @@ public class GameDataManager
     }
 
     /// <summary>
-    /// Does not call Init first; any non-empty stored string reads as true.
+    /// Does not call Init first; the stored text is bool.ToString's "True" or "False".
     /// </summary>
     public static bool GetSetttingData(string Key, bool defaultValue = false)
     {
         string value;
         if (m_SettingDic.TryGetValue(Key, out value))
         {
-            return !string.IsNullOrEmpty(value);
+            return value == "True";
         }
         else
         {

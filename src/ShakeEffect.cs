@@ -50,9 +50,7 @@ public class ShakeEffect : MonoBehaviour
         shakeAmount = 16f;        // 摇晃幅度
         decreaseFactor = 2;       // 闪动变平缓
 
-        // This saves world position, but Update writes localPosition, so on a parented transform
-        // the shake centres on the wrong point.
-        originalPos = _transform.position;
+        originalPos = _transform.localPosition;
         // Overwrites the 1 set above; the shake lasts shake/decreaseFactor seconds, here 1/2 = 0.5
         // s.
         shake = shakeDefaultValue;
