@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
-using System.Globalization;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Assets.Scripts.EventCenterController;
 
