@@ -52,7 +52,7 @@ public class AchCell : MonoBehaviour
             AudioController.Instance.OnBtnClickSound();
 
             if (AchStatu == MissionStatuEnum.CanGet)
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("成就_领取");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_achieve_receive);
 
             GetAward();
         });
@@ -196,9 +196,9 @@ public class AchCell : MonoBehaviour
 
                 CantIma.gameObject.SetActive(true);
 
-                // Target types 2 and 4 keep the button as a "go" shortcut into a fight; other
+                // Win and kill achievements keep the button as a "go" shortcut into a fight; other
                 // types disable it.
-                if (Ach.TargetType == 2 || Ach.TargetType == 4)
+                if (typeEnum == MissionTypeEnum.OnSucceed || typeEnum == MissionTypeEnum.OnKillGerm)
                 {
                     BtnText.text = "前往";
 
@@ -237,23 +237,23 @@ public class AchCell : MonoBehaviour
 
         if (AchStatu == MissionStatuEnum.CantGet) //不可领取状态
         {
-            // Types 2 and 4 both start a fight and close the achievement panel.
-            if (Ach.TargetType == 2)
+            // Win and kill achievements both start a fight and close the achievement panel.
+            if (typeEnum == MissionTypeEnum.OnSucceed)
             {
                 Singleton<EnemySpawn>.Instance.StartGame();
                 Singleton<GameManager>.Instance.ChangeStatus(GameStatus.Fightting);
                 
                 Destroy(UIManager.instance.uiPanels[UIPanelEnum.AchPanel.ToString()].gameObject);
                 
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("成就_前往");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_achieve_go);
             }
-            else if (Ach.TargetType == 4)
+            else if (typeEnum == MissionTypeEnum.OnKillGerm)
             {
                 Singleton<EnemySpawn>.Instance.StartGame();
                 Singleton<GameManager>.Instance.ChangeStatus(GameStatus.Fightting);
                 Destroy(UIManager.instance.uiPanels[UIPanelEnum.AchPanel.ToString()].gameObject);
                 
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("成就_前往");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_achieve_go);
             }
             else
             {

@@ -30,7 +30,7 @@ public class AchPanel : UIPanelBase
         CloseBtn.onClick.AddListener(() => {
             AudioController.Instance.OnBtnClickSound();
             CloseFun();
-            TalkingDataSDK.instance.ExcuteNoParCustomEvent("成就_关闭");
+            TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_achieve_close);
         });
         GetAllBtn.onClick.AddListener(() => {
             // The bulk claim runs only in the callback for ad point AD8, that is, after the video
@@ -38,7 +38,7 @@ public class AchPanel : UIPanelBase
             AD_SDK.instance.ShowVideo(ADPointEnum.AD8, new System.Action(() => {
                 AudioController.Instance.OnBtnClickSound();
                 GetFiveAward();
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("成就_广告全部领取(广告)");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_achieve_receive_AD);
             }));
         });
     }
@@ -100,7 +100,7 @@ public class AchPanel : UIPanelBase
     {
         base.ShowFun();
         FadeInOrOut(0.5f, true);
-        TalkingDataSDK.instance.ExcuteNoParCustomEvent("成就_进入界面");
+        TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_achieve_enter);
     }
     public override void CloseFun()
     {

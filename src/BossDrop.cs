@@ -38,7 +38,7 @@ public class BossDrop : EnemyBase
         HpText = transform.GetComponentInChildren<Text>();
         HpText.text = monster.Hp.ToString();
 
-        boom = FileManager.GetEffect("Bossexplosion");
+        boom = FileManager.GetEffect(ObjNameEnum.Bossexplosion_Name);
 
         //Boss开始移动
         BossStartMove();

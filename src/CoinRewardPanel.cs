@@ -59,7 +59,7 @@ public class CoinRewardPanel : UIPanelBase
     {
         coinGetBtn.onClick.AddListener(() =>
         {
-            TalkingDataSDK.instance.ExcuteNoParCustomEvent("挂机收益_点击领取");
+            TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_awaitAward_yes);
             AudioController.Instance.OnBtnClickSound();
             if (ServerTime.instance.getTimeIsSucc && !awardAmount.Equals("0"))
             {
@@ -84,7 +84,7 @@ public class CoinRewardPanel : UIPanelBase
                     rewardGetPanel.onFishAction = () => {
                         ChangeAwardInfo();
                     };
-                    TalkingDataSDK.instance.ExcuteNoParCustomEvent("挂机收益_进入界面");
+                    TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_awaitAward_enter);
                     return;
                 }
                 ChangeAwardInfo();

@@ -48,14 +48,14 @@ public class CurrencyPanel : UIPanelBase
             GameObject go = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());
             PowerPanel powerPanel = go.GetComponent<PowerPanel>();
             powerPanel.InitData(Item.GetDateByID(2), Item.GetDateByID(3));
-            TalkingDataSDK.instance.ExcuteNoParCustomEvent("兑换_购买体力界面");
+            TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToPower_enter);
         });
         coinPanelBtn.onClick.AddListener(() => {
             AudioController.Instance.OnBtnClickSound();
             GameObject go = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());
             PowerPanel powerPanel = go.GetComponent<PowerPanel>();
             powerPanel.InitData(Item.GetDateByID(2), Item.GetDateByID(1));
-            TalkingDataSDK.instance.ExcuteNoParCustomEvent("兑换_购买金币界面");
+            TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);
         });
 
     }

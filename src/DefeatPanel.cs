@@ -40,7 +40,7 @@ public class DefeatPanel : UIPanelBase
                     CurrentLevelData.instance.AddLevel();
                     Singleton<GameManager>.Instance.ChangeStatus(GameStatus.Settlement);
                 }
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("关卡_失败_广告复活(广告)");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_lose_AD);
             }, () => Time.timeScale = 1);
         });
         ReTryBtn.onClick.AddListener(() =>

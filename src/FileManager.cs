@@ -7,32 +7,32 @@ public class FileManager : MonoBehaviour
 {
     public static string LoadJsonCfg(string name)
     {
-        var cfg = Resources.Load<TextAsset>("JsonCfg/" + name);
+        var cfg = Resources.Load<TextAsset>(PathEnum.jsonCfg + name);
         // Throws if the config asset does not exist.
         return cfg.ToString();
     }
 
     public static GameObject GetEnemyPrefab(string name)
     {
-        return Resources.Load<GameObject>("EnemyPrefab/" + name);
+        return Resources.Load<GameObject>(PathEnum.EnemyPrefabPath + name);
     }
 
 
     public static GameObject GetBulletPrefab(string name)
     {
-        return Resources.Load<GameObject>("BulletPrefab/" + name);
+        return Resources.Load<GameObject>(PathEnum.BulletPrefabPath + name);
     }
     public static GameObject GetEffect(string name)
     {
-        return Resources.Load<GameObject>("Effect/" + name);
+        return Resources.Load<GameObject>(PathEnum.EffectPrefabPath + name);
     }
     public static GameObject GetUIPrefab(string name)
     {
-        return Resources.Load<GameObject>("UIPrefab/" + name);
+        return Resources.Load<GameObject>(PathEnum.UiPrefabPath + name);
     }
     public static GameObject GetNeedlePrefab(string name)
     {
-        return Resources.Load<GameObject>("PlayerPrefab/" + name);
+        return Resources.Load<GameObject>(PathEnum.NeedlePrefabPath + name);
     }
 
     /// <summary>
@@ -42,7 +42,7 @@ public class FileManager : MonoBehaviour
     public static Sprite GetIcon(string name)
     {
         //先获得对应的GameObject
-        GameObject go = Resources.Load<GameObject>("IconPrefab/" + name);
+        GameObject go = Resources.Load<GameObject>(PathEnum.NeedleSkinIconPath + name);
         // A missing icon prefab gives null; a prefab with no Image component will throw.
         if (go == null) return null;
         Image iamge = go.GetComponent<Image>();

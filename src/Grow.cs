@@ -90,7 +90,7 @@ public class Grow
                 CurrentLevelData.instance.ieLevel++;
                 DataMgr.SaveInt(NormalKeysEnum.EnergirLevel.ToString(), CurrentLevelData.instance.ieLevel);
 
-                TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnCustomEvent, new CustomEventModel() { eventId = "养成_大招升级等级分布", parameters = new Dictionary<string, object>() { { "蓄力槽等级", CurrentLevelData.instance.ieLevel } } });
+                TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnCustomEvent, new CustomEventModel() { eventId = CustomEventIDEnum.state_developUlt, parameters = new Dictionary<string, object>() { { "蓄力槽等级", CurrentLevelData.instance.ieLevel } } });
                 break;
             case GrowthEnum.NeedleGrowth:
                 CurrentLevelData.instance.needleLevel++;
@@ -98,13 +98,13 @@ public class Grow
                 CurrentLevelData.instance.curNeedleGrow = GetValueByTypeAndLevel(growthEnum, CurrentLevelData.instance.needleLevel);
                 DataMgr.SaveInt(NormalKeysEnum.NeedleLevel.ToString(), CurrentLevelData.instance.needleLevel);
 
-                TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnCustomEvent, new CustomEventModel() { eventId = "养成_针筒升级等级分布", parameters = new Dictionary<string, object>() { { "针筒等级", CurrentLevelData.instance.needleLevel } } });
+                TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnCustomEvent, new CustomEventModel() { eventId = CustomEventIDEnum.state_developGun, parameters = new Dictionary<string, object>() { { "针筒等级", CurrentLevelData.instance.needleLevel } } });
                 break;
             case GrowthEnum.CoinGrowth:
                 CurrentLevelData.instance.coinLevel++;
                 DataMgr.SaveInt(NormalKeysEnum.CoinLevel.ToString(), CurrentLevelData.instance.coinLevel);
 
-                TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnCustomEvent, new CustomEventModel() { eventId = "养成_收益升级等级分布", parameters = new Dictionary<string, object>() { { "金币收益等级", CurrentLevelData.instance.coinLevel } } });
+                TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnCustomEvent, new CustomEventModel() { eventId = CustomEventIDEnum.state_developAwait, parameters = new Dictionary<string, object>() { { "金币收益等级", CurrentLevelData.instance.coinLevel } } });
                 break;
         }
     }

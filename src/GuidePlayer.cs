@@ -63,7 +63,7 @@ public class GuidePlayer : MonoBehaviour,IPointerClickHandler,IBeginDragHandler,
                         {
                             GuideManager.instance.canSlideD[player] = false;
 
-                            playerNeedle.InstantiatePlayer(playerNeedle.bullet[6], gameObj.transform);
+                            playerNeedle.InstantiatePlayer(playerNeedle.bullet[(int)BulletTypeEnum.player_bullet_yellowred01], gameObj.transform);
                             isTest = true;
                         }
                         #endregion

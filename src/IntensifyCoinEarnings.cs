@@ -65,7 +65,7 @@ public class IntensifyCoinEarnings : BaseGrowElement
                    
                     // The free-chance event is only logged while the card is visible, since
                     // RefreshUI also runs from callbacks.
-                    if(gameObject.activeInHierarchy) TalkingDataSDK.instance.ExcuteNoParCustomEvent("强化_挂机等级_免费机会");//挂机免费机会
+                    if(gameObject.activeInHierarchy) TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_awaitlevel);//挂机免费机会
                 }
             }
 
@@ -93,7 +93,7 @@ public class IntensifyCoinEarnings : BaseGrowElement
                 MEventCenter.Broadcast(MEventType.OnCointGrowthLevelUp);
                 AudioController.Instance.SoundPlay(MusicNameEnum.compound_01.ToString());
                 RefreshUI();
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("强化_挂机等级_广告升级(广告)");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_awaitlevel_AD);
             }, null);
         }
         else
@@ -115,7 +115,7 @@ public class IntensifyCoinEarnings : BaseGrowElement
                 //道具不足
                 if (tempLevel[0] == "1") {
                     var temp = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
-                    TalkingDataSDK.instance.ExcuteNoParCustomEvent("兑换_购买金币界面");//兑换购买金币界面
+                    TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);//兑换购买金币界面
                     temp.GetComponent<PowerPanel>().InitData(Item.GetDateByID(2), Item.GetDateByID(1));
                 }
                 string tips = string.Format("{0}不足", Item.GetDateByID(int.Parse(tempLevel[0])).Name);

@@ -57,7 +57,7 @@ public class IntensifyEnergir : BaseGrowElement
                 }else
                 {
                     priceText.text = "免费领取";
-                    if(gameObject.activeInHierarchy) TalkingDataSDK.instance.ExcuteNoParCustomEvent("强化_大招等级_免费机会");//大招免费机会
+                    if(gameObject.activeInHierarchy) TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_ultlevel);//大招免费机会
                 } }
 
             buyBtn.gameObject.SetActive(!IsMaxLevel);
@@ -80,7 +80,7 @@ public class IntensifyEnergir : BaseGrowElement
                 Grow.AddLevel(GrowthEnum.EnergirGrowth);
                 AudioController.Instance.SoundPlay(MusicNameEnum.compound_01.ToString());
                 RefreshUI();
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("强化_大招等级_广告升级(广告)");//大招广告升级
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_ultlevel_AD);//大招广告升级
             }, null);
         }
         else
@@ -100,7 +100,7 @@ public class IntensifyEnergir : BaseGrowElement
                 if (tempLevel[0] == "1")
                 {
                     var temp = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
-                    TalkingDataSDK.instance.ExcuteNoParCustomEvent("兑换_购买金币界面");//兑换购买金币界面
+                    TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);//兑换购买金币界面
                     temp.GetComponent<PowerPanel>().InitData(Item.GetDateByID(2), Item.GetDateByID(1));
                 }
                 string tips = string.Format("{0}不足", Item.GetDateByID(int.Parse(tempLevel[0])).Name);

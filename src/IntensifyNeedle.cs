@@ -70,7 +70,7 @@ public class IntensifyNeedle : BaseGrowElement
                 {
                     priceText.text = "免费领取";
                    
-                    if (gameObject.activeInHierarchy) TalkingDataSDK.instance.ExcuteNoParCustomEvent("强化_针筒等级_免费机会");//针筒等级免费机会
+                    if (gameObject.activeInHierarchy) TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_gunlevel);//针筒等级免费机会
                 }
             }
             buyBtn.gameObject.SetActive(!IsMaxLevel);
@@ -95,7 +95,7 @@ public class IntensifyNeedle : BaseGrowElement
                 AudioController.Instance.SoundPlay(MusicNameEnum.compound_01.ToString());
                 RefreshUI();
                 CurrentLevelData.instance.ChangeUseNeedleSkin(growth.NeedleID);
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("强化_针筒等级_广告升级(广告)");//针筒广告升级）
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_gunlevel_AD);//针筒广告升级）
             }, null);
         }
         else
@@ -115,7 +115,7 @@ public class IntensifyNeedle : BaseGrowElement
                 if (tempLevel[0] == "1")
                 {
                     var temp = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
-                    TalkingDataSDK.instance.ExcuteNoParCustomEvent("兑换_购买金币界面");//兑换购买金币界面
+                    TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);//兑换购买金币界面
                     temp.GetComponent<PowerPanel>().InitData(Item.GetDateByID(2), Item.GetDateByID(1));
                 }
                 string tips = string.Format("{0}不足", Item.GetDateByID(int.Parse(tempLevel[0])).Name);

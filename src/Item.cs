@@ -79,7 +79,7 @@ public class Item
         {
             default:
                 break;
-            case 1:
+            case (int)ItemTypeEnum.Currency:
                 canExcute = ExcuteCurrency(item, amount, itemExcuteType, sender , sources);
                 break;
 
@@ -101,7 +101,7 @@ public class Item
         {
             default:
                 break;
-            case 1:
+            case (int)ItemTypeEnum.Currency:
                 if (item.Type_Child == 1)
                 {
                     // Gold is an arbitrarily large number held as a string; a '-' in the

@@ -57,7 +57,7 @@ public class MainPanel : UIPanelBase
                 // instead of starting the level.
                 var powerPanel=UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString()).GetComponent<PowerPanel>();
                 powerPanel.InitData(Item.GetDateByID(2), Item.GetDateByID(3));
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("兑换_购买体力界面");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToPower_enter);
             }
         });
     }

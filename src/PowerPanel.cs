@@ -214,12 +214,12 @@ public class PowerPanel : UIPanelBase
                 if (getItem.ID == 1)
                 {
                     rewardGetPanelSourcesEnum = RewardGetPanelSourcesEnum.coinExchange;
-                    TalkingDataSDK.instance.ExcuteNoParCustomEvent("兑换_购买金币_确认");
+                    TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_yes);
                 }
                 else if (getItem.ID == 3)
                 {
                     rewardGetPanelSourcesEnum = RewardGetPanelSourcesEnum.physicalPowerExchange;
-                    TalkingDataSDK.instance.ExcuteNoParCustomEvent("兑换_购买体力_确认");
+                    TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToPower_yes);
                 }
                 // Gems are taken before the reward is given, and the panel reloads its defaults
                 // afterwards either way.

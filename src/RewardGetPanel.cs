@@ -83,11 +83,11 @@ public class RewardGetPanel : UIPanelBase
             //关闭埋点 转盘
             if (rewardGetPanelSourcesEnum == RewardGetPanelSourcesEnum.turnTable)
             {
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("转盘_恭喜获得_关闭");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_lottery_receive_close);
             }
             else if (rewardGetPanelSourcesEnum == RewardGetPanelSourcesEnum.offlineReward)
             {
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("挂机收益_关闭");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_awaitAward_close);
             }
             CloseFun();
         });
@@ -98,11 +98,11 @@ public class RewardGetPanel : UIPanelBase
             GetReward(1);
             if (rewardGetPanelSourcesEnum == RewardGetPanelSourcesEnum.turnTable)
             {
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("转盘_恭喜获得_普通领取");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_lottery_receive_normal);
             }
             else if (rewardGetPanelSourcesEnum == RewardGetPanelSourcesEnum.offlineReward)
             {
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("挂机收益_恭喜获得_普通领取");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_awaitAward_receive);
             }
             CloseFun();
         });
@@ -118,11 +118,11 @@ public class RewardGetPanel : UIPanelBase
                  CloseFun();
                  if (rewardGetPanelSourcesEnum == RewardGetPanelSourcesEnum.turnTable)
                  {
-                     TalkingDataSDK.instance.ExcuteNoParCustomEvent("转盘_恭喜获得_广告领取(广告)");
+                     TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_lottery_receive_AD);
                  }
                  else if (rewardGetPanelSourcesEnum == RewardGetPanelSourcesEnum.offlineReward)
                  {
-                     TalkingDataSDK.instance.ExcuteNoParCustomEvent("挂机收益_恭喜获得_广告领取(广告)");
+                     TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_awaitAward_receive_AD);
                  }
              });
         });

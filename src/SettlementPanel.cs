@@ -78,7 +78,7 @@ public class SettlementPanel : UIPanelBase
         {
             AudioController.Instance.OnBtnClickSound();
             GetReward(GetButton.transform);
-            TalkingDataSDK.instance.ExcuteNoParCustomEvent("关卡_结算_普通领取");
+            TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_award_receive_normal);
         });
 
         DoubleGetBtn.onClick.AddListener(() =>
@@ -88,7 +88,7 @@ public class SettlementPanel : UIPanelBase
                 AudioController.Instance.OnBtnClickSound();
                 GetReward(DoubleGetBtn.transform, CurrentLevelData.instance.map_Set.ADRate);
                 //打点 结算 广告
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("关卡_结算_广告领取(广告)");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_award_receive_AD);
             });
         });
     }

@@ -46,7 +46,7 @@ public class SignPanel : UIPanelBase
         closeBtn.onClick.AddListener(()=> 
         {
             AudioController.Instance.OnBtnClickSound();
-            TalkingDataSDK.instance.ExcuteNoParCustomEvent("签到_关闭");
+            TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_sign_close);
             CloseFun();
         });
 
@@ -54,7 +54,7 @@ public class SignPanel : UIPanelBase
         {
             AudioController.Instance.OnBtnClickSound();
             GetReward(1);
-            TalkingDataSDK.instance.ExcuteNoParCustomEvent("签到_普通领取");
+            TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_sign_normal);
             MEventCenter.Broadcast(MEventType.OnCheckHaveNewTip);
         });
         getDoubleBtn.onClick.AddListener(() =>
@@ -64,7 +64,7 @@ public class SignPanel : UIPanelBase
                 AudioController.Instance.OnBtnClickSound();
                 GetReward(3);
                 MEventCenter.Broadcast(MEventType.OnCheckHaveNewTip);
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("签到_广告领取(广告)");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_sign_AD);
             });
         });
     }
@@ -76,7 +76,7 @@ public class SignPanel : UIPanelBase
         InitData();
         //初始化UI
         OptionUI();
-        TalkingDataSDK.instance.ExcuteNoParCustomEvent("签到_进入界面");
+        TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_sign_enter);
     }
 
     public override void CloseFun()

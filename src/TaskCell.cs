@@ -35,7 +35,7 @@ public class TaskCell : MonoBehaviour {
         GetBtn.onClick.AddListener(() => {
             AudioController.Instance.OnBtnClickSound();
             if (taskStatu == MissionStatuEnum.CanGet) {
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("日常_领取");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_daily_receive);
             }
             GetAward("1");
         });
@@ -114,9 +114,9 @@ public class TaskCell : MonoBehaviour {
             case MissionStatuEnum.CantGet:
                 CantIma.gameObject.SetActive(true);
 
-                // Target types 2 and 4 keep the button active as a "go" shortcut into a fight, so
+                // Win and kill tasks keep the button active as a "go" shortcut into a fight, so
                 // the disabling below does not run for them.
-                if (task.TargetType == 2 || task.TargetType == 4) {
+                if (typeEnum == MissionTypeEnum.OnSucceed || typeEnum == MissionTypeEnum.OnKillGerm) {
                     BtnText.text = "前往";
                     return;
                 }
@@ -143,18 +143,18 @@ public class TaskCell : MonoBehaviour {
             return;
         }
         if (taskStatu == MissionStatuEnum.CantGet) {
-            if (task.TargetType == 2) {
+            if (typeEnum == MissionTypeEnum.OnSucceed) {
                 EnemySpawn.Instance.StartGame();
                 GameManager.Instance.ChangeStatus(GameStatus.Fightting);
                 Destroy(UIManager.instance.uiPanels[UIPanelEnum.TaskPanel.ToString()].gameObject);
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("日常_前往");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_daily_go);
                 return;
             }
-            if (task.TargetType == 4) {
+            if (typeEnum == MissionTypeEnum.OnKillGerm) {
                 EnemySpawn.Instance.StartGame();
                 GameManager.Instance.ChangeStatus(GameStatus.Fightting);
                 Destroy(UIManager.instance.uiPanels[UIPanelEnum.TaskPanel.ToString()].gameObject);
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("日常_前往");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_daily_go);
                 return;
             }
             TipsPools.Instance.InstantiateTips("请去完成任务");

@@ -35,7 +35,7 @@ public class TaskPanel : UIPanelBase
             {
                 AudioController.Instance.OnBtnClickSound();
                 FiveAward();
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("日常_广告领取(广告)");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_daily_receive_AD);
             });
         });
         GetAllBtn.onClick.AddListener(() =>
@@ -44,13 +44,13 @@ public class TaskPanel : UIPanelBase
             {
                 AudioController.Instance.OnBtnClickSound();
                 AllAward();
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("日常_全部领取(广告)");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_daily_receiveAll_AD);
             });
         });
         CloseBtn.onClick.AddListener(() =>
         {
             AudioController.Instance.OnBtnClickSound();
-            TalkingDataSDK.instance.ExcuteNoParCustomEvent("日常_关闭");
+            TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_daily_close);
             CloseFun();
         });
         // Runs after Init so the cells it scans already exist.
@@ -165,7 +165,7 @@ public class TaskPanel : UIPanelBase
     {
         base.ShowFun();
         FadeInOrOut(0.5f);
-        TalkingDataSDK.instance.ExcuteNoParCustomEvent("日常_进入界面");
+        TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_daily_enter);
     }
 
     public override void CloseFun()

@@ -100,7 +100,7 @@ public class TurnTablePanel : UIPanelBase
         closeBtn.onClick.AddListener(() =>
         {
             AudioController.Instance.OnBtnClickSound();
-            TalkingDataSDK.instance.ExcuteNoParCustomEvent("转盘_关闭");
+            TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_lottery_close);
             CloseFun();
         });
     }
@@ -109,7 +109,7 @@ public class TurnTablePanel : UIPanelBase
     {
         FadeInOrOut(0.5f);
         OptionUI();
-        TalkingDataSDK.instance.ExcuteNoParCustomEvent("转盘_进入界面");
+        TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_lottery_enter);
     }
 
     /// <summary>
@@ -205,7 +205,7 @@ public class TurnTablePanel : UIPanelBase
             if (CheckHaveFreeTurnChance())
             {
                 StartMove();
-                TalkingDataSDK.instance.ExcuteNoParCustomEvent("转盘_试试手气_免费");
+                TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_lottery_yes);
             }
             else
             {
@@ -213,7 +213,7 @@ public class TurnTablePanel : UIPanelBase
                 {
                     Debug.Log("开始广告");
                     StartMove();
-                    TalkingDataSDK.instance.ExcuteNoParCustomEvent("转盘_试试手气(广告)");
+                    TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_lottery_AD);
                 });
             }
         }

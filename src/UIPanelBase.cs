@@ -65,8 +65,8 @@ public class UIPanelBase : MonoBehaviour
         TweenType _tweenType = TweenType.up)
     {
         Tweener _tw = null;
-        // A TweenType of 0 means "use the panel's own tweenType field".
-        if (_tweenType == 0)
+        // up, the default, means "use the panel's own tweenType field".
+        if (_tweenType == TweenType.up)
         {
             _tweenType = tweenType;
         }
