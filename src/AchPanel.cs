@@ -52,7 +52,7 @@ public class AchPanel : UIPanelBase
     {
         // Cells are created in the order returned for the argument 2; this method creates no
         // TaskCell rows.
-        Achs = Mission.GetAchieveDate(2);
+        Achs = Mission.GetAchieveData(2);
         for (int i = 0; i < Achs.Count; i++)
         {
             GameObject GO = GameObject.Instantiate(AchCell, Parent);
@@ -66,7 +66,7 @@ public class AchPanel : UIPanelBase
     /// <returns></returns>
     public static bool CheckHaveNewTip() {
         bool have = false;
-        var achDates = Mission.GetTaskDate(2);
+        var achDates = Mission.GetTaskData(2);
         foreach (var item in achDates) {
             var json = DataMgr.GetMission((NormalKeysEnum.AchInfo.ToString() + item.Des), "");
             // An achievement that was never saved counts as not claimable.

@@ -23,7 +23,7 @@ public class Buff
     /// <summary>
     /// 初始化buff列表
     /// </summary>
-    public static void LoadDate()
+    public static void LoadData()
     {
         // Must run before any lookup; buffObj stays null until then.
         buffObj = JsonUtility.FromJson<BuffObj>(FileManager.LoadJsonCfg("Buff"));

@@ -187,7 +187,7 @@ public class CoinRewardPanel : UIPanelBase
     public override void ShowFun()
     {
         TweenHideOrShow(coinGetBtn.transform, true, 1, 250, TweenType.up);
-        item = Item.GetDateByID(1);
+        item = Item.GetDataByID(1);
     }
 
 

@@ -47,14 +47,14 @@ public class CurrencyPanel : UIPanelBase
             AudioController.Instance.OnBtnClickSound();
             GameObject go = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());
             PowerPanel powerPanel = go.GetComponent<PowerPanel>();
-            powerPanel.InitData(Item.GetDateByID(2), Item.GetDateByID(3));
+            powerPanel.InitData(Item.GetDataByID(2), Item.GetDataByID(3));
             TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToPower_enter);
         });
         coinPanelBtn.onClick.AddListener(() => {
             AudioController.Instance.OnBtnClickSound();
             GameObject go = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());
             PowerPanel powerPanel = go.GetComponent<PowerPanel>();
-            powerPanel.InitData(Item.GetDateByID(2), Item.GetDateByID(1));
+            powerPanel.InitData(Item.GetDataByID(2), Item.GetDataByID(1));
             TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);
         });
 

@@ -81,7 +81,7 @@ public class CurrentLevelData
         //设置当前的注射器
         currentUseNeedleId = DataMgr.GetInt(NormalKeysEnum.CurrentUseNeedleId.ToString(), curNeedleGrow.NeedleID);
 
-        map_Set = Map_Set.GetDateByLevel(currentLevelId);
+        map_Set = Map_Set.GetDataByLevel(currentLevelId);
 
         // Listeners read map_Set, so the broadcast must come after it is assigned.
         MEventCenter.Broadcast(MEventType.OnMapSetInit);
@@ -111,7 +111,7 @@ public class CurrentLevelData
         {
 
             int wellenID = map_Set.Mon_WellenID[i];
-            Wellen wellen = Wellen.GetDateByID(wellenID);
+            Wellen wellen = Wellen.GetDataByID(wellenID);
             // On a boss level the total is the sum of monster Hp over every wave; otherwise only
             // waves of type 1 add their Amount.
             if (isBossLevel)
@@ -131,7 +131,7 @@ public class CurrentLevelData
                 if (wellen.Type == 1)
                 {
                     //普通波计算总数
-                    totalGermCount += Wellen.GetDateByID(wellenID).Amount;
+                    totalGermCount += Wellen.GetDataByID(wellenID).Amount;
                 }
 
 
@@ -163,7 +163,7 @@ public class CurrentLevelData
         DataMgr.SaveInt(NormalKeysEnum.CurLevel.ToString(), currentLevelId);
 
         // Reload the map for the new id before broadcasting, as in Init.
-        map_Set = Map_Set.GetDateByLevel(currentLevelId);
+        map_Set = Map_Set.GetDataByLevel(currentLevelId);
 
         MEventCenter.Broadcast(MEventType.OnMapSetInit);
 
@@ -211,7 +211,7 @@ public class CurrentLevelData
         //判断 map_Set 里面的Mon_WellenID波次类型是不是为3，如果是 则为boss关
         for (int i = 0; i < map_Set.Mon_WellenID.Length; i++)
         {
-            Wellen wellen = Wellen.GetDateByID(map_Set.Mon_WellenID[i]);
+            Wellen wellen = Wellen.GetDataByID(map_Set.Mon_WellenID[i]);
             if (wellen.Type == 3)
             {
                 _isBossLevel = true;

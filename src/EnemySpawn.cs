@@ -71,7 +71,7 @@ public class EnemySpawn : Singleton<EnemySpawn>
             {
                 MonCount = 0;
                 var wellenID = map_Set.Mon_WellenID[i];
-                wellen = Wellen.GetDateByID(wellenID);
+                wellen = Wellen.GetDataByID(wellenID);
             }
 
             Debug.LogFormat("第{0}波,怪物{1}个", i + 1, wellen.Amount);

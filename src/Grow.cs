@@ -33,7 +33,7 @@ public class Grow
     /// <summary>
     /// 初始化一个数据列表
     /// </summary>
-    public static void LoadDate()
+    public static void LoadData()
     {
         growObj = JsonUtility.FromJson<GrowObj>(FileManager.LoadJsonCfg("Grow"));
     }
@@ -43,7 +43,7 @@ public class Grow
     /// </summary>
     /// <param name="growthEnum"></param>
     /// <returns></returns>
-    public static List<Grow> GetAllDate(GrowthEnum growthEnum)
+    public static List<Grow> GetAllData(GrowthEnum growthEnum)
     {
         return growObj.grow.Where(a => a.Type == (int)growthEnum).ToList();
     }
@@ -75,7 +75,7 @@ public class Grow
     /// </summary>
     public static string GetAtkByLevel(int _level)
     {
-        Grow gt = GetAllDate(GrowthEnum.NeedleGrowth).SingleOrDefault(a => a.Level == _level);
+        Grow gt = GetAllData(GrowthEnum.NeedleGrowth).SingleOrDefault(a => a.Level == _level);
         return gt.Value;
     }
 

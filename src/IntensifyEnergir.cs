@@ -43,7 +43,7 @@ public class IntensifyEnergir : BaseGrowElement
             // Same "itemId,amount" format as the other upgrade cards; id 1 opens the currency
             // purchase panel when short.
             string[] tempLevel = growth.LevelUpExpend.Split(',');
-            Item costItem = Item.GetDateByID(int.Parse(tempLevel[0]));
+            Item costItem = Item.GetDataByID(int.Parse(tempLevel[0]));
             bool IsMaxLevel = Grow.CheckIsMaxLevel(growth);
             if (!IsMaxLevel)
             {
@@ -101,9 +101,9 @@ public class IntensifyEnergir : BaseGrowElement
                 {
                     var temp = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
                     TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);//兑换购买金币界面
-                    temp.GetComponent<PowerPanel>().InitData(Item.GetDateByID(2), Item.GetDateByID(1));
+                    temp.GetComponent<PowerPanel>().InitData(Item.GetDataByID(2), Item.GetDataByID(1));
                 }
-                string tips = string.Format("{0}不足", Item.GetDateByID(int.Parse(tempLevel[0])).Name);
+                string tips = string.Format("{0}不足", Item.GetDataByID(int.Parse(tempLevel[0])).Name);
                 Singleton<TipsPools>.Instance.InstantiateTips(tips);
             }
         }

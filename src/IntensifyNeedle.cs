@@ -53,7 +53,7 @@ public class IntensifyNeedle : BaseGrowElement
             //描述
             desText.text = growth.Des;
             string[] tempLevel = growth.LevelUpExpend.Split(',');
-            Item costItem = Item.GetDateByID(int.Parse(tempLevel[0]));
+            Item costItem = Item.GetDataByID(int.Parse(tempLevel[0]));
             string value = tempLevel[1];
 
             bool IsMaxLevel = Grow.CheckIsMaxLevel(growth);
@@ -116,9 +116,9 @@ public class IntensifyNeedle : BaseGrowElement
                 {
                     var temp = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
                     TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);//兑换购买金币界面
-                    temp.GetComponent<PowerPanel>().InitData(Item.GetDateByID(2), Item.GetDateByID(1));
+                    temp.GetComponent<PowerPanel>().InitData(Item.GetDataByID(2), Item.GetDataByID(1));
                 }
-                string tips = string.Format("{0}不足", Item.GetDateByID(int.Parse(tempLevel[0])).Name);
+                string tips = string.Format("{0}不足", Item.GetDataByID(int.Parse(tempLevel[0])).Name);
                 Singleton<TipsPools>.Instance.InstantiateTips(tips);
             }
         }

@@ -30,7 +30,7 @@ public class Item
     /// <summary>
     /// 初始按化一个物品列表
     /// </summary>
-    public static void LoadDate()
+    public static void LoadData()
     {
         itemObj = JsonUtility.FromJson<ItemObj>(FileManager.LoadJsonCfg("Item"));
     }
@@ -39,7 +39,7 @@ public class Item
     /// 返回所有
     /// </summary>
     /// <returns></returns>
-    public static List<Item> GetAllDate()
+    public static List<Item> GetAllData()
     {
         return itemObj.item;
     }
@@ -49,7 +49,7 @@ public class Item
     /// </summary>
     /// <param name="_Type"></param>
     /// <returns></returns>
-    public static List<Item> GetDateByType(ItemTypeEnum _Type)
+    public static List<Item> GetDataByType(ItemTypeEnum _Type)
     {
         return itemObj.item.Where(a => a.Type == (int)_Type).ToList();
     }
@@ -58,7 +58,7 @@ public class Item
     /// 根据ID获取到物品信息
     /// </summary>
     /// <param name="_id"></param>
-    public static Item GetDateByID(int _id)
+    public static Item GetDataByID(int _id)
     {
        // Null for an unknown ID, which makes the callers throw when they read item.Type.
        return itemObj.item.SingleOrDefault(a => a.ID == _id);
@@ -74,7 +74,7 @@ public class Item
     public static bool GetOrCostItem(int itemId, string amount, ItemExcuteType itemExcuteType, Transform sender = null, RewardGetPanelSourcesEnum sources = RewardGetPanelSourcesEnum.dailyTask)
     {
         bool canExcute = false;                                  //是否具备执行条件
-        Item item = GetDateByID(itemId);
+        Item item = GetDataByID(itemId);
         switch (item.Type)
         {
             default:
@@ -96,7 +96,7 @@ public class Item
     {
         // Treats anything other than Type 1 with children 1 to 3 as enough.
         bool canCost = true;
-        Item item = GetDateByID(itemId);
+        Item item = GetDataByID(itemId);
         switch (item.Type)
         {
             default:

@@ -79,7 +79,7 @@ public class LoadDate : MonoBehaviour
     }
 
     /// <summary>
-    /// Chain start: AppConfig, then ConfigDataLoader, then PlayerDate, then TalkingDataLoader, each
+    /// Chain start: AppConfig, then ConfigDataLoader, then PlayerData, then TalkingDataLoader, each
     /// started from the previous OnSuccess.
     /// </summary>
     static Loader AppConfig = new Loader()
@@ -105,27 +105,27 @@ public class LoadDate : MonoBehaviour
             // Tables load before the player save because CurrentLevelData.Init runs in the next
             // step.
             GameSetting.LoadData();
-            Map_Set.LoadDate();
-            Wellen.LoadDate();
-            Grow.LoadDate();
+            Map_Set.LoadData();
+            Wellen.LoadData();
+            Grow.LoadData();
             Language.LoadData();
-            Mission.LoadDate();
-            Monster.LoadDate();
-            Item.LoadDate();
-            Buff.LoadDate();
+            Mission.LoadData();
+            Monster.LoadData();
+            Item.LoadData();
+            Buff.LoadData();
             Sign.LoadData();
             // GameSetting is loaded twice; the second call replaces the first table.
             GameSetting.LoadData();
             sender.Success();
         },
         OnSuccess = (sender) => {
-            PlayerDate.Start();
+            PlayerData.Start();
         },
     };
 
-    private static Loader PlayerDate = new Loader()
+    private static Loader PlayerData = new Loader()
     {
-        Name = "PlayerDate",
+        Name = "PlayerData",
         OnStart = (sender) => {
             // Defaults are written only the first time, guarded by the OnInit flag; gold is stored
             // as a string.

@@ -56,7 +56,7 @@ public class MainPanel : UIPanelBase
                 // When there is not enough of item 3, the PowerPanel is opened with items 2 and 3
                 // instead of starting the level.
                 var powerPanel=UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString()).GetComponent<PowerPanel>();
-                powerPanel.InitData(Item.GetDateByID(2), Item.GetDateByID(3));
+                powerPanel.InitData(Item.GetDataByID(2), Item.GetDataByID(3));
                 TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToPower_enter);
             }
         });

@@ -30,7 +30,7 @@ public class map_SetObj
     /// <summary>
     /// 初始化一个数据列表
     /// </summary>
-    public static void LoadDate()
+    public static void LoadData()
     {
         mapObj = JsonUtility.FromJson<map_SetObj>(FileManager.LoadJsonCfg("Map_Set"));
     }
@@ -39,7 +39,7 @@ public class map_SetObj
     /// 返回全部数据
     /// </summary>
     /// <returns></returns>
-    public static List<Map_Set> GetAllDate()
+    public static List<Map_Set> GetAllData()
     {
         return mapObj.map_Set;
     }
@@ -49,7 +49,7 @@ public class map_SetObj
     /// </summary>
     /// <param name="level"></param>
     /// <returns></returns>
-    public static Map_Set GetDateByLevel(int level)
+    public static Map_Set GetDataByLevel(int level)
     {
         // Level number equals the row ID; null past the last level.
         return mapObj.map_Set.SingleOrDefault(a => a.ID == level);

@@ -24,7 +24,7 @@ public class Mission
     /// Loads the table only once; later calls keep the first parsed copy until missionObj is set
     /// back to null.
     /// </summary>
-    public static  void LoadDate()
+    public static  void LoadData()
     {
         if(missionObj == null)
         {
@@ -38,9 +38,9 @@ public class Mission
     /// </summary>
     /// <param name="type"></param>
     /// <returns></returns>
-    public static List<Mission> GetTaskDate(int type)
+    public static List<Mission> GetTaskData(int type)
     {
-        // Requires LoadDate to have run first, otherwise missionObj is null and this throws.
+        // Requires LoadData to have run first, otherwise missionObj is null and this throws.
         return missionObj.mission.Where(a => a.Type == type).ToList();
     }
 
@@ -49,7 +49,7 @@ public class Mission
     /// </summary>
     /// <param name="type"></param>
     /// <returns></returns>
-    public static List<Mission> GetAchieveDate(int type)
+    public static List<Mission> GetAchieveData(int type)
     {
         return missionObj.mission.Where(a => a.Type == type).ToList();
     }
@@ -72,7 +72,7 @@ public class Mission
     public static void ReAllTask()
     {
         //先找到所有type为1的任务并且一个个重置
-        var missListTask = GetTaskDate(1);
+        var missListTask = GetTaskData(1);
         for (int i = 0; i < missListTask.Count; i++)
         {
             MissionInfo mInfoTask = new MissionInfo()
@@ -94,7 +94,7 @@ public class Mission
     {
         // SingleOrDefault throws if two tasks share a TargetType and returns null if none does,
         // which then fails on selectMission.Des.
-        var selectMission = GetTaskDate(1).Where(a => a.TargetType == (int)missionType).SingleOrDefault();
+        var selectMission = GetTaskData(1).Where(a => a.TargetType == (int)missionType).SingleOrDefault();
         string missInfo = DataMgr.GetMission(NormalKeysEnum.TaskInfo.ToString() + selectMission.Des);
         MissionInfo selectMInfo = null;
         // An empty string means nothing is saved yet, so the record starts at zero with status
@@ -140,7 +140,7 @@ public class Mission
     {
         // Each achievement tier with this target advances by the same amount, e.g. tiers of 10 and
         // 50 both receive +3.
-        var selectMissionList = GetAchieveDate(2).Where(a => a.TargetType == (int)missionType).ToList();
+        var selectMissionList = GetAchieveData(2).Where(a => a.TargetType == (int)missionType).ToList();
         for (int i = 0; i < selectMissionList.Count; i++)
         {
             string missInfo = DataMgr.GetMission(NormalKeysEnum.AchInfo.ToString() + selectMissionList[i].Des);

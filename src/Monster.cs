@@ -31,14 +31,14 @@ public class Monster
     public static MonsterObj monsterObj;
 
     /// <summary>
-    /// Loads on every call and replaces any earlier table, unlike Mission.LoadDate.
+    /// Loads on every call and replaces any earlier table, unlike Mission.LoadData.
     /// </summary>
-    public static void LoadDate()
+    public static void LoadData()
     {
         monsterObj = JsonUtility.FromJson<MonsterObj>(FileManager.LoadJsonCfg("Monster"));
     }
 
-    public static List<Monster> GetAllDate()
+    public static List<Monster> GetAllData()
     {
         return monsterObj.monster;
     }

@@ -50,13 +50,13 @@ public class NeedlePool : Singleton<NeedlePool> {
     private void ChangeSkin(bool isInit) {
         // The skin for slot i is the ID before ':' in ChildItemID[i], so the needle item needs an
         // entry for every needle slot.
-        var itemConfig = Item.GetDateByID(CurrentLevelData.instance.currentUseNeedleId);
+        var itemConfig = Item.GetDataByID(CurrentLevelData.instance.currentUseNeedleId);
         //遍历针筒列表
         for (int i = 0; i < needleTrans.Count; i++) {
             // Slots with no children are skipped, so an empty slot never gets a skin.
             if (needleTrans[i].childCount > 0) {
                 var skinItemId = int.Parse(itemConfig.ChildItemID[i].Split(':')[0]);
-                var childItem = Item.GetDateByID(skinItemId);
+                var childItem = Item.GetDataByID(skinItemId);
 
                 //执行一个延迟处理，为了等播放特效之后才做
                 float delay = 0;

@@ -35,7 +35,7 @@ public class SkinElement : MonoBehaviour {
     }
 
     void SpawnSkinCell() {
-        needleSkins = Item.GetDateByType(ItemTypeEnum.NeedleSkin);
+        needleSkins = Item.GetDataByType(ItemTypeEnum.NeedleSkin);
         for (int i = 0; i < needleSkins.Count; i++) {
             // The template object is cloned into its own parent, so the template itself stays as
             // it is.

@@ -59,8 +59,8 @@ public class TaskPanel : UIPanelBase
 
     private void Init()
     {
-        // Builds one cell per mission of group 1, in the order GetTaskDate returns them.
-        tasks = Mission.GetTaskDate(1);
+        // Builds one cell per mission of group 1, in the order GetTaskData returns them.
+        tasks = Mission.GetTaskData(1);
         for (int i = 0; i < tasks.Count; i++)
         {
             GameObject go = Instantiate(TaskCell, Parent);
@@ -100,7 +100,7 @@ public class TaskPanel : UIPanelBase
     {
         bool haveNewTip = false;
 
-        List<Mission> tasks = Mission.GetTaskDate(1);
+        List<Mission> tasks = Mission.GetTaskData(1);
         foreach (var task in tasks)
         {
             string missionInfoSrt = DataMgr.GetMission(NormalKeysEnum.TaskInfo.ToString() + task.Des);

@@ -126,7 +126,7 @@ public class TurnTablePanel : UIPanelBase
         {
             var turnTable = list.SingleOrDefault(a => a.TargetAngle == angle);
 
-            var icon = FileManager.GetIcon(Item.GetDateByID(turnTable.ItemId).Icon);
+            var icon = FileManager.GetIcon(Item.GetDataByID(turnTable.ItemId).Icon);
             desTxts[i].text = turnTable.Des;
             icons[i].sprite = icon;
             // The icon height follows the sprite's aspect: a 100×200 sprite in an 80 wide slot
@@ -168,7 +168,7 @@ public class TurnTablePanel : UIPanelBase
     private void GetReward()
     {
         var rewardPanel = UIManager.instance.ShowUIPanel(UIPanelEnum.RewardGetPanel.ToString());
-        Item item = Item.GetDateByID(turnTableReward.ItemId);
+        Item item = Item.GetDataByID(turnTableReward.ItemId);
         var rewardPanelUI = rewardPanel.GetComponent<RewardGetPanel>();
         rewardPanelUI.InitData(item, turnTableReward.Amount, turnTableReward.RewardDes,
             RewardGetPanelSourcesEnum.turnTable);

@@ -26,18 +26,18 @@ public class Wellen
 
     public static WellenObj wellenObj;
 
-    public static void LoadDate()
+    public static void LoadData()
     {
         // Reloads and replaces the table every time it is called.
         wellenObj = JsonUtility.FromJson<WellenObj>(FileManager.LoadJsonCfg("Wellen"));
     }
 
-    public static List<Wellen> GetAllDate()
+    public static List<Wellen> GetAllData()
     {
         return wellenObj.wellen;
     }
 
-    public static Wellen GetDateByID(int ID)
+    public static Wellen GetDataByID(int ID)
     {
         return wellenObj.wellen.Where(a => a.ID == ID).SingleOrDefault();
     }
