@@ -88,11 +88,11 @@ public class AchPanel : UIPanelBase
     /// </summary>
     void GetFiveAward() {
         for (int i = 0; i < Parent.childCount; i++) {
-            var aaa = Parent.GetChild(0).GetComponent<AchCell>();
-            if (aaa.AchStatu != MissionStatuEnum.CanGet) {
+            var achCell = Parent.GetChild(0).GetComponent<AchCell>();
+            if (achCell.AchStatu != MissionStatuEnum.CanGet) {
                 break;
             }
-            aaa.GetAward("5");
+            achCell.GetAward("5");
         }
     }
 

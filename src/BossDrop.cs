@@ -22,7 +22,7 @@ public class BossDrop : EnemyBase
     /// <summary>
     /// BossID  
     /// </summary>
-    public int BossWellonID;
+    public int BossWellenID;
     private void Awake()
     {
         //注册事件
@@ -91,7 +91,7 @@ public class BossDrop : EnemyBase
             an.SetTrigger("IsCreate");
             //召唤出怪物
             Singleton<EnemySpawn>.Instance.InstantiateOneEnemy(
-                Monster.GetMonsterObjByID(monID), Wellen.GetEnemy_Drop(BossWellonID), this.transform,0);
+                Monster.GetMonsterObjByID(monID), Wellen.GetEnemy_Drop(BossWellenID), this.transform,0);
 
 
             Hp = Hp - Monster.GetMonsterObjByID(monID).Hp;
@@ -113,22 +113,22 @@ public class BossDrop : EnemyBase
             if (Bullet.bulletType == BulletTypeEnum.Normal)//舔
             {
                 //实际扣除的血量
-                int _stamp = 0;
+                int dealtHp = 0;
                 //扣除了血量大于剩余血量的时候
                 if (Hp - Bullet.Atk <= 0)
                 {
-                    _stamp = Hp;
+                    dealtHp = Hp;
                 }
                 else
                 {
-                    _stamp = Bullet.Atk;
+                    dealtHp = Bullet.Atk;
                 }
                 //扣除血量
                 Hp -= Bullet.Atk;
                 //结算用的金币数
                 CurrentLevelData.instance.AddCurrentLevelGetCoin(Bullet.Atk.ToString());
                 //刷新关卡剩余怪物数
-                CurrentLevelData.instance.curGermCount -= _stamp;
+                CurrentLevelData.instance.curGermCount -= dealtHp;
 
                 HpText.text = Hp.ToString();
 
@@ -149,12 +149,12 @@ public class BossDrop : EnemyBase
     /// </summary>
     private void showBoom()
     {
-        GameObject bu = Instantiate(boom);
-        bu.SetActive(true);
+        GameObject effect = Instantiate(boom);
+        effect.SetActive(true);
         // Parented to the boss's parent so the 2 s explosion outlives the boss.
-        bu.transform.SetParent(transform.parent, false);
-        bu.transform.position = transform.position;
-        Destroy(bu, 2);
+        effect.transform.SetParent(transform.parent, false);
+        effect.transform.position = transform.position;
+        Destroy(effect, 2);
     }
 
     //boss死亡

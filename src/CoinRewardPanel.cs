@@ -35,11 +35,11 @@ public class CoinRewardPanel : UIPanelBase
 
     private void OnEnable()
     {
-        Assets.Scripts.EventCenterController.MEventCenter.AddListener(Assets.Scripts.EventCenterController.MEventType.OnGetServerTimeSucc, CaluteAward);
+        Assets.Scripts.EventCenterController.MEventCenter.AddListener(Assets.Scripts.EventCenterController.MEventType.OnGetServerTimeSucc, CalculateAward);
         SetGrowthData();
         if (ServerTime.instance.getTimeIsSucc)
         {
-            CaluteAward();
+            CalculateAward();
         }
     }
     // Update is called once per frame
@@ -65,9 +65,9 @@ public class CoinRewardPanel : UIPanelBase
             {
                 // Setting 200 is a threshold. When the accrued amount is below it (the difference
                 // is negative), coins are paid directly with no reward panel.
-                string limitTime = GameSetting.GetValueByID(200);
-                limitTime = MoneyTools.longsub(awardAmount, limitTime);
-                if (limitTime.Contains("-"))
+                string limitAmount = GameSetting.GetValueByID(200);
+                limitAmount = MoneyTools.longsub(awardAmount, limitAmount);
+                if (limitAmount.Contains("-"))
                 {
                     Item.GetOrCostItem(1, awardAmount, ItemExcuteType.add, coinGetBtn.transform);
                     ChangeAwardInfo();
@@ -81,7 +81,7 @@ public class CoinRewardPanel : UIPanelBase
                     rewardGetPanel = uiGo.GetComponent<RewardGetPanel>();
                     rewardGetPanel.InitData(item, awardAmount, des, RewardGetPanelSourcesEnum.offlineReward);
                     // For the panel path, the timer is reset only after the reward panel finishes.
-                    rewardGetPanel.onFishAction = () => {
+                    rewardGetPanel.onFinishAction = () => {
                         ChangeAwardInfo();
                     };
                     TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_awaitAward_enter);
@@ -101,8 +101,8 @@ public class CoinRewardPanel : UIPanelBase
         // accrual.
         DataMgr.SaveString(NormalKeysEnum.LastGetAwardTime.ToString(), ServerTime.instance.GetDateTime().ToString());
         // This cancels the pending scheduled recalculation so that only one chain keeps running.
-        CancelInvoke("CaluteAward");
-        CaluteAward();
+        CancelInvoke("CalculateAward");
+        CalculateAward();
     }
 
     private void OnChangeGameStatus(GameStatus _gameStatus)
@@ -116,7 +116,7 @@ public class CoinRewardPanel : UIPanelBase
     /// <summary>
     /// 计算收益
     /// </summary>
-    private void CaluteAward()
+    private void CalculateAward()
     {
         progressIma.fillAmount = 0;
         nowPer = 0;
@@ -144,7 +144,7 @@ public class CoinRewardPanel : UIPanelBase
         }
         ShowAward();
         // Recalculates once per cycle while the panel stays enabled.
-        Invoke("CaluteAward", perAmount);
+        Invoke("CalculateAward", perAmount);
     }
 
     /// <summary>
@@ -193,8 +193,8 @@ public class CoinRewardPanel : UIPanelBase
 
     private void OnDisable()
     {
-        CancelInvoke("CaluteAward");
-        Assets.Scripts.EventCenterController.MEventCenter.RemoveListener(Assets.Scripts.EventCenterController.MEventType.OnGetServerTimeSucc, CaluteAward);
+        CancelInvoke("CalculateAward");
+        Assets.Scripts.EventCenterController.MEventCenter.RemoveListener(Assets.Scripts.EventCenterController.MEventType.OnGetServerTimeSucc, CalculateAward);
     }
 
     private void OnDestroy()

@@ -224,18 +224,18 @@ public class CurrencyPanel : UIPanelBase
         // The elapsed time is split into whole recovery periods (points to add) and the remainder.
         // For example, 250 seconds at 60 seconds per point gives 4 points and 10 seconds into the
         // next.
-        int shang = (int)dis_time / int.Parse(GameSetting.GetValueByID(12));//体力增加
-        int yushu = (int)dis_time % int.Parse(GameSetting.GetValueByID(12));//倒计时
-        Debug.LogFormat("余数:{0}  商:{1}", yushu, shang);
-        if (shang > 0)
+        int points = (int)dis_time / int.Parse(GameSetting.GetValueByID(12));//体力增加
+        int remainder = (int)dis_time % int.Parse(GameSetting.GetValueByID(12));//倒计时
+        Debug.LogFormat("余数:{0}  商:{1}", remainder, points);
+        if (points > 0)
         {
-            OnPowerChanged(shang);
+            OnPowerChanged(points);
         }
         if (dis_time <= float.Parse(GameSetting.GetValueByID(12)))
         {
             // With a 60-second period and a 10-second remainder, 50 seconds remain. This also
             // covers the case where no full period has elapsed.
-            RecoverTime = (float.Parse(GameSetting.GetValueByID(12)) - Mathf.Abs(yushu));
+            RecoverTime = (float.Parse(GameSetting.GetValueByID(12)) - Mathf.Abs(remainder));
         }
         else
         {

@@ -221,8 +221,8 @@ public class EnemySpawn : Singleton<EnemySpawn>
     /// <summary>
     /// 改变怪物速度启动器
     /// </summary>
-    /// <param name="BeiShu"></param>
-    public void EnemySpeed(float BeiShu)
+    /// <param name="speed"></param>
+    public void EnemySpeed(float speed)
     {
         for (int i = 0; i < EnemyPoint.Length; i++)
         {
@@ -230,7 +230,7 @@ public class EnemySpawn : Singleton<EnemySpawn>
             {
                 if (EnemyPoint[i].GetChild(j).gameObject.GetComponent<GermDrop>())
                 {
-                    EnemyPoint[i].GetChild(j).gameObject.GetComponent<GermDrop>().speed = BeiShu;
+                    EnemyPoint[i].GetChild(j).gameObject.GetComponent<GermDrop>().speed = speed;
                 }
             }
         }
@@ -305,10 +305,10 @@ public class EnemySpawn : Singleton<EnemySpawn>
         {
             go.transform.SetParent(bossPoint, false);
             // Bosses get no drop speed or position; they keep their wave ID.
-            BossDrop GermHp = go.AddComponent<BossDrop>();
-            GermHp.monster = _m;
-            GermHp.enemyTypeEnum = EnemyTypeEnum.Boss;
-            GermHp.BossWellonID = wellenID;
+            BossDrop bossDrop = go.AddComponent<BossDrop>();
+            bossDrop.monster = _m;
+            bossDrop.enemyTypeEnum = EnemyTypeEnum.Boss;
+            bossDrop.BossWellenID = wellenID;
             return;
         }
 # endregion

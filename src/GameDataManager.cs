@@ -100,7 +100,7 @@ public class GameDataManager
         GetUserDatas(MissionIndex);
     }
 
-    public static string GetSetttingData(string Key, string defaultValue = "")
+    public static string GetSettingData(string Key, string defaultValue = "")
     {
         if (!m_IsInit)
         {
@@ -120,7 +120,7 @@ public class GameDataManager
     /// <summary>
     /// Does not call Init first; the stored text is bool.ToString's "True" or "False".
     /// </summary>
-    public static bool GetSetttingData(string Key, bool defaultValue = false)
+    public static bool GetSettingData(string Key, bool defaultValue = false)
     {
         string value;
         if (m_SettingDic.TryGetValue(Key, out value))
@@ -305,7 +305,7 @@ public class GameDataManager
         get
         {
             // int.Parse throws if the saved value is not a number.
-            return int.Parse(GetSetttingData("AdCount", "0"));
+            return int.Parse(GetSettingData("AdCount", "0"));
         }
         set
         {
@@ -317,7 +317,7 @@ public class GameDataManager
     {
         get
         {
-            return int.Parse(GetSetttingData("Gold", "0"));
+            return int.Parse(GetSettingData("Gold", "0"));
         }
         set
         {
@@ -330,7 +330,7 @@ public class GameDataManager
         get
         {
             // bool.ToString writes "True"/"False", so these checks compare against that casing.
-            if (GetSetttingData("BuyAd", "False") == "True")
+            if (GetSettingData("BuyAd", "False") == "True")
             {
                 return true;
             }
@@ -349,7 +349,7 @@ public class GameDataManager
     {
         get
         {
-            if (GetSetttingData("Appraise", "False") == "True")
+            if (GetSettingData("Appraise", "False") == "True")
             {
                 return true;
             }
@@ -368,7 +368,7 @@ public class GameDataManager
     {
         get
         {
-            if (GetSetttingData("OpenSound", "True") == "True")
+            if (GetSettingData("OpenSound", "True") == "True")
             {
                 return true;
             }
@@ -391,7 +391,7 @@ public class GameDataManager
         get
         {
             // -1 is returned when no language has been saved.
-            return int.Parse(GetSetttingData("Language", "-1"));
+            return int.Parse(GetSettingData("Language", "-1"));
         }
         set
         {
@@ -403,7 +403,7 @@ public class GameDataManager
     {
         get
         {
-            return int.Parse(GetSetttingData("LastMission", "0"));
+            return int.Parse(GetSettingData("LastMission", "0"));
         }
         set
         {

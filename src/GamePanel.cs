@@ -169,12 +169,12 @@ public class GamePanel : UIPanelBase
         Debug.Log("剩余细菌:" + CurrentLevelData.instance.curGermCount);
         // Share of germs cleared. For example, total 50 and 20 left gives a fill of 0.6 and shows
         // "40%".
-        float ima = (float)(CurrentLevelData.instance.totalGermCount - CurrentLevelData.instance.curGermCount) / CurrentLevelData.instance.totalGermCount;
-        levelProgressIma.fillAmount = ima;
-        int text = Mathf.RoundToInt((1 - ima) * 100);
+        float progress = (float)(CurrentLevelData.instance.totalGermCount - CurrentLevelData.instance.curGermCount) / CurrentLevelData.instance.totalGermCount;
+        levelProgressIma.fillAmount = progress;
+        int percent = Mathf.RoundToInt((1 - progress) * 100);
         // Negative percentages, which occur when the remaining count drops below zero, are shown
         // as 0.
-        curLevelRemainGermTxt.text = string.Format("剩余细菌: {0}%",text < 0 ? 0 : text);
+        curLevelRemainGermTxt.text = string.Format("剩余细菌: {0}%",percent < 0 ? 0 : percent);
         if (CurrentLevelData.instance.curGermCount <= 0){
             // A level emptied while the player is in the defeat state does not count as a win
             // here.

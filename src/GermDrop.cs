@@ -27,7 +27,7 @@ public class GermDrop : EnemyBase
         SetValue();
         HpText = transform.GetComponentInChildren<Text>();
         boom = FileManager.GetEffect(ObjNameEnum.ConfettiBlastRed_Name);
-        // Config Hp is kept as the base that EnemyScal compares against.
+        // Config Hp is kept as the base that EnemyScale compares against.
         Hp = monster.Hp;
         HpText.text = monster.Hp.ToString();
 
@@ -116,7 +116,7 @@ public class GermDrop : EnemyBase
         {
             Hp -= _atkValue;
             HpText.text = Hp.ToString();
-            EnemyScal();
+            EnemyScale();
 
             if (Hp <= 0)
             {
@@ -182,29 +182,29 @@ public class GermDrop : EnemyBase
 
         HpText.text = Hp.ToString();
 
-        EnemyScal();
+        EnemyScale();
     }
 
     /// <summary>
     /// 怪物缩放
     /// </summary>
-    void EnemyScal()
+    void EnemyScale()
     {
         // For example, base 4 and Hp 6 gives 1.5 and scale 1.3, and Hp 8 gives 2 and scale 1.6. A
         // ratio below 1 leaves the scale unchanged.
-        float BeiShu = (float)Hp / (float)monster.Hp;
+        float ratio = (float)Hp / (float)monster.Hp;
 
-        if (BeiShu >= 1 && BeiShu < 1.5)
+        if (ratio >= 1 && ratio < 1.5)
         {
 
             transform.localScale = new Vector3(1, 1, 1);
         }
-        else if (BeiShu >= 1.5 && BeiShu < 2)
+        else if (ratio >= 1.5 && ratio < 2)
         {
 
             transform.localScale = new Vector3(1.3f, 1.3f, 1);
         }
-        else if (BeiShu >= 2)
+        else if (ratio >= 2)
         {
 
             transform.localScale = new Vector3(1.6f, 1.6f, 1);

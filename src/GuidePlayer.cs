@@ -44,7 +44,7 @@ public class GuidePlayer : MonoBehaviour,IPointerClickHandler,IBeginDragHandler,
 
             GameObject gameObj = eventData.pointerCurrentRaycast.gameObject;
 
-            bool isTest = false;
+            bool isMerged = false;
 
             if (gameObj != null)
             {
@@ -63,8 +63,8 @@ public class GuidePlayer : MonoBehaviour,IPointerClickHandler,IBeginDragHandler,
                         {
                             GuideManager.instance.canSlideD[player] = false;
 
-                            playerNeedle.InstantiatePlayer(playerNeedle.bullet[(int)BulletTypeEnum.player_bullet_yellowred01], gameObj.transform);
-                            isTest = true;
+                            playerNeedle.InstantiateBullet(playerNeedle.bullet[(int)BulletTypeEnum.player_bullet_yellowred01], gameObj.transform);
+                            isMerged = true;
                         }
                         #endregion
                     }
@@ -72,7 +72,7 @@ public class GuidePlayer : MonoBehaviour,IPointerClickHandler,IBeginDragHandler,
             }
 
             // Any failed drop replays the finger hint.
-            if (!isTest)
+            if (!isMerged)
             {
                 GuideManager.instance.thirdStepFinger.SetActive(true);
                 GuideManager.instance.thirdStepFinger.GetComponent<Animator>().SetTrigger("thirdStep");

@@ -35,12 +35,12 @@ public class IntensifyNeedle : BaseGrowElement
     {
         // Levels cycle in groups of four: levels 1–4 show 0–3 extra objects and level 5 starts
         // again at 0. Level 0 maps to 4 and shows three.
-        int _tempLevel = CurrentLevelData.instance.needleLevel % 4;
-        _tempLevel = _tempLevel == 0 ? 4 : _tempLevel;
+        int groupLevel = CurrentLevelData.instance.needleLevel % 4;
+        groupLevel = groupLevel == 0 ? 4 : groupLevel;
         for (int i = 0; i < needleGrowShowObjs.Count; i++)
         {
             // Element i is shown only while i is below the level within its group minus one.
-            needleGrowShowObjs[i].SetActive(i < _tempLevel - 1);
+            needleGrowShowObjs[i].SetActive(i < groupLevel - 1);
         }
         growth = Grow.GetValueByTypeAndLevel(GrowthEnum.NeedleGrowth, CurrentLevelData.instance.needleLevel);
         if (growth != null)

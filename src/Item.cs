@@ -164,10 +164,10 @@ public class Item
         }
         if (_item.Type_Child == 2)
         {
-            int preiousJewel = DataMgr.GetInt(NormalKeysEnum.Jewel.ToString());
+            int jewel = DataMgr.GetInt(NormalKeysEnum.Jewel.ToString());
             if (itemExcuteType == ItemExcuteType.add)
             {
-                preiousJewel += int.Parse(amount);
+                jewel += int.Parse(amount);
                 // Gets and spends of jewels go to analytics, but gold and power are not reported.
                 TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnRewrad, new RewardVirtualCurrencyModel() { amount = double.Parse(amount), reason = sources.ToString() });
             }
@@ -175,7 +175,7 @@ public class Item
             {
                 if (CheckItemIsEnough(_item.ID, amount))
                 {
-                    preiousJewel -= int.Parse(amount);
+                    jewel -= int.Parse(amount);
                     // Jewel spending counts toward the OnSaleJewel achievement.
                     Mission.AchTimesChange(MissionTypeEnum.OnSaleJewel, int.Parse(amount));
                     TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnPurchase, new PurchaseVirtualCurrencyModel() { amount = 1, amountPrice = double.Parse(amount), reason = sources.ToString() });
@@ -186,29 +186,29 @@ public class Item
                     canExcute = false;
                 }
             }
-            DataMgr.SaveInt(NormalKeysEnum.Jewel.ToString(), preiousJewel);
-            MEventCenter.Broadcast(MEventType.OnJewelChanged, preiousJewel, sender);
+            DataMgr.SaveInt(NormalKeysEnum.Jewel.ToString(), jewel);
+            MEventCenter.Broadcast(MEventType.OnJewelChanged, jewel, sender);
         }
         if (_item.Type_Child == 3)
         {
-            int preiousPower = DataMgr.GetInt(NormalKeysEnum.Power.ToString());
+            int power = DataMgr.GetInt(NormalKeysEnum.Power.ToString());
             if (itemExcuteType == ItemExcuteType.add)
             {
-                preiousPower += int.Parse(amount);
+                power += int.Parse(amount);
             }
             else
             {
                 if (CheckItemIsEnough(_item.ID,amount))
                 {
-                    preiousPower -= int.Parse(amount);
+                    power -= int.Parse(amount);
                 }
                 else
                 {
                     canExcute = false;
                 }
             }
-            DataMgr.SaveInt(NormalKeysEnum.Power.ToString(), preiousPower);
-            MEventCenter.Broadcast(MEventType.OnChangePower, preiousPower, sender);
+            DataMgr.SaveInt(NormalKeysEnum.Power.ToString(), power);
+            MEventCenter.Broadcast(MEventType.OnChangePower, power, sender);
         }
         // Cups return true even when a spend is too large; it is only logged, and no event is
         // raised.

@@ -18,9 +18,9 @@ public class LoadDate : MonoBehaviour
         Input.multiTouchEnabled = false;     //关闭多点触控
         if (ServerTime.instance == null)
         {
-            GameObject haha = new GameObject();
-            haha.name = "ServerTime";
-            haha.AddComponent<ServerTime>();
+            GameObject serverTimeObj = new GameObject();
+            serverTimeObj.name = "ServerTime";
+            serverTimeObj.AddComponent<ServerTime>();
         }
     }
 

@@ -7,7 +7,7 @@ public class MainPanel : UIPanelBase
     public Button StartBtn;
     private void Awake()
     {
-        OptinBtn();
+        OptionBtn();
         MEventCenter.AddListener<GameStatus>(MEventType.OnChangeGameStatus, OnChangeGameStatus);
     }
     public override void ShowFun()
@@ -38,7 +38,7 @@ public class MainPanel : UIPanelBase
         }        
     }
 
-    private void OptinBtn()
+    private void OptionBtn()
     {
         StartBtn.onClick.AddListener(() =>
         {

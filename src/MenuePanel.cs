@@ -26,7 +26,7 @@ public class MenuePanel : UIPanelBase
     /// Tracks whether the menu is slid out; each HideOrShowBtnContent call flips it, so every call
     /// must run the full toggle.
     /// </summary>
-    private bool isSettingPanel;
+    private bool isMenuOut;
     private bool canClickSetBtn;
 
     private Vector3 startSetBtnPos;
@@ -122,7 +122,7 @@ public class MenuePanel : UIPanelBase
     {
         // Open state slides back to the positions captured in ShowFun; closed state slides 220
         // units right of them.
-        if (isSettingPanel)
+        if (isMenuOut)
         {
             menueBtn.transform.DOLocalMoveX(startSetBtnPos.x, 0.5f);
             buttonContent.DOLocalMoveX(startButtonContentPos.x, 0.5f);
@@ -138,10 +138,10 @@ public class MenuePanel : UIPanelBase
             buttonContent.DOLocalMoveX(buttonContentPos, 0.5f);
         }
 
-        isSettingPanel = !isSettingPanel;
+        isMenuOut = !isMenuOut;
         // The big button is only active while the menu is out, so a tap anywhere on it closes the
         // menu.
-        menueBigBtn.gameObject.SetActive(isSettingPanel);
+        menueBigBtn.gameObject.SetActive(isMenuOut);
     }
 
     public override void CloseFun()
@@ -159,7 +159,7 @@ public class MenuePanel : UIPanelBase
         // from them.
         startSetBtnPos = menueBtn.transform.localPosition;
         startButtonContentPos = buttonContent.localPosition;
-        isSettingPanel = false;
+        isMenuOut = false;
         TweenHideOrShow(menueBtn.transform, true, 1f, 200, TweenType.up);
         // Opens the sign-in panel immediately if today has not been claimed yet.
         CheckIsAutoShowSignPanel();

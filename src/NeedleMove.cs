@@ -61,7 +61,7 @@ public class NeedleMove : MonoBehaviour,  IBeginDragHandler,IPointerClickHandler
     {
         // Indexes the bullet-type names with a PlayerTypeEnum value, so the two enums must keep
         // matching order.
-        InstantiatePlayer(bullet[(int)playerTypeEnum], this.transform);
+        InstantiateBullet(bullet[(int)playerTypeEnum], this.transform);
         an.SetTrigger("IsShoot");
       
     
@@ -92,42 +92,42 @@ public class NeedleMove : MonoBehaviour,  IBeginDragHandler,IPointerClickHandler
         // just snaps back.
         if ((Singleton<GameManager>.Instance.gameStatus == GameStatus.Fightting) && dropzone != null && dropzone.GetComponent<NeedleMove>()!=null)
         {
-            NeedleMove plane2 = dropzone.GetComponent<NeedleMove>();
+            NeedleMove targetNeedle = dropzone.GetComponent<NeedleMove>();
           
             // The dragged launcher always goes back to its home slot, and the merged shot fires
             // from the target launcher.
             this.transform.SetParent(this.DragParent);
             this.transform.localPosition = startPos;
           
-            plane2.an.SetTrigger("IsShoot");
+            targetNeedle.an.SetTrigger("IsShoot");
            
             
             AudioController.Instance.ShakePlay();
 
             //以下阐述的贼简单明了
-            if (this.playerTypeEnum == PlayerTypeEnum.blue && plane2.playerTypeEnum == PlayerTypeEnum.red)
+            if (this.playerTypeEnum == PlayerTypeEnum.blue && targetNeedle.playerTypeEnum == PlayerTypeEnum.red)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_redblue01], dropzone.transform);
+                InstantiateBullet(bullet[(int)BulletTypeEnum.player_bullet_redblue01], dropzone.transform);
             }
-            if (this.playerTypeEnum == PlayerTypeEnum.red && plane2.playerTypeEnum == PlayerTypeEnum.blue)
+            if (this.playerTypeEnum == PlayerTypeEnum.red && targetNeedle.playerTypeEnum == PlayerTypeEnum.blue)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_redblue01], dropzone.transform);
+                InstantiateBullet(bullet[(int)BulletTypeEnum.player_bullet_redblue01], dropzone.transform);
             }
-            if (this.playerTypeEnum == PlayerTypeEnum.blue && plane2.playerTypeEnum == PlayerTypeEnum.yellow)
+            if (this.playerTypeEnum == PlayerTypeEnum.blue && targetNeedle.playerTypeEnum == PlayerTypeEnum.yellow)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_yellowblue01], dropzone.transform);
+                InstantiateBullet(bullet[(int)BulletTypeEnum.player_bullet_yellowblue01], dropzone.transform);
             }
-            if (this.playerTypeEnum == PlayerTypeEnum.yellow && plane2.playerTypeEnum == PlayerTypeEnum.blue)
+            if (this.playerTypeEnum == PlayerTypeEnum.yellow && targetNeedle.playerTypeEnum == PlayerTypeEnum.blue)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_yellowblue01], dropzone.transform);
+                InstantiateBullet(bullet[(int)BulletTypeEnum.player_bullet_yellowblue01], dropzone.transform);
             }
-            if (this.playerTypeEnum == PlayerTypeEnum.yellow && plane2.playerTypeEnum == PlayerTypeEnum.red)
+            if (this.playerTypeEnum == PlayerTypeEnum.yellow && targetNeedle.playerTypeEnum == PlayerTypeEnum.red)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_yellowred01], dropzone.transform);
+                InstantiateBullet(bullet[(int)BulletTypeEnum.player_bullet_yellowred01], dropzone.transform);
             }
-            if (this.playerTypeEnum == PlayerTypeEnum.red && plane2.playerTypeEnum == PlayerTypeEnum.yellow)
+            if (this.playerTypeEnum == PlayerTypeEnum.red && targetNeedle.playerTypeEnum == PlayerTypeEnum.yellow)
             {
-                InstantiatePlayer(bullet[(int)BulletTypeEnum.player_bullet_yellowred01], dropzone.transform);
+                InstantiateBullet(bullet[(int)BulletTypeEnum.player_bullet_yellowred01], dropzone.transform);
             }
         }
         else
@@ -144,7 +144,7 @@ public class NeedleMove : MonoBehaviour,  IBeginDragHandler,IPointerClickHandler
     /// </summary>
     /// <param name="name">子弹名字</param>
     /// <param name="_trans">父级</param>
-    public void InstantiatePlayer(string name, Transform _trans = null)
+    public void InstantiateBullet(string name, Transform _trans = null)
     {
         if (_trans != null)
         {

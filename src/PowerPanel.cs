@@ -140,20 +140,20 @@ public class PowerPanel : UIPanelBase
     /// <returns></returns>
     private string ExchangeFun(string costAmount)
     {
-        string ouput = "0";
+        string output = "0";
 
         if (getItem.ID == 1)
         {
             //钻石兑换金币(关数*基础值+常数)*数量
-            ouput = MoneyTools.TwoMultiply(MoneyTools.longadd(MoneyTools.TwoMultiply(CurrentLevelData.instance.coinLevel + "", GameSetting.GetValueByID(21) + ""), GameSetting.GetValueByID(20)), costAmount);
+            output = MoneyTools.TwoMultiply(MoneyTools.longadd(MoneyTools.TwoMultiply(CurrentLevelData.instance.coinLevel + "", GameSetting.GetValueByID(21) + ""), GameSetting.GetValueByID(20)), costAmount);
         }
 
         else if (getItem.ID == 3)
         {
             //钻石兑换体力
-            ouput = MoneyTools.TwoMultiply(costAmount, GameSetting.GetValueByID(13));
+            output = MoneyTools.TwoMultiply(costAmount, GameSetting.GetValueByID(13));
         }
-        return ouput;
+        return output;
     }
 
 

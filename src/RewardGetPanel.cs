@@ -32,7 +32,7 @@ public class RewardGetPanel : UIPanelBase
     /// <summary>
     /// 金币结算的时候
     /// </summary>
-    public System.Action onFishAction;
+    public System.Action onFinishAction;
 
     public Animator uiAnimator;
 
@@ -147,9 +147,9 @@ public class RewardGetPanel : UIPanelBase
         string addAmount = MoneyTools.TwoMultiply(_time + "", amount);
         Item.GetOrCostItem(item.ID, addAmount, ItemExcuteType.add, icon.transform, rewardGetPanelSourcesEnum);
         // Runs after the item is added so listeners see the updated balance.
-        if (onFishAction != null)
+        if (onFinishAction != null)
         {
-            onFishAction();
+            onFinishAction();
         }
 
         MEventCenter.Broadcast(MEventType.OnCheckHaveNewTip);

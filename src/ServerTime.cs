@@ -239,33 +239,33 @@ public class ServerTime : MonoBehaviour
         DataMgr.SaveString(NormalKeysEnum.LastOnlineTime.ToString("G"), str);
         SaveOnlineTime();
     }
-    System.Diagnostics.Stopwatch bsStopWatch = new System.Diagnostics.Stopwatch();
+    System.Diagnostics.Stopwatch backgroundStopwatch = new System.Diagnostics.Stopwatch();
     private void OnApplicationPause(bool pause)
     {
         if (pause)
         {
             Debug.Log("离开应用，开始计时");
-            bsStopWatch.Reset();
-            bsStopWatch.Start();
+            backgroundStopwatch.Reset();
+            backgroundStopwatch.Start();
         }
         else
         {
             Debug.Log("回到应用，停止计时");
-            bsStopWatch.Stop();
-            inBsSec = bsStopWatch.Elapsed.TotalSeconds;
-            Debug.LogFormat("已离开应用{0}秒", inBsSec);
+            backgroundStopwatch.Stop();
+            backgroundSeconds = backgroundStopwatch.Elapsed.TotalSeconds;
+            Debug.LogFormat("已离开应用{0}秒", backgroundSeconds);
             // Three minutes or more in the background reloads the first scene and destroys this
             // object, so the next instance fetches server time again.
-            if (inBsSec >= 180)
+            if (backgroundSeconds >= 180)
             {
                 SceneManager.LoadScene(0);
                 Destroy(gameObject);
             }
-            MEventCenter.Broadcast(MEventType.OnBackApp, inBsSec);
+            MEventCenter.Broadcast(MEventType.OnBackApp, backgroundSeconds);
         }
     }
 
-    private double inBsSec;
+    private double backgroundSeconds;
     private void OnDestroy()
     {
         //移除监听

@@ -97,17 +97,17 @@ public class SignPanel : UIPanelBase
         //获取当前时间
         double curTimeSpan = ServerTime.instance.GetDateTime();
         //获取今日签到记录
-        string getString = DataMgr.GetString(NormalKeysEnum.SignDay.ToString("G"));
+        string signRecord = DataMgr.GetString(NormalKeysEnum.SignDay.ToString("G"));
         SignInfo playerSignInfo = new SignInfo();
         // An empty record means never signed in: timestamp 0 and zero claims.
-        if (getString == "")
+        if (signRecord == "")
         {
             playerSignInfo.timeSpan = "0";
             playerSignInfo.signCount = 0;
         }
         else
         {
-             playerSignInfo = JsonUtility.FromJson<SignInfo>(getString);
+             playerSignInfo = JsonUtility.FromJson<SignInfo>(signRecord);
         }
 
         //设置数据
@@ -165,12 +165,12 @@ public class SignPanel : UIPanelBase
         if (ServerTime.instance.getTimeIsSucc)
         {
             //获取今日签到记录
-            string getString = DataMgr.GetString(NormalKeysEnum.SignDay.ToString("G"));
+            string signRecord = DataMgr.GetString(NormalKeysEnum.SignDay.ToString("G"));
             SignInfo playerSignInfo = new SignInfo();
             //为空，表明是第一次
-            if (getString != "")
+            if (signRecord != "")
             {
-                playerSignInfo = JsonUtility.FromJson<SignInfo>(getString);
+                playerSignInfo = JsonUtility.FromJson<SignInfo>(signRecord);
                 // Already signed in today means no claim; any other day, or no record at all,
                 // allows one.
                 if (ServerTime.instance.CheckIsSameDay(System.Convert.ToInt64(playerSignInfo.timeSpan)))

@@ -103,10 +103,10 @@ public class TaskPanel : UIPanelBase
         List<Mission> tasks = Mission.GetTaskData(1);
         foreach (var task in tasks)
         {
-            string missionInfoSrt = DataMgr.GetMission(NormalKeysEnum.TaskInfo.ToString() + task.Des);
-            if (missionInfoSrt != "")
+            string missionInfoStr = DataMgr.GetMission(NormalKeysEnum.TaskInfo.ToString() + task.Des);
+            if (missionInfoStr != "")
             {
-                var missionInfo = JsonUtility.FromJson<MissionInfo>(missionInfoSrt);
+                var missionInfo = JsonUtility.FromJson<MissionInfo>(missionInfoStr);
                 if (missionInfo.MissionStatu == MissionStatuEnum.CanGet)
                 {
                     haveNewTip = true;

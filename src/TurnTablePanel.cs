@@ -120,7 +120,7 @@ public class TurnTablePanel : UIPanelBase
         // Slots are matched by angle: slot i takes the reward whose TargetAngle is i × 60, so slot
         // 2 shows the 120° reward. A missing or duplicated angle makes SingleOrDefault return null
         // or throw.
-        List<TurnTableReward> list = TurnTableReward.GetGameSettingsList();
+        List<TurnTableReward> list = TurnTableReward.GetTurnTableRewardsList();
         float angle = 0;
         for (int i = 0; i < desTxts.Count; i++)
         {

@@ -30,13 +30,13 @@ public class TurnTableReward
     /// <summary>
     /// Loads the table lazily on first use, so callers need no separate load step.
     /// </summary>
-    public static List<TurnTableReward> GetGameSettingsList()
+    public static List<TurnTableReward> GetTurnTableRewardsList()
     {
         LoadData();
         return turnTableRewardsObj.turnTableRewards;
     }
 
-    public static TurnTableReward GetGameSettingByID(int ID)
+    public static TurnTableReward GetTurnTableRewardByID(int ID)
     {
         LoadData();
         return turnTableRewardsObj.turnTableRewards.Where(a => a.ID == ID).SingleOrDefault();
@@ -48,7 +48,7 @@ public class TurnTableReward
     /// </summary>
     public static TurnTableReward WeightRandomGetData()
     {
-        List<TurnTableReward> _turnTables = GetGameSettingsList().Where(a => a.ID < 7).ToList();
+        List<TurnTableReward> _turnTables = GetTurnTableRewardsList().Where(a => a.ID < 7).ToList();
         TurnTableReward selfData = null;
         float allRate = _turnTables.Sum(a => a.Rate);
         // The float Range includes both ends, so a roll equal to allRate still lands on the last
