@@ -95,14 +95,14 @@ public class AchCell : MonoBehaviour
         ProcessText.text = Count + "/" + Ach.Count;
 
         //计算当前进度
-        Process.fillAmount = (float) Count / (float) Ach.Count;
+        Process.fillAmount = (float) Count / Ach.Count;
 
         // Cup achievements give only gems, so the cup reward is hidden and the gem icon moves into
         // its place.
         if (typeEnum == MissionTypeEnum.OnCups)
         {
             transform.Find("Cups").gameObject.SetActive(false);
-            transform.Find("Jewel").transform.localPosition=new Vector3(70,-7,0);
+            transform.Find("Jewel").localPosition=new Vector3(70,-7,0);
         }
     }
 

@@ -35,11 +35,11 @@ public class AchPanel : UIPanelBase
         GetAllBtn.onClick.AddListener(() => {
             // The bulk claim runs only in the callback for ad point AD8, that is, after the video
             // has been shown.
-            AD_SDK.instance.ShowVideo(ADPointEnum.AD8, new System.Action(() => {
+            AD_SDK.instance.ShowVideo(ADPointEnum.AD8, () => {
                 AudioController.Instance.OnBtnClickSound();
                 GetFiveAward();
                 TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.btn_achieve_receive_AD);
-            }));
+            });
         });
     }
 

@@ -125,7 +125,7 @@ public class CoinRewardPanel : UIPanelBase
         if (time == "")
         {
             time = nowTime.ToString();
-            DataMgr.SaveString(NormalKeysEnum.LastGetAwardTime.ToString(), time.ToString());
+            DataMgr.SaveString(NormalKeysEnum.LastGetAwardTime.ToString(), time);
         }
 
         // The saved time must parse as an integer. A fractional server time saved above would

@@ -18,7 +18,6 @@ public class CommonTools
         int seconds = time % 60;
         time /= 60;
         int minutes = time % 60;
-        time /= 60;
 
         return string.Format("{0}:{1}", unitFormat(minutes), unitFormat(seconds));
     }

@@ -197,7 +197,7 @@ public class CurrencyPanel : UIPanelBase
     /// </summary>
     public void FreshPowerTime()
     {
-        var now_time = ServerTime.instance.ConvertToDouble(default(System.DateTime)); ;//现在时间
+        var now_time = ServerTime.instance.ConvertToDouble(default(System.DateTime));//现在时间
         double power_time;
 
         string lastGetTime = DataMgr.GetString(NormalKeysEnum.PowerTime.ToString(), "");//上次流逝的时间
@@ -264,9 +264,9 @@ public class CurrencyPanel : UIPanelBase
         int CurrentJewel = DataMgr.GetInt(NormalKeysEnum.Jewel.ToString(), 0);
         jewelTxt.text = MoneyTools.GetValue(CurrentJewel.ToString());
         goldTxt.text = MoneyTools.GetValue(DataMgr.GetString(NormalKeysEnum.Gold.ToString(), ""));
-        TweenHideOrShow(coinPanelTrans.transform, true, 1, 250, TweenType.up);
-        TweenHideOrShow(diamondPanelTrans.transform, true, 1, 250, TweenType.up);
-        TweenHideOrShow(PowerTrans.transform, true, 1, 250, TweenType.up);
+        TweenHideOrShow(coinPanelTrans, true, 1, 250, TweenType.up);
+        TweenHideOrShow(diamondPanelTrans, true, 1, 250, TweenType.up);
+        TweenHideOrShow(PowerTrans, true, 1, 250, TweenType.up);
     }
 
     private void OnDisable()

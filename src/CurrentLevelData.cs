@@ -131,7 +131,7 @@ public class CurrentLevelData
                 if (wellen.Type == 1)
                 {
                     //普通波计算总数
-                    totalGermCount += Wellen.GetDataByID(wellenID).Amount;
+                    totalGermCount += wellen.Amount;
                 }
 
 

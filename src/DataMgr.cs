@@ -79,7 +79,7 @@ public class DataMgr : MonoBehaviour
     /// </summary>
     public static void SaveMission(string Key, string Value)
     {
-        GameDataManager.SaveMissionData(Key, Value.ToString());
+        GameDataManager.SaveMissionData(Key, Value);
     }
 
     public static bool IsDo(string Key)

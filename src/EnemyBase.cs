@@ -42,7 +42,7 @@ public class EnemyBase : MonoBehaviour
         bc.isTrigger = true;
         // Adds a new body on each call, so SetValue is meant to run once per object, from Start.
         // Zero gravity keeps the body from falling.
-        rg = this.transform.gameObject.AddComponent<Rigidbody2D>();
+        rg = gameObject.AddComponent<Rigidbody2D>();
         rg.gravityScale = 0;
         speed = 1f;
     }

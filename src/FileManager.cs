@@ -45,8 +45,7 @@ public class FileManager : MonoBehaviour
         GameObject go = Resources.Load<GameObject>(PathEnum.NeedleSkinIconPath + name);
         // A missing icon prefab gives null; a prefab with no Image component will throw.
         if (go == null) return null;
-        Image iamge = go.GetComponent<Image>();
-        return  iamge.sprite;
+        return go.GetComponent<Image>().sprite;
     }
     /// <summary>
     /// 返回玩家注射筒Sprite

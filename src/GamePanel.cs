@@ -138,13 +138,12 @@ public class GamePanel : UIPanelBase
 
     void DieAGerm(Monster monster,bool IsPower)
     {
-        string power = monster.Power;
         // Progress is updated for every germ death, whether or not that death adds power.
         OnLevelProgressChange();       
 
         if (IsPower)
         {
-            PowerCount += float.Parse(power);
+            PowerCount += float.Parse(monster.Power);
             // Power past PowerMax is not capped in PowerCount, but the meter is pinned at 1 and
             // the needle effect is switched on.
             if (PowerCount >= PowerMax)
@@ -191,7 +190,7 @@ public class GamePanel : UIPanelBase
         // Heart icons at indices below hp are shown. For example, hp 3 shows icons 0 to 2.
         for (int i = hpImas.Count - 1; i >= 0; i--)
         {
-            hpImas[i].SetActive(i < hp ? true : false);
+            hpImas[i].SetActive(i < hp);
         }
 
         // Hp 0 only hides all hearts. Defeat and Revive start only once hp goes below zero.
@@ -212,7 +211,7 @@ public class GamePanel : UIPanelBase
                 int hp = CurrentLevelData.instance.curMap_Set.Hp;
                 for (int i = hpImas.Count - 1; i >= 0; i--)
                 {
-                    hpImas[i].SetActive(i < hp ? true : false);
+                    hpImas[i].SetActive(i < hp);
                 }
             }
         }

@@ -192,7 +192,7 @@ public class GermDrop : EnemyBase
     {
         // For example, base 4 and Hp 6 gives 1.5 and scale 1.3, and Hp 8 gives 2 and scale 1.6. A
         // ratio below 1 leaves the scale unchanged.
-        float ratio = (float)Hp / (float)monster.Hp;
+        float ratio = (float)Hp / monster.Hp;
 
         if (ratio >= 1 && ratio < 1.5)
         {

@@ -156,12 +156,10 @@ public class MoneyTools
         for (int ide = max - 1; ide >= 0; ide--)
         {
             //aa[de]与bb[de]是字符形式， 为了程序安全，使用str = char.ToString();将其进行转换，然后使用int.Parse（str）转换为数字。
-            int var_a = int.Parse(aa[ide].ToString());
-            ade = var_a;
+            ade = int.Parse(aa[ide].ToString());
 
 
-            int var_aa = int.Parse(bb[ide].ToString());
-            bde = var_aa;
+            bde = int.Parse(bb[ide].ToString());
 
             result = ade + bde + overflow;
             // The sum of two digits plus a carry is at most 19, so the carry is only ever 0 or 1.
@@ -251,10 +249,8 @@ public class MoneyTools
         for (i = str2.Length - 1; i >= 0; i--)								//确保str2应该最后一位开始减，i为下标
         {
 
-            string m = s1[i + l].ToString();
-            string n = s2[i].ToString();
-            int var_m = int.Parse(m);											//将char ca -> String -> int var_ca;
-            int var_n = int.Parse(n);											//将char cb -> String -> int var_cb;
+            int var_m = int.Parse(s1[i + l].ToString());											//将char ca -> String -> int var_ca;
+            int var_n = int.Parse(s2[i].ToString());											//将char cb -> String -> int var_cb;
             if (var_m < var_n)								    					//如果前数小于后数借位
             {
 

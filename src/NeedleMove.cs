@@ -25,17 +25,16 @@ public class NeedleMove : MonoBehaviour,  IBeginDragHandler,IPointerClickHandler
     /// in the scene.
     /// </summary>
     void Start () {
-        an = transform.Find("body").transform.GetComponent<Animator>();
+        an = transform.Find("body").GetComponent<Animator>();
 
         startPos = this.transform.localPosition;
         this.DragParent = this.transform.parent;
         this.PlaneParent = GameObject.FindWithTag("Parent").transform;
         this.BulletParent = GameObject.FindWithTag("BulletPool").transform;
 
-        BulletTypeEnum bullettype = BulletTypeEnum.Normal;
         // bullet holds the names of BulletTypeEnum values, so casting an enum to int indexes its
         // name; that name is then used as the prefab name.
-        bullet = System.Enum.GetNames(bullettype.GetType());
+        bullet = System.Enum.GetNames(typeof(BulletTypeEnum));
     }
 
     bool isPress;

@@ -227,7 +227,7 @@ public class ServerTime : MonoBehaviour
     /// </summary>
     private void SaveOnlineTime()
     {
-        TimeDelay timeDelay = transform.gameObject.AddComponent<TimeDelay>();
+        TimeDelay timeDelay = gameObject.AddComponent<TimeDelay>();
         timeDelay.DelayTimer = 5;
         timeDelay.OnTimeDelayEnd = OnlineTimeSave;
         timeDelay.StartDelayFun();

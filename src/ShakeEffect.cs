@@ -31,7 +31,7 @@ public class ShakeEffect : MonoBehaviour
         {
             if (Instance != this)
             {
-                Destroy(transform.gameObject);
+                Destroy(gameObject);
             }
         }
     }
