@@ -1,4 +1,4 @@
-// The short example that does the engine's part (DESIGN.md "Scenes"): it builds the game's three scenes
+// The short example that does the engine's part: it builds the game's three scenes
 // in code when the engine loads them, loads scene 0, then reads commands from standard input, one a line
 // ('#' starts a comment): wait S, click PATH [N], drag PATH TO, screen, pause S, quit.
 using System.Globalization;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Animator without curves. A trigger starts the clip the view names
-// for it (DESIGN.md "Prefab views"), which plays for its length in scaled time and then calls its
+// for it in its prefab view, which plays for its length in scaled time and then calls its
 // animation-event method on the object, as the engine's animation events do. The clip keyed "" plays
 // whenever the Animator is enabled on an active object.
 using System;
