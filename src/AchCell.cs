@@ -265,15 +265,15 @@ public class AchCell : MonoBehaviour
         if (AchStatu == MissionStatuEnum.CanGet)
         {
             // Example: award "2:50" with times "2" gives 100 gems.
-            string tempValue = MoneyTools.TwoMultiply(GetAwardType("2"), times);
+            string jewelAmount = MoneyTools.TwoMultiply(GetAwardType("2"), times);
             //当是杯数类型的成就时，只加宝石不加杯数
             if (typeEnum == MissionTypeEnum.OnCups)
             {
-                Item.GetOrCostItem(2, tempValue, ItemExcuteType.add, transform,RewardGetPanelSourcesEnum.achievement);
+                Item.GetOrCostItem(2, jewelAmount, ItemExcuteType.add, transform,RewardGetPanelSourcesEnum.achievement);
             }
             else
             {
-                Item.GetOrCostItem(2, tempValue, ItemExcuteType.add, transform,RewardGetPanelSourcesEnum.achievement);
+                Item.GetOrCostItem(2, jewelAmount, ItemExcuteType.add, transform,RewardGetPanelSourcesEnum.achievement);
                 Item.GetOrCostItem(4, GetAwardType("4"), ItemExcuteType.add, transform,RewardGetPanelSourcesEnum.achievement);
             }
 

@@ -18,7 +18,7 @@ public class CoinRewardPanel : UIPanelBase
     /// Seconds per income cycle. It is also the length of the progress bar and the delay between
     /// recalculations.
     /// </summary>
-    private float perAmount;//每次领取的时间
+    private float cycleSeconds;//每次领取的时间
     private float nowPer = 0;//进度条炎的长度
     private float coinAmount;
     private string perCoinAmount;//每秒钟的收益
@@ -46,10 +46,10 @@ public class CoinRewardPanel : UIPanelBase
     void Update()
     {
         // A zero period would make the fill divide by zero. SetGrowthData falls back to 1.
-        if (!perAmount.Equals(0))
+        if (!cycleSeconds.Equals(0))
         {
             nowPer += Time.deltaTime;
-            progressIma.fillAmount = nowPer / perAmount;
+            progressIma.fillAmount = nowPer / cycleSeconds;
         }
     }
     /// <summary>
@@ -144,7 +144,7 @@ public class CoinRewardPanel : UIPanelBase
         }
         ShowAward();
         // Recalculates once per cycle while the panel stays enabled.
-        Invoke("CalculateAward", perAmount);
+        Invoke("CalculateAward", cycleSeconds);
     }
 
     /// <summary>
@@ -166,14 +166,14 @@ public class CoinRewardPanel : UIPanelBase
         if (grow != null)
         {
             strs = grow.Value.Split(',');
-            perAmount = float.Parse(strs[0]);
+            cycleSeconds = float.Parse(strs[0]);
             coinAmount = float.Parse(strs[1]);
             // The growth value has the form "seconds,coins". For example, "5,20" gives "4.00" per
             // second.
-            perCoinAmount = (coinAmount / perAmount).ToString("0.00", CultureInfo.InvariantCulture);
+            perCoinAmount = (coinAmount / cycleSeconds).ToString("0.00", CultureInfo.InvariantCulture);
             return;
         }
-        perAmount = 1;
+        cycleSeconds = 1;
         coinAmount = 0;
         perCoinAmount = "0";
     }

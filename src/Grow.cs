@@ -148,9 +148,9 @@ public class Grow
     public static bool CheckIsEnoughCostItem(Grow _grow)
     {
         // Format "itemId,amount", e.g. "5,100"; fewer than two fields throws.
-        string[] ss = _grow.LevelUpExpend.Split(',');
-        int itemId = int.Parse(ss[0]);
-        string amount = ss[1];
+        string[] expend = _grow.LevelUpExpend.Split(',');
+        int itemId = int.Parse(expend[0]);
+        string amount = expend[1];
         return Item.CheckItemIsEnough(itemId, amount);
     }
 

@@ -44,10 +44,10 @@ public class IntensifyCoinEarnings : BaseGrowElement
 
             // LevelUpExpend is "itemId,amount". Item id 1 is the currency that opens the purchase
             // panel when short.
-            string[] tempLevel = growth.LevelUpExpend.Split(',');
+            string[] expend = growth.LevelUpExpend.Split(',');
 
-            Item costItem = Item.GetDataByID(int.Parse(tempLevel[0]));
-            string value = tempLevel[1];
+            Item costItem = Item.GetDataByID(int.Parse(expend[0]));
+            string value = expend[1];
             //显示“消耗”数量
             bool IsMaxLevel = Grow.CheckIsMaxLevel(growth);
             if (!IsMaxLevel)
@@ -80,7 +80,7 @@ public class IntensifyCoinEarnings : BaseGrowElement
     //等级提升
     void AddLevel()
     {
-        string[] tempLevel = growth.LevelUpExpend.Split(',');
+        string[] expend = growth.LevelUpExpend.Split(',');
         // isADAddLevel comes from the last InitUI, so the button always follows what the card
         // currently shows.
         if (isADAddLevel)
@@ -102,8 +102,8 @@ public class IntensifyCoinEarnings : BaseGrowElement
             // the new idle-income level.
             if (Grow.CheckIsEnoughCostItem(growth))
             {
-                int type = int.Parse(tempLevel[0]);
-                string value = tempLevel[1];
+                int type = int.Parse(expend[0]);
+                string value = expend[1];
 
                 Item.GetOrCostItem(type, value, ItemExcuteType.sub,null, RewardGetPanelSourcesEnum.intensifyCoinEarnings);
                 Grow.AddLevel(GrowthEnum.CoinGrowth);
@@ -113,12 +113,12 @@ public class IntensifyCoinEarnings : BaseGrowElement
             else
             {
                 //道具不足
-                if (tempLevel[0] == "1") {
-                    var temp = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
+                if (expend[0] == "1") {
+                    var powerPanel = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
                     TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);//兑换购买金币界面
-                    temp.GetComponent<PowerPanel>().InitData(Item.GetDataByID(2), Item.GetDataByID(1));
+                    powerPanel.GetComponent<PowerPanel>().InitData(Item.GetDataByID(2), Item.GetDataByID(1));
                 }
-                string tips = string.Format("{0}不足", Item.GetDataByID(int.Parse(tempLevel[0])).Name);
+                string tips = string.Format("{0}不足", Item.GetDataByID(int.Parse(expend[0])).Name);
                 Singleton<TipsPools>.Instance.InstantiateTips(tips);
             }
         }

@@ -42,8 +42,8 @@ public class IntensifyEnergir : BaseGrowElement
 
             // Same "itemId,amount" format as the other upgrade cards; id 1 opens the currency
             // purchase panel when short.
-            string[] tempLevel = growth.LevelUpExpend.Split(',');
-            Item costItem = Item.GetDataByID(int.Parse(tempLevel[0]));
+            string[] expend = growth.LevelUpExpend.Split(',');
+            Item costItem = Item.GetDataByID(int.Parse(expend[0]));
             bool IsMaxLevel = Grow.CheckIsMaxLevel(growth);
             if (!IsMaxLevel)
             {
@@ -53,7 +53,7 @@ public class IntensifyEnergir : BaseGrowElement
                 adIcon.gameObject.SetActive(isADAddLevel);
                 if (!isADAddLevel)
                 {
-                    priceText.text = MoneyTools.GetValue(tempLevel[1]);
+                    priceText.text = MoneyTools.GetValue(expend[1]);
                 }else
                 {
                     priceText.text = "免费领取";
@@ -71,7 +71,7 @@ public class IntensifyEnergir : BaseGrowElement
     //等级提升
     void AddLevel()
     {
-        string[] tempLevel = growth.LevelUpExpend.Split(',');
+        string[] expend = growth.LevelUpExpend.Split(',');
         if (isADAddLevel)
         {
             // Unlike the idle-income card, no level-up event is broadcast here.
@@ -87,8 +87,8 @@ public class IntensifyEnergir : BaseGrowElement
         {
             if (Grow.CheckIsEnoughCostItem(growth))
             {
-                int type = int.Parse(tempLevel[0]);
-                string value = tempLevel[1];
+                int type = int.Parse(expend[0]);
+                string value = expend[1];
 
                 Item.GetOrCostItem(type, value, ItemExcuteType.sub,null, RewardGetPanelSourcesEnum.intensifyEnergir);
                 Grow.AddLevel(GrowthEnum.EnergirGrowth);
@@ -97,13 +97,13 @@ public class IntensifyEnergir : BaseGrowElement
             else
             {
                 //道具不足
-                if (tempLevel[0] == "1")
+                if (expend[0] == "1")
                 {
-                    var temp = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
+                    var powerPanel = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
                     TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);//兑换购买金币界面
-                    temp.GetComponent<PowerPanel>().InitData(Item.GetDataByID(2), Item.GetDataByID(1));
+                    powerPanel.GetComponent<PowerPanel>().InitData(Item.GetDataByID(2), Item.GetDataByID(1));
                 }
-                string tips = string.Format("{0}不足", Item.GetDataByID(int.Parse(tempLevel[0])).Name);
+                string tips = string.Format("{0}不足", Item.GetDataByID(int.Parse(expend[0])).Name);
                 Singleton<TipsPools>.Instance.InstantiateTips(tips);
             }
         }

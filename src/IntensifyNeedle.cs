@@ -52,9 +52,9 @@ public class IntensifyNeedle : BaseGrowElement
 
             //描述
             desText.text = growth.Des;
-            string[] tempLevel = growth.LevelUpExpend.Split(',');
-            Item costItem = Item.GetDataByID(int.Parse(tempLevel[0]));
-            string value = tempLevel[1];
+            string[] expend = growth.LevelUpExpend.Split(',');
+            Item costItem = Item.GetDataByID(int.Parse(expend[0]));
+            string value = expend[1];
 
             bool IsMaxLevel = Grow.CheckIsMaxLevel(growth);
             if (!IsMaxLevel)
@@ -84,7 +84,7 @@ public class IntensifyNeedle : BaseGrowElement
     //等级提升
     void AddLevel()
     {
-        string[] tempLevel = growth.LevelUpExpend.Split(',');
+        string[] expend = growth.LevelUpExpend.Split(',');
         if (isADAddLevel)
         {
             // The skin is switched inside the callback after RefreshUI, so growth already holds
@@ -102,8 +102,8 @@ public class IntensifyNeedle : BaseGrowElement
         {
             if (Grow.CheckIsEnoughCostItem(growth))
             {
-                int type = int.Parse(tempLevel[0]);
-                string value = tempLevel[1];
+                int type = int.Parse(expend[0]);
+                string value = expend[1];
 
                 Item.GetOrCostItem(type, value, ItemExcuteType.sub, null, RewardGetPanelSourcesEnum.intensifyNeedle);
                 Grow.AddLevel(GrowthEnum.NeedleGrowth);
@@ -112,13 +112,13 @@ public class IntensifyNeedle : BaseGrowElement
             else
             {
                 //道具不足
-                if (tempLevel[0] == "1")
+                if (expend[0] == "1")
                 {
-                    var temp = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
+                    var powerPanel = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());//显示付费界面
                     TalkingDataSDK.instance.ExcuteNoParCustomEvent(CustomEventIDEnum.state_DiaToGold_enter);//兑换购买金币界面
-                    temp.GetComponent<PowerPanel>().InitData(Item.GetDataByID(2), Item.GetDataByID(1));
+                    powerPanel.GetComponent<PowerPanel>().InitData(Item.GetDataByID(2), Item.GetDataByID(1));
                 }
-                string tips = string.Format("{0}不足", Item.GetDataByID(int.Parse(tempLevel[0])).Name);
+                string tips = string.Format("{0}不足", Item.GetDataByID(int.Parse(expend[0])).Name);
                 Singleton<TipsPools>.Instance.InstantiateTips(tips);
             }
         }

@@ -29,7 +29,7 @@ public class MenuePanel : UIPanelBase
     private bool isMenuOut;
     private bool canClickSetBtn;
 
-    private Vector3 startSetBtnPos;
+    private Vector3 startMenueBtnPos;
 
     private Vector3 startButtonContentPos;
 
@@ -124,7 +124,7 @@ public class MenuePanel : UIPanelBase
         // units right of them.
         if (isMenuOut)
         {
-            menueBtn.transform.DOLocalMoveX(startSetBtnPos.x, 0.5f);
+            menueBtn.transform.DOLocalMoveX(startMenueBtnPos.x, 0.5f);
             buttonContent.DOLocalMoveX(startButtonContentPos.x, 0.5f);
 
         }
@@ -132,9 +132,9 @@ public class MenuePanel : UIPanelBase
         {
             // Offsets are from the start positions, not the current ones, so repeated clicks
             // during a tween still land on the same two spots.
-            var setBtnPos = startSetBtnPos.x + 220;
+            var menueBtnPos = startMenueBtnPos.x + 220;
             var buttonContentPos = startButtonContentPos.x + 220;
-            menueBtn.transform.DOLocalMoveX(setBtnPos, 0.5f);
+            menueBtn.transform.DOLocalMoveX(menueBtnPos, 0.5f);
             buttonContent.DOLocalMoveX(buttonContentPos, 0.5f);
         }
 
@@ -157,7 +157,7 @@ public class MenuePanel : UIPanelBase
     {
         // Start positions must be captured before any slide, because every later move is computed
         // from them.
-        startSetBtnPos = menueBtn.transform.localPosition;
+        startMenueBtnPos = menueBtn.transform.localPosition;
         startButtonContentPos = buttonContent.localPosition;
         isMenuOut = false;
         TweenHideOrShow(menueBtn.transform, true, 1f, 200, TweenType.up);

@@ -37,15 +37,13 @@ public class ObjFlyToTarget
             // Coins are parented to the last canvas in the list so they draw on top.
             Transform canvasTransform = UIManager.instance.canvases[UIManager.instance.canvases.Count - 1];          
             GameObject go = GameObject.Instantiate(go_Prefab, sender.position, Quaternion.identity, canvasTransform); //创建一个对象
-            Vector3 ves = sender.position;
-            var ves_x = UnityEngine.Random.Range(ves.x - 1, ves.x + 1);
-            var ves_y = UnityEngine.Random.Range(ves.y - 1, ves.y + 1);
-            ves.x = ves_x;
-            ves.y = ves_y;
+            Vector3 scatterPos = sender.position;
+            scatterPos.x = UnityEngine.Random.Range(scatterPos.x - 1, scatterPos.x + 1);
+            scatterPos.y = UnityEngine.Random.Range(scatterPos.y - 1, scatterPos.y + 1);
             var sequence = DOTween.Sequence();
             // Each coin scatters to a random spot within one unit of the sender, then flies to the
             // target in 0.5 s.
-            sequence.Append(go.transform.DOMove(ves, UnityEngine.Random.Range(0.5f, 0.8f)));
+            sequence.Append(go.transform.DOMove(scatterPos, UnityEngine.Random.Range(0.5f, 0.8f)));
             sequence.Append(go.transform.DOMove(target.position, 0.5f));
             // Only the last coin runs onComplete. Its scatter time is random, so other coins can
             // still be flying when it fires.

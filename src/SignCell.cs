@@ -19,10 +19,10 @@ public class SignCell : MonoBehaviour {
     public void GetFun(int _time) {
         // Amount is the base reward times _time, for example a multiplier of 2 on a reward of 10
         // gives 20.
-        string tempV = MoneyTools.TwoMultiply(_time.ToString(), sign.Amount.ToString());
+        string amount = MoneyTools.TwoMultiply(_time.ToString(), sign.Amount.ToString());
 
         //添加物品
-        if (Item.GetOrCostItem(sign.ItemId, tempV,ItemExcuteType.add,transform, RewardGetPanelSourcesEnum.sign)) {
+        if (Item.GetOrCostItem(sign.ItemId, amount,ItemExcuteType.add,transform, RewardGetPanelSourcesEnum.sign)) {
             // Progress is saved only when the item was actually granted.
             signInfo.signCount++;
             signInfo.signTotalCount++;

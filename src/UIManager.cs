@@ -42,12 +42,12 @@ public class UIManager : MonoBehaviour
             _uiPanel = Instantiate(FileManager.GetUIPrefab(_name));
             uiPanels.Add(_name, _uiPanel);
         }
-        UIPanelBase uiType = _uiPanel.GetComponent<UIPanelBase>();
+        UIPanelBase panel = _uiPanel.GetComponent<UIPanelBase>();
         // The panel's uiTypes value is used as the index into canvases, so the enum order must
         // match the list order.
-        _uiPanel.transform.SetParent(canvases[(int)uiType.uiTypes], false);
+        _uiPanel.transform.SetParent(canvases[(int)panel.uiTypes], false);
         // ShowFun runs each time, also for a panel that is already open and reused.
-        uiType.ShowFun();
+        panel.ShowFun();
         return _uiPanel;
     }
 
