@@ -206,7 +206,7 @@ public class BossDrop : EnemyBase
             //将敌人恢复速度为1
             speed = 1;
             //如果是boss，开始移动
-            if (monster.Type == 0)
+            if (monster.Type == (int)EnemyTypeEnum.Boss)
             {
                 // Restarts the descent tween and the summon coroutine.
                 BossStartMove();

@@ -269,31 +269,31 @@ public class EnemySpawn : Singleton<EnemySpawn>
         // 0 boss, above 7 buff. Type 7 gets no parent and still becomes a GermDrop.
         GameObject go = Instantiate(FileManager.GetEnemyPrefab(_m.Modle));
 
-        if (_m.Type == 1)
+        if (_m.Type == (int)EnemyTypeEnum.mon_grem_red)
         {
             go.transform.SetParent(EnemyPoint[0], false);
         }
-        else if (_m.Type == 2)
+        else if (_m.Type == (int)EnemyTypeEnum.mon_grem_yellow)
         {
             go.transform.SetParent(EnemyPoint[1], false);
         }
-        else if (_m.Type == 3)
+        else if (_m.Type == (int)EnemyTypeEnum.mon_grem_blue)
         {
             go.transform.SetParent(EnemyPoint[2], false);
         }
-        else if (_m.Type == 4)
+        else if (_m.Type == (int)EnemyTypeEnum.mon_grem_yellowred)
         {
             // Integer Random.Range excludes the max, giving 0 or 1.
             go.transform.SetParent(EnemyPoint[UnityEngine.Random.Range(0, 2)], false);
         }
-        else if (_m.Type == 5)
+        else if (_m.Type == (int)EnemyTypeEnum.mon_grem_redblue)
         {
             List<int> list = new List<int>();
             list.Add(0);
             list.Add(2);
             go.transform.SetParent(EnemyPoint[list[UnityEngine.Random.Range(0, list.Count)]], false);
         }
-        else if (_m.Type == 6)
+        else if (_m.Type == (int)EnemyTypeEnum.mon_grem_yellowblue)
         {
             // Gives lane 1 or 2.
             go.transform.SetParent(EnemyPoint[UnityEngine.Random.Range(1, 3)], false);
@@ -301,7 +301,7 @@ public class EnemySpawn : Singleton<EnemySpawn>
 
 # region 这是关卡Boss部分
         //如果型为Boss
-        else if (_m.Type == 0)
+        else if (_m.Type == (int)EnemyTypeEnum.Boss)
         {
             go.transform.SetParent(bossPoint, false);
             // Bosses get no drop speed or position; they keep their wave ID.
@@ -314,7 +314,7 @@ public class EnemySpawn : Singleton<EnemySpawn>
 # endregion
 
 # region 这是UI边的
-        else if (_m.Type > 7)
+        else if (_m.Type > (int)EnemyTypeEnum.buff)
         {
             go.transform.SetParent(BuffPoint, false);
             var buff = go.AddComponent<BuffDrop>();

@@ -155,7 +155,7 @@ public class GermDrop : EnemyBase
         });
 
         // Only Type 6 or lower reduces the counter and pays coins equal to the config Hp.
-        if (monster.Type <= 6)
+        if (monster.Type <= (int)EnemyTypeEnum.mon_grem_yellowblue)
         {
             //编号减少
             if (CurrentLevelData.instance.isBossLevel)
