@@ -30,7 +30,7 @@ public class CurrencyPanel : UIPanelBase
         Assets.Scripts.EventCenterController.MEventCenter.AddListener<GameStatus>(Assets.Scripts.EventCenterController.MEventType.OnChangeGameStatus, OnChangeGameStatus);
         Assets.Scripts.EventCenterController.MEventCenter.AddListener<int, Transform>(Assets.Scripts.EventCenterController.MEventType.OnJewelChanged, OnJewelChanged);
         Assets.Scripts.EventCenterController.MEventCenter.AddListener<string, Transform>(Assets.Scripts.EventCenterController.MEventType.OnGoldChanged, OnGoldChanged);
-        Assets.Scripts.EventCenterController.MEventCenter.AddListener<int, Transform>(Assets.Scripts.EventCenterController.MEventType.OnChangePower, OnPowerChang);
+        Assets.Scripts.EventCenterController.MEventCenter.AddListener<int, Transform>(Assets.Scripts.EventCenterController.MEventType.OnChangePower, OnPowerChanged);
     }
 
     private void OnEnable() {
@@ -42,7 +42,7 @@ public class CurrencyPanel : UIPanelBase
     void Start()
     {
         // The first draw has no sender, so no fly-in effect plays.
-        OnPowerChang(DataMgr.GetInt(NormalKeysEnum.Power.ToString(), 0), null);
+        OnPowerChanged(DataMgr.GetInt(NormalKeysEnum.Power.ToString(), 0), null);
         PowerPanelBtn.onClick.AddListener(() => {
             AudioController.Instance.OnBtnClickSound();
             GameObject go = UIManager.instance.ShowUIPanel(UIPanelEnum.PowerPanel.ToString());
@@ -63,14 +63,14 @@ public class CurrencyPanel : UIPanelBase
     private void Update()
     {
         // This countdown runs every frame regardless of whether the panel is full. Whether points
-        // are actually added is decided in OnPowerChanged.
+        // are actually added is decided in RecoverPower.
         RecoverTime -= Time.deltaTime;
         Recover.text = CommonTools.timeformat((int)RecoverTime);
         if (RecoverTime <= 0)
         {
             // Setting 12 is the number of seconds it takes to recover one power point.
             RecoverTime = float.Parse(GameSetting.GetValueByID(12));
-            OnPowerChanged(1);
+            RecoverPower(1);
         }
     }
 
@@ -78,7 +78,7 @@ public class CurrencyPanel : UIPanelBase
     /// 玩家持有体力改变的事件
     /// </summary>
     /// <param name="amount"></param>
-    private void OnPowerChang(int amount, Transform sender)
+    private void OnPowerChanged(int amount, Transform sender)
     {
         if (sender != null)
         {
@@ -155,7 +155,7 @@ public class CurrencyPanel : UIPanelBase
     /// <summary>
     /// 体力改变时
     /// </summary>
-    private void OnPowerChanged(int amount)
+    private void RecoverPower(int amount)
     {
         Power = DataMgr.GetInt(NormalKeysEnum.Power.ToString(), 0);
         // At the cap, nothing is granted, but the recovery timestamp is still reset to now.
@@ -229,7 +229,7 @@ public class CurrencyPanel : UIPanelBase
         Debug.LogFormat("余数:{0}  商:{1}", remainder, points);
         if (points > 0)
         {
-            OnPowerChanged(points);
+            RecoverPower(points);
         }
         if (dis_time <= float.Parse(GameSetting.GetValueByID(12)))
         {
@@ -279,6 +279,6 @@ public class CurrencyPanel : UIPanelBase
         Assets.Scripts.EventCenterController.MEventCenter.RemoveListener<GameStatus>(Assets.Scripts.EventCenterController.MEventType.OnChangeGameStatus, OnChangeGameStatus);
         Assets.Scripts.EventCenterController.MEventCenter.RemoveListener<int, Transform>(Assets.Scripts.EventCenterController.MEventType.OnJewelChanged, OnJewelChanged);
         Assets.Scripts.EventCenterController.MEventCenter.RemoveListener<string, Transform>(Assets.Scripts.EventCenterController.MEventType.OnGoldChanged, OnGoldChanged);
-        Assets.Scripts.EventCenterController.MEventCenter.RemoveListener<int, Transform>(Assets.Scripts.EventCenterController.MEventType.OnChangePower, OnPowerChang);
+        Assets.Scripts.EventCenterController.MEventCenter.RemoveListener<int, Transform>(Assets.Scripts.EventCenterController.MEventType.OnChangePower, OnPowerChanged);
     }
 }

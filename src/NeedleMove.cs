@@ -12,7 +12,7 @@ public class NeedleMove : MonoBehaviour,  IBeginDragHandler,IPointerClickHandler
     private Transform DragParent;
     private Transform BulletParent;
 
-    private Transform PlaneParent;
+    private Transform TopParent;
     public string[] bullet;
 
     /// <summary>
@@ -29,7 +29,7 @@ public class NeedleMove : MonoBehaviour,  IBeginDragHandler,IPointerClickHandler
 
         startPos = this.transform.localPosition;
         this.DragParent = this.transform.parent;
-        this.PlaneParent = GameObject.FindWithTag("Parent").transform;
+        this.TopParent = GameObject.FindWithTag("Parent").transform;
         this.BulletParent = GameObject.FindWithTag("BulletPool").transform;
 
         // bullet holds the names of BulletTypeEnum values, so casting an enum to int indexes its
@@ -168,7 +168,7 @@ public class NeedleMove : MonoBehaviour,  IBeginDragHandler,IPointerClickHandler
             this.transform.position = Camera.main.ScreenToWorldPoint(rt);
             // Reparents to the top container while dragging, so the launcher draws above the
             // slots; OnEndDrag returns it to DragParent.
-            this.transform.SetParent(this.PlaneParent);
+            this.transform.SetParent(this.TopParent);
         }
     }
     #endregion
