@@ -30,6 +30,7 @@ public class SaveStoreTests : IDisposable
             DataMgr.SaveBool("GuideIsOver", true);
             DataMgr.SaveMission("Task1", "3");
             GameDataManager.Gold = 42;
+            GameDataManager.SaveSetting("OpenMusic", false.ToString());
 
             Assert.Contains("M1_Level", File.ReadAllText(Path.Combine(Folder, "1_UserData")));
             Assert.Contains("Task1", File.ReadAllText(Path.Combine(Folder, "Mission")));
@@ -39,6 +40,26 @@ public class SaveStoreTests : IDisposable
             Assert.Equal(5, DataMgr.GetInt("Level"));
             Assert.True(DataMgr.GetBool("GuideIsOver"));
             Assert.Equal("3", DataMgr.GetMission("Task1"));
+            Assert.Equal(42, GameDataManager.Gold);
+            Assert.False(GameDataManager.GetSettingData("OpenMusic", true));
+        }
+    }
+
+    [Fact]
+    public void ClearingTheMissionDataEmptiesTheUserAndMissionStoresAndKeepsTheSettings()
+    {
+        lock (Folder)
+        {
+            DataMgr.SaveInt("Level", 5);
+            DataMgr.SaveMission("Task1", "3");
+            GameDataManager.Gold = 42;
+
+            GameDataManager.ClearMissionDatas();
+            Assert.Equal(0, DataMgr.GetInt("Level"));
+            Assert.Equal("", DataMgr.GetMission("Task1"));
+            Restart();
+            Assert.Equal(0, DataMgr.GetInt("Level"));
+            Assert.Equal("", DataMgr.GetMission("Task1"));
             Assert.Equal(42, GameDataManager.Gold);
         }
     }
