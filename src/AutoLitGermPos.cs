@@ -14,8 +14,8 @@ public class AutoLitGermPos : MonoBehaviour {
     /// </summary>
     public float posYPer;
     void Start () {
-        float prefectRatio = 16 / 9f;//基准设备宽高比
-        float designWidth = Screen.width * prefectRatio * 0.5f;//计算基准设备的屏幕宽度的一半;
+        float designRatio = 16 / 9f;//基准设备宽高比
+        float designWidth = Screen.width * designRatio * 0.5f;//计算基准设备的屏幕宽度的一半;
         // Scale is half the screen height over half the 16:9 design width. A 9:16 portrait screen
         // gives exactly 1.
         float xScale = (Screen.height/ 2) / designWidth ;

@@ -43,7 +43,7 @@ public class CurrentLevelData
     public string canGetCoins="0";
 
 
-    public int ieLevel;//能量等级
+    public int energirLevel;//能量等级
     public int needleLevel;//注射器等级
 
     public int currentUseNeedleId;//当前使用的注射器
@@ -62,10 +62,10 @@ public class CurrentLevelData
     {
         currentLevelId = DataMgr.GetInt(NormalKeysEnum.CurLevel.ToString(), 0);
 
-        ieLevel = DataMgr.GetInt(NormalKeysEnum.EnergirLevel.ToString(), 0);
+        energirLevel = DataMgr.GetInt(NormalKeysEnum.EnergirLevel.ToString(), 0);
         needleLevel = DataMgr.GetInt(NormalKeysEnum.NeedleLevel.ToString(), 0);
         coinLevel = DataMgr.GetInt(NormalKeysEnum.CoinLevel.ToString(), 0);
-        if (ieLevel==0)
+        if (energirLevel==0)
         {
             Grow.AddLevel(GrowthEnum.EnergirGrowth);
         }

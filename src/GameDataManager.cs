@@ -83,7 +83,7 @@ public class GameDataManager
         m_UserDataFileName = 1 + "_UserData";
         m_MissionFileName = "Mission";
         
-        InitUserDataData();
+        InitUserData();
         InitMissionData();
     }
 
@@ -155,7 +155,7 @@ public class GameDataManager
         EVVANOR.FileManager.WriteFile("Setting", jsonStr);
     }
 
-    public static void InitUserDataData()
+    public static void InitUserData()
     {
         // Runs once; later GetUserDatas calls leave the loaded data as it is.
         if (m_UserDataDic != null)

@@ -219,7 +219,7 @@ public class GamePanel : UIPanelBase
 
     void SetPower()
     {
-        int level = CurrentLevelData.instance.ieLevel;
+        int level = CurrentLevelData.instance.energirLevel;
         // The power needed for a full meter comes from the energy growth table at the player's
         // upgrade level.
         Grow grow = Grow.GetValueByTypeAndLevel(GrowthEnum.EnergirGrowth, level);

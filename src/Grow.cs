@@ -87,10 +87,10 @@ public class Grow
         switch (growthEnum)
         {
             case GrowthEnum.EnergirGrowth:
-                CurrentLevelData.instance.ieLevel++;
-                DataMgr.SaveInt(NormalKeysEnum.EnergirLevel.ToString(), CurrentLevelData.instance.ieLevel);
+                CurrentLevelData.instance.energirLevel++;
+                DataMgr.SaveInt(NormalKeysEnum.EnergirLevel.ToString(), CurrentLevelData.instance.energirLevel);
 
-                TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnCustomEvent, new CustomEventModel() { eventId = CustomEventIDEnum.state_developUlt, parameters = new Dictionary<string, object>() { { "蓄力槽等级", CurrentLevelData.instance.ieLevel } } });
+                TalkingDataSDK.instance.ExcuteTalkingDataFun(ExcuteTypeEnum.OnCustomEvent, new CustomEventModel() { eventId = CustomEventIDEnum.state_developUlt, parameters = new Dictionary<string, object>() { { "蓄力槽等级", CurrentLevelData.instance.energirLevel } } });
                 break;
             case GrowthEnum.NeedleGrowth:
                 CurrentLevelData.instance.needleLevel++;

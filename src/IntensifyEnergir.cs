@@ -31,7 +31,7 @@ public class IntensifyEnergir : BaseGrowElement
     // UI初始化
     void InitUI()
     {
-        growth = Grow.GetValueByTypeAndLevel(GrowthEnum.EnergirGrowth,CurrentLevelData.instance.ieLevel);
+        growth = Grow.GetValueByTypeAndLevel(GrowthEnum.EnergirGrowth,CurrentLevelData.instance.energirLevel);
         if (growth != null)
         {
             //等级

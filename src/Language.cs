@@ -32,15 +32,15 @@ public class Language
     /// 通过ID获取一条语言文本数据
     /// </summary>
     /// <param name="_id"></param>
-    public static Language GetlanguageById(int _id)
+    public static Language GetLanguageById(int _id)
     {
         // Returns null and logs when the ID is missing.
-        Language lge = languagesObj.language.SingleOrDefault(a => a.ID == _id);
-        if (lge == null)
+        Language language = languagesObj.language.SingleOrDefault(a => a.ID == _id);
+        if (language == null)
         {
             Debug.LogErrorFormat("未查找到Id为{0}到语言文本内容，请检查配置文本", _id);
         }
-        return lge;
+        return language;
     }
 
     /// <summary>
@@ -48,16 +48,16 @@ public class Language
     /// </summary>
     /// <param name="_id"></param>
     /// <returns></returns>
-    public static string GetlanguageStrById(int _id)
+    public static string GetLanguageStrById(int _id)
     {
-        Language lge = languagesObj.language.SingleOrDefault(a => a.ID == _id);
-        if (lge == null)
+        Language language = languagesObj.language.SingleOrDefault(a => a.ID == _id);
+        if (language == null)
         {
             Debug.LogErrorFormat("未查找到Id为{0}到语言文本内容，请检查配置文本", _id);
             // Returns an empty string instead of null, so callers can display it without checks.
             return string.Empty;
         }
-        return lge.CN;
+        return language.CN;
     }
 
 }

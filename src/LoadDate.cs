@@ -7,7 +7,7 @@ public class LoadDate : MonoBehaviour
 
     private bool animEnd;
     private AsyncOperation async;
-    public static bool isHightScreen;            //屏幕是否是全面屏
+    public static bool isHighScreen;            //屏幕是否是全面屏
 
     /// <summary>
     /// Creates the ServerTime object when there is none; ServerTime destroys itself after three
@@ -52,11 +52,11 @@ public class LoadDate : MonoBehaviour
         // Height/width over 1.9, e.g. 2340/1080 = 2.17, counts as a tall screen.
         if (height * 1f / width > 1.9f)
         {
-            isHightScreen = true;
+            isHighScreen = true;
         }
         else
         {
-            isHightScreen = false;
+            isHighScreen = false;
         }
     }
 

@@ -366,7 +366,7 @@ public class MoneyTools
     /// </summary>
     /// <param name="str"></param>
     /// <returns></returns>
-    public static string ListMutiply(List<string> str)
+    public static string ListMultiply(List<string> str)
     {
         string ss = "1";
         for (int i = 0; i < str.Count; i++)

@@ -60,7 +60,7 @@ public class PowerPanel : UIPanelBase
         Add.onClick.AddListener(delegate()
         {
             AudioController.Instance.OnBtnClickSound();
-            Addjewel();
+            AddJewel();
         });
     }
 
@@ -187,7 +187,7 @@ public class PowerPanel : UIPanelBase
     /// <summary>
     /// 兑换数+
     /// </summary>
-    private void Addjewel()
+    private void AddJewel()
     {
         IsSubCanClick();
         // Only steps up when the player could afford one more gem.

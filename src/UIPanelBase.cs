@@ -27,7 +27,7 @@ public class UIPanelBase : MonoBehaviour
 
     public virtual void ShowFun()
     {
-        if (LoadDate.isHightScreen == true && isOffY == false)
+        if (LoadDate.isHighScreen == true && isOffY == false)
         {
             foreach (var tran in offsetYTran)
             {
