@@ -38,7 +38,7 @@ public class TalkingDataSDK
                 SetAccount(baseTalkingDataModel as AccountModel);
                 break;
             case ExcuteTypeEnum.OnRewrad://游戏币奖励值
-                OnRewrad(baseTalkingDataModel as RewardVirtualCurrencyModel);
+                OnReward(baseTalkingDataModel as RewardVirtualCurrencyModel);
                 break;
             case ExcuteTypeEnum.OnPurchase://购买游戏币
                 OnPurchase(baseTalkingDataModel as PurchaseVirtualCurrencyModel);
@@ -111,7 +111,7 @@ public class TalkingDataSDK
     /// 玩家每获得的虚拟币数量和类型（可能是玩家充值获得，虚拟货币奖励，登陆，观看视屏等各种方式）
     /// </summary>
     /// <param name="rewardVirtualCurrencyModel"></param>
-    void OnRewrad(RewardVirtualCurrencyModel rewardVirtualCurrencyModel)
+    void OnReward(RewardVirtualCurrencyModel rewardVirtualCurrencyModel)
     {
         TDGAVirtualCurrency.OnReward(rewardVirtualCurrencyModel.amount, rewardVirtualCurrencyModel.reason);
     }
